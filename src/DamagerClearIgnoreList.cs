@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DamagerClearIgnoreList : MonoBehaviour
+{
+    [SerializeField] private Damager damager;
+
+    // AnimEvent
+    private void AnimClearIgnoreList()
+    {
+        damager.ClearIgnoreList();
+    }
+}

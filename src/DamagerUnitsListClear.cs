@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DamagerUnitsListClear : MonoBehaviour
+{
+    public Damager damager;
+
+    // AnimEvent
+    private void AnimClear()
+    {
+        damager.ClearIgnoreList();
+    }
+}

@@ -1,0 +1,131 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameTimer : Singleton<GameTimer>
+{
+    int timerType;
+    [SerializeField] Animator timerUIAnim;
+    bool uiOn;
+    bool timing;
+    float clearTime;
+
+    float timeStart;
+    [SerializeField] AudioClip countdownAudio;
+    [SerializeField] Image[] images;
+    [SerializeField] Sprite[] Style;
+    [SerializeField] Animator countdownUIAnim;
+    [SerializeField] Image countdownImg;
+    int last5s = 5;
+
+    private void Update()
+    {
+        if (timing)
+        {
+            if (timerType == 0)
+            {
+                // Stopwatch mode: time counts up even while the UI is off, so the best time is
+                // still recorded.
+                clearTime += Time.deltaTime;
+                if (uiOn)
+                {
+                    FloatToTimeStopwatch(clearTime);
+                }
+            }
+            else
+            {
+                timeStart -= Time.deltaTime;
+                FloatToTimeCountdown(timeStart);
+                // Raises onVictory every frame while the time is at or below zero;
+                // LevelManager.GameOver only lets the first one through.
+                if(timeStart <= 0f)
+                {
+                    Singleton<ConfettiManager>.Instance.Fire();
+                    LevelManager.onVictory?.Invoke();
+                }else if(timeStart <= last5s)
+                {   
+                    CountdownAnim();
+                }
+            }
+        }
+    }
+
+    public void TimerInit(bool on)
+    {
+        timerType = 0;
+        timerUIAnim.SetFloat("Timer", timerType);
+        // Resumes from the time saved at the last checkpoint.
+        clearTime = TempData.GetTempClearTime();
+        uiOn = on;
+        if (!on)
+        {
+            timerUIAnim.SetTrigger("Off");
+        }
+    }
+
+    public void TimerInit(int countdown)
+    {
+        timerType = 1;
+        timerUIAnim.SetFloat("Timer", timerType);
+        timeStart = countdown;
+        FloatToTimeCountdown(countdown);
+    }
+
+    public void Timing(bool b)
+    {
+        timing = b;
+    }
+
+    public void CheckPoint()
+    {
+        TempData.SetTempClearTime(clearTime);
+    }
+
+    public int GetBeatTime(int stageID)
+    {
+        int beatTime = PersistentSingleton<ReadAllText>.Instance.StageResults().stageResults[stageID].ClearTime;
+
+        // -1 means no saved result; otherwise the lower time is kept, cut down to whole seconds.
+        if (beatTime == -1 || clearTime < beatTime) beatTime = (int)clearTime;
+
+        return beatTime;
+    }
+
+    void FloatToTimeStopwatch(float num)
+    {
+        // Capped at one hour so the minute digits stay within two places (at most 60:00).
+        if (num >= 3600) num = 3600;
+
+        // s holds minutes despite its name; for example, 125 s gives 02:05.
+        int s = (int)num / 60;
+        int m_hundreds = s % 100 / 10;
+        int m_tens = s % 10;
+
+        int ss = (int)num - s * 60;
+        int s_hundreds = ss % 100 / 10;
+        int s_tens = ss % 10;
+
+        images[0].sprite = Style[m_hundreds];
+        images[1].sprite = Style[m_tens];
+        images[2].sprite = Style[s_hundreds];
+        images[3].sprite = Style[s_tens];
+    }
+
+    void FloatToTimeCountdown(float num)
+    {
+        // Rounded up so that 0.3 s left still shows 1.
+        int ss = (int)Mathf.Ceil(num);
+        int s_hundreds = ss % 100 / 10;
+        int s_tens = ss % 10;
+
+        images[2].sprite = Style[s_hundreds];
+        images[3].sprite = Style[s_tens];
+    }
+
+    void CountdownAnim()
+    {
+        PersistentSingleton<SoundManager>.Instance.PlaySE(countdownAudio, this.transform.position);
+        countdownImg.sprite = Style[last5s];
+        countdownUIAnim.SetTrigger("Countdown");
+        last5s--;
+    }
+}

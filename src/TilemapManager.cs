@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class TilemapManager : Singleton<TilemapManager>
+{
+    public GameObject preTilemap;
+    public GameObject currTilemap;
+    public GameObject[] Tilemaps;
+
+    GameObject newTilemap;
+
+    public void SetupTilemap(int id, Vector2 vector2)
+    {
+        // The old map is kept in preTilemap until UninstallTilemap destroys it; a second setup
+        // first would drop the reference without destroying it.
+        newTilemap = Instantiate(Tilemaps[id], vector2, Quaternion.identity);
+        preTilemap = currTilemap;
+        currTilemap = newTilemap;
+    }
+
+    public void UninstallTilemap()
+    {
+        Destroy(preTilemap);
+    }
+}
