@@ -30,6 +30,27 @@ public class AI : Unit {
 		alertTarget,self,reAlertTarget
 	}
 
+	// currentState 的階段值: 0 未放大招, 1 大招階段
+	public static class State{
+		public const int noSpell = 0;
+		public const int spell = 1;
+	}
+
+	// 對話編號, 交給 DialogueBox.StartDialogue
+	public static class SceneManager{
+		public static class Dialogue{
+			public const int Boss_PS_HeartBreak = 400;
+			public const int Boss_PS_Ling = 401;
+			public const int Boss_PS_Mari = 402;
+			public const int Boss_PS_Isla = 403;
+			public const int Boss_PS_NDoul = 404;
+			public const int Boss_PS_NDoulLose = 405;
+			public const int Boss_PS_PetShop = 406;
+			public const int Boss_COP_Ling = 407;
+			public const int Boss_COP_Jotaro = 408;
+		}
+	}
+
 	[Header("AI")]
 	public bool sleep = true;
 	public bool DecAction;
@@ -257,10 +278,10 @@ public class AI : Unit {
 		SetTriggerRoll ();
 	}
 
-	protected void LinearTowardsV2(Vector2 vector2,float mult){
+	protected void LinearTowardsV2(Vector2 vector2,float mult = 1){
 		this.transform.position = Vector2.MoveTowards (this.transform.position, vector2, Time.deltaTime * moveSpeed * mult);
 	}
-	protected bool StraightTowardsV2(Vector2 vector2,float mult,float dis){
+	protected bool StraightTowardsV2(Vector2 vector2,float mult = 1,float dis = 0){
 
 		this.transform.position = Vector2.MoveTowards (this.transform.position, vector2, Time.deltaTime * moveSpeed * mult);
 		if (DistanceXY(vector2) <= dis) {
@@ -289,7 +310,7 @@ public class AI : Unit {
 	}
 		
 
-	protected bool JumpTowardsV2(Vector2 vector2,float mult){
+	protected bool JumpTowardsV2(Vector2 vector2,float mult = 1){
 		return JumpTowardsV2D (vector2,mult, moveSpeed);
 	}
 	bool JumpTowardsV2Knockback(Vector2 vector2,float mult){
@@ -341,7 +362,7 @@ public class AI : Unit {
 	/// Speed comes from v² = vt² + 2a·x, where x is the remaining distance, so it moves at v0 at
 	/// the start and vt at the end. It is scaled against initMoveSpeed.
 	/// </summary>
-	protected bool DecTowardsV2(Vector2 vector2,float v0,float vt){
+	protected bool DecTowardsV2(Vector2 vector2,float v0,float vt = 0){
 
 		if (DecelerateDataIsNotSet) {
 			dec_x = Vector2.Distance (vector2, this.transform.position);

@@ -12,7 +12,7 @@ public class FloatImg : Singleton<FloatImg>
         isOn = PersistentSingleton<ReadAllText>.Instance.Options().FloatImg;
     }
 
-    public void FloatNumber(Vector3 v2, int type, int num)
+    public void FloatNumber(Vector3 v2, int type, int num = 0)
     {
         if (!isOn) return;
         // Unlike ExpGunner, a null pooled object is not checked here.

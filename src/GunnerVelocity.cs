@@ -15,7 +15,7 @@ public class GunnerVelocity : MonoBehaviour
     int initSA; // 往下方射線的角度
     protected GameObject go;
 
-    public void Fire(bool isFacingRight, Transform Target)
+    public void Fire(bool isFacingRight, Transform Target = null)
     {
         int sa = GetShootAngle(shootAngle, shootAngleType, isFacingRight, Target);
         // Start half the spread below sa: 5 bullets, 10 apart, sa 30 give 10,20,30,40,50. Integer

@@ -1,0 +1,6 @@
+/// <summary>
+/// Same pool as SimpleObjectPooler, under the name AIFugo's field uses.
+/// </summary>
+public class ObjectPooler : SimpleObjectPooler
+{
+}
