@@ -23,9 +23,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         // there is no controller: each parameter exists once it has been set
-        [NonSerialized] readonly List<AnimatorControllerParameter> order = new List<AnimatorControllerParameter>();
-        [NonSerialized] readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        [NonSerialized] Dictionary<string, List<StateMachineBehaviour>> stateBehaviours = new Dictionary<string, List<StateMachineBehaviour>>();
+        readonly List<AnimatorControllerParameter> order = new List<AnimatorControllerParameter>();
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        readonly Dictionary<string, List<StateMachineBehaviour>> stateBehaviours = new Dictionary<string, List<StateMachineBehaviour>>();
 
         [field: NonSerialized] public float speed { get; set; } = 1f;
 

@@ -20,6 +20,14 @@ namespace UnityEngine
         public static IEnumerable<GameObject> AllGameObjects => LiveObjects();
 
         // One frame: input edges, time, Start, Update, coroutines, physics, LateUpdate, destroys, scene load.
+        // Stand-in only: makes a built object a prefab asset: active itself but outside the scene (no
+        // messages, physics or Find), so Instantiate gives an active copy that wakes like Unity's.
+        public static void MakePrefab(GameObject go)
+        {
+            go.asset = true;
+            go.SetActive(true);
+        }
+
         public static void Step(float seconds)
         {
             Input.BeginFrame();

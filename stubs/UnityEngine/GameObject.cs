@@ -10,6 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfField = true;
         internal bool dontDestroyOnLoad;
+        internal bool asset; // a prefab: kept out of the scene, like Unity's prefab assets
         Transform _transform;
 
         public GameObject() : this("New Game Object") { }
@@ -33,7 +34,7 @@ namespace UnityEngine
             get
             {
                 for (Transform t = _transform; !(t is null); t = t.parentField)
-                    if (!t.go.activeSelfField) return false;
+                    if (!t.go.activeSelfField || t.go.asset) return false;
                 return true;
             }
         }

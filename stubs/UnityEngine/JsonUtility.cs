@@ -81,7 +81,8 @@ namespace UnityEngine
             else if (t == typeof(double)) w.WriteNumberValue((double)v);
             else if (t == typeof(char)) w.WriteNumberValue((char)v);
             else if (t.IsEnum) w.WriteNumberValue(Convert.ToInt64(v));
-            else if (t.IsPrimitive) w.WriteRawValue(Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture));
+            else if (t == typeof(ulong)) w.WriteNumberValue((ulong)v);
+            else if (t.IsPrimitive) w.WriteNumberValue(Convert.ToInt64(v));
             else if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];

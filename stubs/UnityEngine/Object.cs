@@ -97,7 +97,7 @@ namespace UnityEngine
         }
 
         // Copies what Unity serializes: public or [SerializeField] fields of the game's scripts; the data
-        // fields of the stand-in's own components (those not marked [NonSerialized]).
+        // fields of the stand-in's own components (not readonly, not [NonSerialized]).
         static void CopySerializedFields(object src, object dst, Type type, Dictionary<Object, Object> map)
         {
             for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Transform) && t != typeof(Component); t = t.BaseType)
@@ -105,7 +105,7 @@ namespace UnityEngine
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (engineType ? f.IsDefined(typeof(NonSerializedAttribute), false) : !GameObject.IsSerialized(f)) continue;
+                    if (engineType ? f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) : !GameObject.IsSerialized(f)) continue;
                     f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
                 }
             }

@@ -32,4 +32,15 @@ public static class Play
     {
         return new GameObject(typeof(T).Name).AddComponent<T>();
     }
+
+    /// <summary>Sets a serialized field the way a scene file would, private or inherited.</summary>
+    public static void Set(object target, string field, object value)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (f != null) { f.SetValue(target, value); return; }
+        }
+        throw new ArgumentException(field);
+    }
 }
