@@ -50,14 +50,13 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(float deg)
         {
             deg %= 360f;
             if (deg < 0f) deg += 360f;
-            return deg;
+            return deg + 0f; // no -0
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
