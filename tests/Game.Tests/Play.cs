@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine stand-in is one process-wide state, so the tests run one at a time.
@@ -18,6 +19,29 @@ public static class Play
         Directory.CreateDirectory(dir);
         Application.SetPersistentDataPath(dir);
         return dir;
+    }
+
+    /// <summary>The host's scenes from a clean start, on the title scene as the program starts.</summary>
+    public static void Start()
+    {
+        Fresh();
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        Engine.Step(1f / 60f);
+    }
+
+    /// <summary>
+    /// The host's Level scene for a stage and character, as stage select and the character screen
+    /// leave them; returns the player once LevelManager has spawned it.
+    /// </summary>
+    public static GameObject Level(int stage, int character)
+    {
+        Start();
+        TempData.InitLevel(stage);
+        TempData.SetCharacterID(character);
+        SceneManager.LoadScene(2);
+        Wait(1.5f);
+        return GameObject.FindGameObjectWithTag("Player");
     }
 
     public static void Wait(float seconds)
