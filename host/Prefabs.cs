@@ -83,6 +83,10 @@ public static class Prefabs
         Build.Set(stand, "damager", Damagers(stand.gameObject, root.transform, floatNumber, false, 6, 24, 20, 15));
         Build.Set(stand, "jjArt", GunnerPosition(stand.gameObject, "JjArt", Effect("JjArt")));
         Build.Set(stand, "damagerFloatNumber", floatNumber);
+        Hits(stand.gameObject, "Attack", "Damager0");
+        Hits(stand.gameObject, "MoveAttack", "Damager1");
+        Hits(stand.gameObject, "JumpAttack", "Damager2");
+        Hits(stand.gameObject, "JumpJump", "Damager3");
         Build.Set(pc, "standStarP", stand);
         pc.playerStand = stand;
         TimedUi(pc, "TheWorldUI");
@@ -134,6 +138,9 @@ public static class Prefabs
         StandSilverC stand = Stand<StandSilverC>(root, "SilverChariot");
         Build.Set(stand, "damager", Damagers(stand.gameObject, root.transform, null, false, 8, 12, 10));
         Build.Set(stand, "fireBuff", Burning(stand.gameObject, "FireBuff"));
+        Hits(stand.gameObject, "Attack", "Damager0");
+        Hits(stand.gameObject, "MoveAttack", "Damager1");
+        Hits(stand.gameObject, "JumpAttack", "Damager2");
         pc.playerStand = stand;
         Build.Set(pc, "standSilver", stand);
         Build.Set(pc, "victoryGo", Effect("PolVictory"));
@@ -154,9 +161,14 @@ public static class Prefabs
         Build.Set(stand, "gunnerSpell1", Gunner<GunnerVelocity>(sg, "GunnerSpell1", Bullet("Fireball", 10)));
         // the short hit area, and the long one that upgrade 4 swaps in
         Damager[] attack = Damagers(sg, root.transform, null, false, 10, 10);
+        attack[1].size = new Vector2(6f, 2f);
+        attack[1].transform.localPosition = new Vector3(3.5f, 0f, 0f);
         attack[1].gameObject.SetActive(false);
         Build.Set(stand, "damagerAttack", new[] { attack[0].gameObject, attack[1].gameObject });
         Build.Set(stand, "attackBuff", Burning(sg, "AttackBuff"));
+        // the clip turns on the hit area; only the one whose object is active (short or long) hits
+        foreach (string state in new[] { "Attack", "MoveAttack", "JumpAttack" })
+            Hits(sg, state, "Damager0", "Damager1");
         GunnerSummon summon = Build.Child(sg, "GunnerSummon").AddComponent<GunnerSummon>();
         Build.Set(summon, "prefab", FireCandle());
         Build.Set(stand, "gunnerSummon", summon);
@@ -180,11 +192,16 @@ public static class Prefabs
         Dio pc = PlayerRoot<Dio>("Dio", 4);
         GameObject root = pc.gameObject;
         StandTheWorld stand = Stand<StandTheWorld>(root, "TheWorld");
-        Build.Set(stand, "damager", Damagers(stand.gameObject, root.transform, null, false, 8, 12, 10));
+        Damager[] hits = Damagers(stand.gameObject, root.transform, null, false, 8, 12);
+        Build.Set(stand, "damager", hits);
+        // the move attack heals by its lifesteal (0 until upgrade 3)
         DamagerLifesteal lifesteal = stand.gameObject.AddComponent<DamagerLifesteal>();
         Build.Set(lifesteal, "unit", pc);
         Assets(lifesteal);
+        Build.Set(hits[1], "damagerLifesteal", lifesteal);
         Build.Set(stand, "damagerLifesteal", lifesteal);
+        Hits(stand.gameObject, "Attack", "Damager0");
+        Hits(stand.gameObject, "MoveAttack", "Damager1");
         pc.playerStand = stand;
         Build.Set(pc, "standTheWorld", stand);
 
@@ -215,6 +232,10 @@ public static class Prefabs
         Build.Set(stand, "damager", Damagers(stand.gameObject, root.transform, floatNumber, false, 5, 18, 9, 5));
         Build.Set(stand, "moveAttackSprite", Build.Child(stand.gameObject, "MoveAttack").AddComponent<SpriteRenderer>());
         Build.Set(stand, "damagerFloatNumber", floatNumber);
+        Hits(stand.gameObject, "Attack", "Damager0");
+        Hits(stand.gameObject, "MoveAttack", "Damager1");
+        Hits(stand.gameObject, "JumpAttack", "Damager2");
+        Hits(stand.gameObject, "JumpJump", "Damager3");
         pc.playerStand = stand;
         Build.Set(pc, "standStoneFree", stand);
         Build.Set(pc, "areaFindTarget", Area<AreaFindTarget>(root, "AreaFindTarget", new Vector2(16f, 8f), true));
@@ -247,6 +268,7 @@ public static class Prefabs
         GameObject root = pc.gameObject;
         Build.Set(pc, "uiFlag", Build.Ui(Hud(pc), "UiFlag").AddComponent<Animator>());
         Build.Set(pc, "damagerAttack", Damagers(root, root.transform, null, false, 10)[0]);
+        Hits(root, "Attack", "Damager0");
 
         GameObject clacker = Root("ClackerVolley", "Bullet");
         clacker.AddComponent<SpriteRenderer>();
@@ -264,9 +286,16 @@ public static class Prefabs
         return Player(pc);
     }
 
+    /// <summary>Jonathan's class adds nothing: his attack is the hit area of his own attack clips.</summary>
     static GameObject Jonathan(string name, int id)
     {
-        return Player(PlayerRoot<Jonathan>(name, id));
+        Jonathan pc = PlayerRoot<Jonathan>(name, id);
+        GameObject root = pc.gameObject;
+        Damagers(root, root.transform, null, false, 10, 15, 12);
+        Hits(root, "Attack", "Damager0");
+        Hits(root, "MoveAttack", "Damager1");
+        Hits(root, "JumpAttack", "Damager2");
+        return Player(pc);
     }
 
     /// <summary>
@@ -409,6 +438,8 @@ public static class Prefabs
         return Build.Many(damage.Length, i =>
         {
             GameObject go = damage.Length == 1 && on ? parent : Build.Child(parent, "Damager" + i);
+            // a melee hit area reaches 0.5 to 3.5 in front of its attacker (mirrored when it turns)
+            if (attacker != null) go.transform.localPosition = new Vector3(2f, 0f, 0f);
             Damager d = go.AddComponent<Damager>();
             d.size = new Vector2(3f, 2f);
             d.Layers = 1 << EnemyLayer;
@@ -419,6 +450,14 @@ public static class Prefabs
             return d;
         });
     }
+
+    /// <summary>The clip of an attack state: its hit areas (children by name) on for HitLength s.</summary>
+    static void Hits(GameObject go, string state, params string[] damagers)
+    {
+        go.GetComponent<Animator>().AddStateBehaviour(state, new HitFrames(state, HitLength, damagers));
+    }
+
+    const float HitLength = 0.25f;
 
     static BuffBurning Burning(GameObject parent, string name)
     {
@@ -675,6 +714,8 @@ public static class Prefabs
                 coin.SetActive(true);
             }
         }
+        // the mini-game stages' own content (BoomerangManager, SnowManager)
+        MiniGames.Stage(root, id);
         return Prefab(root);
     }
 
