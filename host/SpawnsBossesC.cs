@@ -66,9 +66,9 @@ public static partial class Spawns
         ai.guardEffect = BossesC.GunnerPosition(go, "GuardEffect", BossesC.Effect("GuardEffect"), 1f);
         ai.shake = Build.Child(go, "Shake").AddComponent<Animator>();
         ai.stone = Build.Child(go, "Stone").AddComponent<Animator>();
-        // a zigzag over the arena: high on the sides, low in the middle
-        float[] xs = { 1f, 24f, 1f, 24f, 12.5f, 1f, 24f, 6f, 19f, 12.5f };
-        float[] ys = { 12f, 12f, 8f, 8f, 4f, 10f, 10f, 4f, 4f, 12f };
+        // slashes across the arena from side to side, the last one down to the floor in the middle
+        float[] xs = { 1f, 24f, 1f, 24f, 1f, 24f, 1f, 24f, 12.5f, 12.5f };
+        float[] ys = { 12f, 4f, 12f, 4f, 10f, 4f, 10f, 4f, 12f, 4f };
         ai.spellPoint = Build.Many(10, i => BossesC.WorldPoint("SabitoSpellPoint" + i, xs[i], ys[i]));
     }
 
@@ -262,6 +262,23 @@ public static partial class Spawns
         Build.Set(ai, "shieldBuff", shieldBuff);
         Build.Set(ai, "gunnerIceWave", BossesC.Gunner<GunnerVelocity>(go, "GunnerIceWave", BossesC.Bullet("IceWave", 8, 0, new Vector2(1f, 3f))));
         Build.Set(ai, "dashDamager", BossesC.Damager(go, "DashDamager", 8, new Vector2(2f, 2f), true));
+    }
+
+    /// <summary>A frozen-gas turret of AIWhiteAlbum alone: AnimFire shoots ice at the player.</summary>
+    public static void WhiteAlbumGunner(Component c)
+    {
+        GunnerVelocity aim = BossesC.Gunner<GunnerVelocity>(c.gameObject, "GunnerIce", BossesC.Bullet("IceBullet", 5, 15), 0f);
+        aim.shootAngleType = GunnerVelocity.ShootAngleType.Target;
+        Build.Set(c, "gunnerVelocity", aim);
+    }
+
+    /// <summary>AIWhiteAlbum's shield alone: bullets touching it come back as ice.</summary>
+    public static void WhiteAlbumShield(Component c)
+    {
+        BoxCollider2D box = c.gameObject.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(3f, 3f);
+        Build.Set(c, "gunnerBullet", BossesC.GunnerPosition(c.gameObject, "GunnerBullet", BossesC.Bullet("IceBullet", 5, 15)));
     }
 
     /// <summary>
