@@ -61,9 +61,14 @@ namespace UnityEngine
             SceneManager.ActivatePending();
         }
 
-        // Destroys everything without messages and forgets scenes, input and time.
+        // Destroys everything (with OnDisable/OnDestroy) and forgets scenes, input and time.
         public static void Reset()
         {
+            // As when Unity's player quits: OnDisable and OnDestroy first, so handlers that the game's
+            // scripts added to static events are taken off again.
+            foreach (GameObject go in LiveObjects())
+                if (go.transform.parentField is null) DestroyNow(go);
+            FlushDestroys();
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;
