@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// What the level prefabs of the two mini-game stages hold (Prefabs.Tilemap calls Stage): the
 /// boomerang arena (20) has its BoomerangManager with the enemy and box summons, the snow run (21)
-/// its SnowManager with seven snow gunners and coins to jump for. Both stages start by themselves
+/// its SnowManager snowing through seven gunners and coins to jump for. Both stages start by themselves
 /// when the tilemap is set up.
 /// </summary>
 public static class MiniGames
@@ -100,8 +100,8 @@ public static class MiniGames
     {
         GameObject go = Build.Child(tilemap, "SnowManager");
         SnowManager snow = go.AddComponent<SnowManager>();
-        GameObject snowball = Snowball();
-        snow.gunnerVelocities = Build.Many(7, i => Prefabs.Gunner<GunnerVelocity>(go, "GunnerSnow" + i, snowball));
+        GameObject snowflake = Snowflake();
+        snow.gunnerVelocities = Build.Many(7, i => Prefabs.Gunner<GunnerVelocity>(go, "GunnerSnow" + i, snowflake));
         snow.attackSpeed = new[] { 1f, 1.3f, 1.6f, 1.9f, 2.2f, 2.5f, 2.8f };
 
         // coins over the run, one jump high
@@ -117,20 +117,19 @@ public static class MiniGames
         }
     }
 
-    /// <summary>A snowball: falls at its speed, hurts the player it touches (10) and ends there or on the ground.</summary>
-    static GameObject Snowball()
+    /// <summary>A snowflake: it falls at its speed and melts on the ground; it touches no unit.</summary>
+    static GameObject Snowflake()
     {
-        GameObject go = Build.Root("Snowball", "Bullet");
+        GameObject go = Build.Root("Snowflake", "Bullet");
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         BulletVelocity bullet = go.AddComponent<BulletVelocity>();
         bullet.Speed = 8;
-        Build.Set(bullet, "bulletAudio", Build.Placeholder<AudioClip>("bulletAudio"));
+        // the projectile's end on the first overlap (Damager -> BulletUnit), with the floor only
         Damager damager = go.AddComponent<Damager>();
-        damager.size = new Vector2(1f, 1f);
-        // the floor stops it too: Damager hurts only the unit layers but ends the bullet on any overlap
-        damager.Layers = (1 << Platforms) | (1 << PlayerLayer);
-        damager.damage = 10;
+        damager.size = new Vector2(0.5f, 0.5f);
+        damager.Layers = 1 << Platforms;
+        damager.damage = 0;
         Build.Set(damager, "bulletUnit", go.AddComponent<BulletUnit>());
         Engine.MakePrefab(go);
         return go;
@@ -139,14 +138,16 @@ public static class MiniGames
 
 /// <summary>
 /// Stand-in for what an enemy's animator controller does by itself (there are no clips here): it
-/// enters its default state Idle at its first update after the object is turned on, and a Death
-/// clip ends after length seconds, leaving the state (whose ActiveFalse turns the object off).
+/// enters its default state Idle at its first update after the object is turned on (Unity's
+/// animator runs after the scripts' Update), and a Death clip ends after length seconds, leaving
+/// the state (whose ActiveFalse turns the object off).
 /// </summary>
 public class AnimatorClips : MonoBehaviour
 {
     public float length = 0.5f;
     Animator animator;
     bool entry;
+    string enabledIn;
     float deathTime;
 
     void Awake()
@@ -157,6 +158,7 @@ public class AnimatorClips : MonoBehaviour
     void OnEnable()
     {
         entry = true;
+        enabledIn = animator.CurrentState;
         deathTime = 0f;
     }
 
@@ -165,7 +167,8 @@ public class AnimatorClips : MonoBehaviour
         if (entry)
         {
             entry = false;
-            animator.Play("Idle");
+            // not if a trigger has already moved it on (killed as it came)
+            if (animator.CurrentState == enabledIn) animator.Play("Idle");
             return;
         }
         if (animator.CurrentState != "Death") return;

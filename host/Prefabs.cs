@@ -87,6 +87,8 @@ public static class Prefabs
         Hits(stand.gameObject, "MoveAttack", "Damager1");
         Hits(stand.gameObject, "JumpAttack", "Damager2");
         Hits(stand.gameObject, "JumpJump", "Damager3");
+        // the rush on the held target: the punch area stays on, each AnimAttackClear lets it hit again
+        Hits(stand.gameObject, "Spell", 3.3f, "Damager0");
         Build.Set(pc, "standStarP", stand);
         pc.playerStand = stand;
         TimedUi(pc, "TheWorldUI");
@@ -236,6 +238,7 @@ public static class Prefabs
         Hits(stand.gameObject, "MoveAttack", "Damager1");
         Hits(stand.gameObject, "JumpAttack", "Damager2");
         Hits(stand.gameObject, "JumpJump", "Damager3");
+        Hits(stand.gameObject, "Spell", 3f, "Damager0");   // the rush on the held target (AnimClearIgnoreList)
         pc.playerStand = stand;
         Build.Set(pc, "standStoneFree", stand);
         Build.Set(pc, "areaFindTarget", Area<AreaFindTarget>(root, "AreaFindTarget", new Vector2(16f, 8f), true));
@@ -254,7 +257,9 @@ public static class Prefabs
         GameObject wet = Build.Child(root, "SptWet", false);
         wet.AddComponent<SpriteRenderer>();
         SptWet sptWet = wet.AddComponent<SptWet>();
-        Build.Set(sptWet, "damager", Damagers(wet, null, null, true, 30)[0]);
+        Damager wetHit = Damagers(wet, null, null, true, 30)[0];
+        wetHit.size = new Vector2(10f, 4f);    // her surroundings
+        Build.Set(sptWet, "damager", wetHit);
         Build.Set(pc, "speWet", sptWet);
         GameObject ans = Build.Child(root, "SptAns", false);
         ans.AddComponent<SpriteRenderer>();
@@ -454,7 +459,12 @@ public static class Prefabs
     /// <summary>The clip of an attack state: its hit areas (children by name) on for HitLength s.</summary>
     static void Hits(GameObject go, string state, params string[] damagers)
     {
-        go.GetComponent<Animator>().AddStateBehaviour(state, new HitFrames(state, HitLength, damagers));
+        Hits(go, state, HitLength, damagers);
+    }
+
+    static void Hits(GameObject go, string state, float length, params string[] damagers)
+    {
+        go.GetComponent<Animator>().AddStateBehaviour(state, new HitFrames(state, length, damagers));
     }
 
     const float HitLength = 0.25f;
@@ -571,6 +581,8 @@ public static class Prefabs
         Damager damager = Damagers(go, null, null, true, 5)[0];
         damager.buff = Burning(go, "Buff");
         Build.Set(candle, "damager", damager);
+        go.GetComponent<Animator>().AddStateBehaviour("Idle", new AIAutoDecision());
+        go.AddComponent<DefaultState>();
         return Prefab(go);
     }
 
@@ -585,6 +597,10 @@ public static class Prefabs
         damager.size = size;
         Build.Set(web, "damager", damager);
         Build.Set(web, "areaMoveSpeed", Area<AreaMoveSpeed>(go, "AreaMoveSpeed", size));
+        // the disappear clip (0.5 s) ends the web: ActiveFalse on leaving it
+        Animator animator = go.GetComponent<Animator>();
+        animator.AddStateBehaviour("disappear", new HitFrames("disappear", 0.5f));
+        animator.AddStateBehaviour("disappear", new ActiveFalse());
         return Prefab(go);
     }
 

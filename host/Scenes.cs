@@ -263,7 +263,9 @@ public static partial class Scenes
         ArcadeUI arcade = Build.Panel<ArcadeUI>(canvas, "Arcade");
         GameObject go = arcade.gameObject;
         // panels that ArcadeUI shows when their time comes
-        Build.Set(arcade, "charUI", Build.Ui(go, "CharUI", false));
+        GameObject charUI = Build.Ui(go, "CharUI", false);
+        Build.Text(charUI, "CharUIText", "选择角色");
+        Build.Set(arcade, "charUI", charUI);
         Build.Set(arcade, "stepInfo", Build.Text(go, "StepInfo"));
         Build.Set(arcade, "bossInfo", Build.Image(go, "BossInfo"));
         GameObject cards = Build.Ui(go, "SelectCardUI", false);
@@ -271,8 +273,12 @@ public static partial class Scenes
         Build.Set(arcade, "cardIcon", Build.Many(3, i => Build.Image(cards, "CardIcon" + i)));
         Build.Set(arcade, "cardName", Build.Texts(cards, "CardName", 3));
         Build.Set(arcade, "cardDes", Build.Texts(cards, "CardDes", 3));
-        Build.Set(arcade, "panelVictory", Build.Ui(go, "PanelVictory", false));
-        Build.Set(arcade, "panelDefeat", Build.Ui(go, "PanelDefeat", false));
+        GameObject panelVictory = Build.Ui(go, "PanelVictory", false);
+        Build.Text(panelVictory, "PanelVictoryText", "胜利");
+        Build.Set(arcade, "panelVictory", panelVictory);
+        GameObject panelDefeat = Build.Ui(go, "PanelDefeat", false);
+        Build.Text(panelDefeat, "PanelDefeatText", "失败");
+        Build.Set(arcade, "panelDefeat", panelDefeat);
         canvas.SetActive(true);
     }
 }

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The hit frames of an attack clip (the clips are not here): entering the state turns on the named
-/// hit areas (Damager children of the animator's object) for the clip's length, then turns them off
-/// and goes back to Idle, as the clip's curve and its return to Idle would. Events of the clip stay
-/// the host's `send` commands. Attached by Prefabs to the stands' and characters' attack states.
+/// A clip's length and hit frames (the clips are not here): entering the state turns on the named
+/// hit areas (Damager children of the animator's object, none for a clip without hits) for the
+/// clip's length, then turns them off and goes back to Idle, as the clip's curve and its return to
+/// Idle would. Events of the clip stay the host's `send` commands. Attached by Prefabs to the
+/// stands' and characters' attack states and to the web's disappear state.
 /// </summary>
 public class HitFrames : StateMachineBehaviour
 {
@@ -55,5 +56,28 @@ public class HitFrames : StateMachineBehaviour
                 Damager d = child.GetComponent<Damager>();
                 if (d != null) yield return d;
             }
+    }
+}
+
+/// <summary>
+/// The animator controller's default state: entered on the first frame after the object is turned
+/// on (as the animator's first update does), so its behaviours (AIAutoDecision on a summon's Idle)
+/// run once the caller has set the summon up.
+/// </summary>
+public class DefaultState : MonoBehaviour
+{
+    public string state = "Idle";
+    private bool pending;
+
+    private void OnEnable()
+    {
+        pending = true;
+    }
+
+    private void Update()
+    {
+        if (!pending) return;
+        pending = false;
+        GetComponent<Animator>().Play(state);
     }
 }

@@ -132,6 +132,12 @@ public static partial class Spawns
         DamagerTrigger(c);
     }
 
+    /// <summary>A target that dies at 10 HP (a kill reward that drops nothing).</summary>
+    public static void KillRewards(Component c)
+    {
+        Props.Target(c.gameObject);
+    }
+
     /// <summary>A target that dies at 10 HP and throws 5 coins.</summary>
     public static void KillRewardsCoins(Component c)
     {

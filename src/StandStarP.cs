@@ -89,7 +89,8 @@ public class StandStarP : PlayerStand
 
     public void MoveAttackFinger()
     {
-        animator.SetFloat("finger", 1);
+        // called from Jotaro's Upgrade (his Awake), before this stand's Awake sets animator
+        GetComponent<Animator>().SetFloat("finger", 1);
     }
 
     /// <summary>
