@@ -556,7 +556,7 @@ public static class Props
         return go;
     }
 
-    /// <summary>A shot flying at speed that ends on the first thing it hurts (damage 0: harmless).</summary>
+    /// <summary>A shot flying at speed that ends on the first thing it hurts (damage 0: harmless, kept until its owner clears it).</summary>
     public static GameObject Shot(string name, float speed, int damage)
     {
         GameObject go = Build.Root(name, "Bullet");
@@ -569,6 +569,8 @@ public static class Props
             Damager d = HitArea(go, PlayerLayer, damage);
             d.size = new Vector2(1f, 1f);
             Build.Set(d, "bulletUnit", go.AddComponent<BulletUnit>());
+            // one that misses is gone after 3 s
+            go.AddComponent<Duration>().TimeBeforeDestruction = 3f;
         }
         Engine.MakePrefab(go);
         return go;

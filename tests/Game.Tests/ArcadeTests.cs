@@ -75,6 +75,23 @@ public class ArcadeTests
     }
 
     [Fact]
+    public void CardsAfterAWinAreDrawnOnlyFromUpgradesNotOwned()
+    {
+        Play.Start();
+        for (int id = 0; id < 8; id++) TempData.SetArcUpgrade(id);
+        // a run under way whose step 1 was just won
+        PlayerPrefs.SetInt("arcing", 1);
+        PlayerPrefs.SetInt("arcStep", 1);
+        TempData.Set3rdVL(1);
+        SceneManager.LoadScene(3);
+        Engine.Step(1f / 60f);
+
+        var cards = (int[])Build.Get(On<ArcadeUI>(), "upgradeID");
+        Assert.Equal(new[] { 8, 9, 10 }, cards.OrderBy(id => id));
+        Assert.Equal(0, TempData.Get3rdVL());
+    }
+
+    [Fact]
     public void BoomerangArenaSendsEnemiesAndTheBoomerangHitsUntilTheCountdownEnds()
     {
         GameObject player = Play.Level(20, 0);
