@@ -1,3 +1,4 @@
+// Host: a console stand-in for Unity's player, which builds the scenes and runs the game (not game code).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,18 +27,9 @@ public static class MiniGames
         GameObject go = Build.Child(tilemap, "BoomerangManager");
         BoomerangManager manager = go.AddComponent<BoomerangManager>();
         // BoomerangManager moves the enemy gunner to each arena edge before it fires
-        Build.Set(manager, "gunnerSummonEnemy", Summon(go, "GunnerSummonEnemy", Enemy(), 0f, 4f));
+        Build.Set(manager, "gunnerSummonEnemy", Prefabs.Summon(go, "GunnerSummonEnemy", Enemy(), 0f, 4f));
         // the box hops 3 on and 2 down, then 3 on and 2 up: it crosses the arena above the floor
-        Build.Set(manager, "gunnerSummonBox", Summon(go, "GunnerSummonBox", Box(), -5f, 6f));
-    }
-
-    static GunnerSummon Summon(GameObject parent, string name, GameObject prefab, float x, float y)
-    {
-        GameObject go = Build.Child(parent, name);
-        go.transform.localPosition = new Vector3(x, y, 0f);
-        GunnerSummon summon = go.AddComponent<GunnerSummon>();
-        Build.Set(summon, "prefab", prefab);
-        return summon;
+        Build.Set(manager, "gunnerSummonBox", Prefabs.Summon(go, "GunnerSummonBox", Box(), -5f, 6f));
     }
 
     /// <summary>

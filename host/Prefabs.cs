@@ -1,3 +1,4 @@
+// Host: a console stand-in for Unity's player, which builds the scenes and runs the game (not game code).
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -421,7 +422,7 @@ public static class Prefabs
     }
 
     /// <summary>A bar drawn by resizing (UISlider): type 0 the HP bar with its lagging fill, 1 the MP bar.</summary>
-    static UISlider Slider(GameObject parent, string name, int type)
+    public static UISlider Slider(GameObject parent, string name, int type)
     {
         GameObject go = Build.Ui(parent, name);
         UISlider slider = go.AddComponent<UISlider>();
@@ -490,11 +491,20 @@ public static class Prefabs
         return go.AddComponent<T>();
     }
 
-    static Transform Point(GameObject parent, string name, float x, float y)
+    /// <summary>A child point at an offset from its owner (it turns with the owner).</summary>
+    public static Transform Point(GameObject parent, string name, float x, float y)
     {
         Transform t = Build.Child(parent, name).transform;
         t.localPosition = new Vector3(x, y, 0f);
         return t;
+    }
+
+    /// <summary>A point in the world (not moving with its owner), as a scene's marker would be.</summary>
+    public static Transform WorldPoint(string name, float x, float y)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = new Vector3(x, y, 0f);
+        return go.transform;
     }
 
     // ---------- pools, gunners and what they hand out ----------
@@ -508,10 +518,21 @@ public static class Prefabs
         return pool;
     }
 
-    public static GunnerPosition GunnerPosition(GameObject parent, string name, GameObject prefab)
+    /// <summary>A GunnerPosition at (x, y) from its owner, its pool of startAmount copies of prefab.</summary>
+    public static GunnerPosition GunnerPosition(GameObject parent, string name, GameObject prefab, float x = 0f, float y = 0f, int startAmount = 10)
     {
         GunnerPosition gunner = Build.Child(parent, name).AddComponent<GunnerPosition>();
-        Build.Set(gunner, "objectPooler", Pool(gunner.gameObject, name + "Pooler", prefab));
+        gunner.transform.localPosition = new Vector3(x, y, 0f);
+        Build.Set(gunner, "objectPooler", Pool(gunner.gameObject, name + "Pooler", prefab, startAmount));
+        return gunner;
+    }
+
+    /// <summary>A GunnerSummon at (x, y) from its owner, handing out copies of prefab.</summary>
+    public static GunnerSummon Summon(GameObject parent, string name, GameObject prefab, float x = 0f, float y = 0f)
+    {
+        GunnerSummon gunner = Build.Child(parent, name).AddComponent<GunnerSummon>();
+        gunner.transform.localPosition = new Vector3(x, y, 0f);
+        Build.Set(gunner, "prefab", prefab);
         return gunner;
     }
 
@@ -783,7 +804,7 @@ public static class Prefabs
     }
 
     /// <summary>Makes a built root a prefab asset and returns it.</summary>
-    static GameObject Prefab(GameObject root)
+    public static GameObject Prefab(GameObject root)
     {
         Engine.MakePrefab(root);
         return root;

@@ -1,3 +1,4 @@
+// Host: a console stand-in for Unity's player, which builds the scenes and runs the game (not game code).
 using System;
 using System.Globalization;
 using System.Text;

@@ -1,3 +1,4 @@
+// Host: a console stand-in for Unity's player, which builds the scenes and runs the game (not game code).
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

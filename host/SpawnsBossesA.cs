@@ -1,3 +1,4 @@
+// Host: a console stand-in for Unity's player, which builds the scenes and runs the game (not game code).
 using UnityEngine;
 
 /// <summary>
@@ -15,12 +16,12 @@ public static partial class Spawns
     {
         AIAnubis ai = BossesA.Boss<AIAnubis>(c, 200, 5);
         GameObject go = c.gameObject;
-        Build.Set(ai, "moveAttackGO", BossesA.Hit("AnubisPillar", 15, new Vector2(2f, 6f)));
+        Build.Set(ai, "moveAttackGO", BossesC.EffectDamager("AnubisPillar", 15, new Vector2(2f, 6f)));
         // six ground points by ascending x, then the hide point [6]
         ai.moveAttackPoints = new Transform[7];
-        for (int i = 0; i < 6; i++) ai.moveAttackPoints[i] = BossesA.WorldPoint("AnubisPoint" + i, 2f + 4.2f * i, 4f);
-        ai.moveAttackPoints[6] = BossesA.WorldPoint("AnubisHide", 12.5f, 20f);
-        Build.Set(ai, "gunnerJumpAttack", BossesA.Gunner<GunnerVelocity>(go, "GunnerJumpAttack", BossesA.Bullet("AnubisWave", 10), -45));
+        for (int i = 0; i < 6; i++) ai.moveAttackPoints[i] = Prefabs.WorldPoint("AnubisPoint" + i, 2f + 4.2f * i, 4f);
+        ai.moveAttackPoints[6] = Prefabs.WorldPoint("AnubisHide", 12.5f, 20f);
+        Build.Set(ai, "gunnerJumpAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerJumpAttack", BossesC.Bullet("AnubisWave", 10), angle: -45));
         GameObject goAhead = Build.Child(go, "GoAhead");
         Build.Set(goAhead.AddComponent<GoAhead>(), "anim", goAhead.AddComponent<Animator>());
         Build.Set(ai, "goAhead", goAhead.GetComponent<GoAhead>());
@@ -39,11 +40,11 @@ public static partial class Spawns
         GameObject go = c.gameObject;
         Build.Set(ai, "sliderAnim", ai.hpSlider.animator);
         GameObject jj = Build.Child(go, "DamagerJumpJump");
-        BossesA.Damager(jj, null, 12, new Vector2(3f, 2f));
+        BossesC.Damager(jj, null, 12, new Vector2(3f, 2f));
         Build.Set(ai, "damagerKnockback", jj.AddComponent<DamagerKnockback>());
-        Build.Set(ai, "gunnerAttack", BossesA.Gunner<GunnerVelocity>(go, "GunnerAttack", BossesA.Bullet("SwordWave", 10), 0));
-        Build.Set(ai, "damagerAttack1", BossesA.Damager(go, "DamagerAttack1", 8, new Vector2(3f, 2f)));
-        Build.Set(ai, "gunnerJumpAttack1", BossesA.Gunner<GunnerVelocity>(go, "GunnerJumpAttack1", BossesA.Bullet("SwordWaveDown", 10), -45));
+        Build.Set(ai, "gunnerAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerAttack", BossesC.Bullet("SwordWave", 10), angle: 0));
+        Build.Set(ai, "damagerAttack1", BossesC.Damager(go, "DamagerAttack1", 8, new Vector2(3f, 2f)));
+        Build.Set(ai, "gunnerJumpAttack1", BossesC.Gunner<GunnerVelocity>(go, "GunnerJumpAttack1", BossesC.Bullet("SwordWaveDown", 10), angle: -45));
     }
 
     /// <summary>Stage 0's boss: fireballs, fire candles that chase the player, the ankh spell from half HP.</summary>
@@ -53,13 +54,13 @@ public static partial class Spawns
         GameObject go = c.gameObject;
         Build.Set(ai, "bossAction", Build.Placeholders<AudioClip>("bossAction", 5));
         Build.Set(ai, "josGO", Build.Child(go, "Jos"));
-        Build.Set(ai, "gunnerFireBall", BossesA.Gunner<GunnerVelocity>(go, "GunnerFireBall", BossesA.Bullet("FireBall", 10), 0));
-        Build.Set(ai, "gunnerFireCandle", BossesA.GunnerPosition(go, "GunnerFireCandle", BossesA.FireCandle()));
-        Build.Set(ai, "gunnerFireAnkh", BossesA.Gunner<GunnerVelocity>(go, "GunnerFireAnkh", BossesA.Bullet("FireAnkh", 15), -90));
+        Build.Set(ai, "gunnerFireBall", BossesC.Gunner<GunnerVelocity>(go, "GunnerFireBall", BossesC.Bullet("FireBall", 10), angle: 0));
+        Build.Set(ai, "gunnerFireCandle", Prefabs.GunnerPosition(go, "GunnerFireCandle", BossesA.FireCandle(), startAmount: 5));
+        Build.Set(ai, "gunnerFireAnkh", BossesC.Gunner<GunnerVelocity>(go, "GunnerFireAnkh", BossesC.Bullet("FireAnkh", 15), angle: -90));
         // 2 the centre high up, 0/1 and 3/4 the sides, 5 -> 6 the way down at the end
         float[,] at = { { 3f, 10f }, { 22f, 10f }, { 12.5f, 11f }, { 2f, 6f }, { 23f, 6f }, { 12.5f, 16f }, { 12.5f, 4f } };
-        ai.spellPoints = Build.Many(7, i => BossesA.WorldPoint("AvdolSpellPoint" + i, at[i, 0], at[i, 1]));
-        ai.fireRedHot = BossesA.Hit("FireRedHot", 5, new Vector2(3f, 2f));
+        ai.spellPoints = Build.Many(7, i => Prefabs.WorldPoint("AvdolSpellPoint" + i, at[i, 0], at[i, 1]));
+        ai.fireRedHot = BossesC.EffectDamager("FireRedHot", 5, new Vector2(3f, 2f));
     }
 
     /// <summary>Stage 6's boss: hides as a puppet until hurt, then jump attacks, shots and the fire spell.</summary>
@@ -68,7 +69,7 @@ public static partial class Spawns
         AIEbonyDevil ai = BossesA.Boss<AIEbonyDevil>(c, 300, 2);
         GameObject go = c.gameObject;
         Build.Set(ai, "bossAction", Build.Placeholders<AudioClip>("bossAction", 2));
-        GunnerVelocity jj = BossesA.Gunner<GunnerVelocity>(go, "GunnerJumpJump", BossesA.Bullet("Razor", 8), -60);
+        GunnerVelocity jj = BossesC.Gunner<GunnerVelocity>(go, "GunnerJumpJump", BossesC.Bullet("Razor", 8), angle: -60);
         jj.angleDistance = 10;
         Build.Set(ai, "gunnerJumpJump", jj);
         // the doll it takes over: 3 units ahead on the floor
@@ -79,10 +80,10 @@ public static partial class Spawns
         Vector3 p = ai.puppet.transform.position;
         ai.point = new[]
         {
-            BossesA.WorldPoint("EbonyPoint0", 2f, 4f),
-            BossesA.WorldPoint("EbonyPoint1", p.x, p.y),
-            BossesA.WorldPoint("EbonyPoint2", 23f, 12f),
-            BossesA.WorldPoint("EbonyPoint3", 2f, 12f),
+            Prefabs.WorldPoint("EbonyPoint0", 2f, 4f),
+            Prefabs.WorldPoint("EbonyPoint1", p.x, p.y),
+            Prefabs.WorldPoint("EbonyPoint2", 23f, 12f),
+            Prefabs.WorldPoint("EbonyPoint3", 2f, 12f),
         };
     }
 
@@ -91,16 +92,16 @@ public static partial class Spawns
     {
         AIEnya ai = BossesA.Boss<AIEnya>(c, 300, 5);
         GameObject go = c.gameObject;
-        GunnerVelocity moveAttack = BossesA.Gunner<GunnerVelocity>(go, "GunnerMoveAttack", BossesA.Bullet("Fog", 8), 0);
+        GunnerVelocity moveAttack = BossesC.Gunner<GunnerVelocity>(go, "GunnerMoveAttack", BossesC.Bullet("Fog", 8), angle: 0);
         moveAttack.shootAngleType = GunnerVelocity.ShootAngleType.Target;
         Build.Set(ai, "gunnerMoveAttack", moveAttack);
-        Build.Set(ai, "gunnerSummon", BossesA.Summon(go, "GunnerSummon", BossesA.Candle()));
-        Build.Set(ai, "damagerJumpJumpAttack", BossesA.Damager(go, "DamagerJumpJump", 10, new Vector2(3f, 2f)));
+        Build.Set(ai, "gunnerSummon", Prefabs.Summon(go, "GunnerSummon", BossesA.Candle()));
+        Build.Set(ai, "damagerJumpJumpAttack", BossesC.Damager(go, "DamagerJumpJump", 10, new Vector2(3f, 2f)));
         // the stage's tilemap animator (its "On" state is the map of the second half)
         GameObject map = new GameObject("EnyaTilemap");
         Build.Set(ai, "tilemap", map.AddComponent<Animator>());
         // the cloud comes from off screen on the right and flies left
-        Build.Set(ai, "gunnerCloud", BossesA.Gunner<GunnerVelocity>(go, "GunnerCloud", BossesA.Bullet("Cloud", 8), 180));
+        Build.Set(ai, "gunnerCloud", BossesC.Gunner<GunnerVelocity>(go, "GunnerCloud", BossesC.Bullet("Cloud", 8), angle: 180));
         Build.Set(ai, "aIEye", BossesA.Eye(new Vector2(12.5f, 12f)));
     }
 
@@ -109,7 +110,7 @@ public static partial class Spawns
     {
         AIFugo ai = BossesA.Boss<AIFugo>(c, 1000, 4);
         GameObject go = c.gameObject;
-        Damager attack = BossesA.Damager(go, "DamagerAttack", 5, new Vector2(3f, 2f));
+        Damager attack = BossesC.Damager(go, "DamagerAttack", 5, new Vector2(3f, 2f));
         Build.Set(ai, "attackDamager", attack);
         attack.buff = BossesA.Haze(attack.gameObject);
         Build.Set(ai, "attackHaze", attack.buff);
@@ -117,13 +118,13 @@ public static partial class Spawns
         Build.Set(ai, "moveAttackDamager", move);
         // the trigger damager has no buff of its own: the haze sits beside it for the clip
         Build.Set(ai, "moveAttackHaze", BossesA.Haze(move.gameObject));
-        Build.Set(ai, "jumpJumpDamager", BossesA.Damager(go, "DamagerJumpJump", 15, new Vector2(3f, 3f)));
+        Build.Set(ai, "jumpJumpDamager", BossesC.Damager(go, "DamagerJumpJump", 15, new Vector2(3f, 3f)));
         ObjectPooler pool = Build.Child(go, "FogPooler").AddComponent<ObjectPooler>();
         Build.Set(pool, "prefab", BossesA.Fog());
         Build.Set(pool, "startAmount", 3);
         Build.Set(ai, "jumpJumpPooler", pool);
         Build.Set(ai, "summonSE", Build.Placeholder<AudioClip>("summonSE"));
-        Build.Set(ai, "summonCanvas", BossesA.Effect("SummonCanvas"));
+        Build.Set(ai, "summonCanvas", Prefabs.Effect("SummonCanvas"));
     }
 
     /// <summary>
@@ -134,11 +135,11 @@ public static partial class Spawns
     {
         AIHangedMan ai = BossesA.Boss<AIHangedMan>(c, 120, 4);
         GameObject go = c.gameObject;
-        Build.Set(ai, "damagerAttack", BossesA.Damager(go, "DamagerAttack", 10, new Vector2(2f, 2f)));
-        ai.sword = BossesA.WorldPoint("HangedManSword", go.transform.position.x, go.transform.position.y);
+        Build.Set(ai, "damagerAttack", BossesC.Damager(go, "DamagerAttack", 10, new Vector2(2f, 2f)));
+        ai.sword = Prefabs.WorldPoint("HangedManSword", go.transform.position.x, go.transform.position.y);
         // mirror points along the arena, by ascending x; the sword strikes from the point's side
-        ai.movePoints = Build.Many(5, i => BossesA.WorldPoint("HangedManPoint" + i, 2f + 5.25f * i, 4f));
-        ai.swordPoints = Build.Many(5, i => BossesA.WorldPoint("HangedManSwordPoint" + i, 3.5f + 5.25f * i, 4f));
+        ai.movePoints = Build.Many(5, i => Prefabs.WorldPoint("HangedManPoint" + i, 2f + 5.25f * i, 4f));
+        ai.swordPoints = Build.Many(5, i => Prefabs.WorldPoint("HangedManSwordPoint" + i, 3.5f + 5.25f * i, 4f));
 
         AIHolHorse holHorse = null;
         foreach (GameObject other in Engine.AllGameObjects)
@@ -155,15 +156,15 @@ public static partial class Spawns
         BossesA.ArcadeStep(600, 6);
         AICell ai = BossesA.Boss<AICell>(c, 0, 5);
         GameObject go = c.gameObject;
-        GunnerVelocityDmg gunner = BossesA.Gunner<GunnerVelocityDmg>(go, "GunnerAttack", BossesA.Bullet("KiBlast", 5), 0);
+        GunnerVelocityDmg gunner = BossesC.Gunner<GunnerVelocityDmg>(go, "GunnerAttack", BossesC.Bullet("KiBlast", 5), angle: 0);
         gunner.raycastAccurate = 3;
         gunner.angleDistance = 15;
         Build.Set(ai, "gunnerAttack", gunner);
-        Build.Set(ai, "moveAttackDamager", BossesA.Damager(go, "DamagerMoveAttack", 10, new Vector2(25f, 3f)));
+        Build.Set(ai, "moveAttackDamager", BossesC.Damager(go, "DamagerMoveAttack", 10, new Vector2(25f, 3f)));
         Build.Set(ai, "jumpAttackDamager", BossesA.TriggerDamager(go, "DamagerJumpAttack", new Vector2(3f, 3f)));
         Build.Set(ai, "jumpJumpDamager", BossesA.TriggerDamager(go, "DamagerJumpJump", new Vector2(3f, 2f)));
         Build.Set(ai, "spellDamager", BossesA.TriggerDamager(go, "DamagerSpell", new Vector2(3f, 2f)));
-        Build.Set(ai, "bossMP", BossesA.MP(go, 100));
+        Build.Set(ai, "bossMP", BossesC.BossMP(go, 100, 0, 4));
     }
 
     /// <summary>Arcade step 1's boss: parries and blocks, and from half HP its spell drops shots from the sky.</summary>
@@ -172,13 +173,13 @@ public static partial class Spawns
         BossesA.ArcadeStep(500, 5);
         AICrucibleKnight ai = BossesA.Boss<AICrucibleKnight>(c, 0, 7);
         GameObject go = c.gameObject;
-        Build.Set(ai, "gunnerAttack", BossesA.Gunner<GunnerVelocity>(go, "GunnerAttack", BossesA.Bullet("FireWave", 10), 0));
+        Build.Set(ai, "gunnerAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerAttack", BossesC.Bullet("FireWave", 10), angle: 0));
         Build.Set(ai, "damagerFire", BossesA.TriggerDamager(go, "DamagerFire", new Vector2(3f, 2f)));
         Build.Set(ai, "damagerMoveAttack", BossesA.TriggerDamager(go, "DamagerMoveAttack", new Vector2(3f, 2f)));
-        Build.Set(ai, "damagerJumpAttack", BossesA.Damager(go, "DamagerJumpAttack", 10, new Vector2(3f, 2f)));
-        Build.Set(ai, "guardEffect", BossesA.GunnerPosition(go, "GuardEffect", BossesA.Effect("GuardEffect")));
+        Build.Set(ai, "damagerJumpAttack", BossesC.Damager(go, "DamagerJumpAttack", 10, new Vector2(3f, 2f)));
+        Build.Set(ai, "guardEffect", Prefabs.GunnerPosition(go, "GuardEffect", Prefabs.Effect("GuardEffect"), startAmount: 5));
         Build.Set(ai, "damagerJumpJump", BossesA.TriggerDamager(go, "DamagerJumpJump", new Vector2(3f, 2f)));
-        Build.Set(ai, "gunnerSpell", BossesA.Gunner<GunnerVelocityDmg>(go, "GunnerSpell", BossesA.Bullet("SkyShot", 5), 90));
+        Build.Set(ai, "gunnerSpell", BossesC.Gunner<GunnerVelocityDmg>(go, "GunnerSpell", BossesC.Bullet("SkyShot", 5), angle: 90));
         Build.Set(ai, "aICrucibleKnightGunner", BossesA.SkyGunner());
     }
 
@@ -212,7 +213,7 @@ public static partial class Spawns
     public static void AIBoomerangEnemy(Component c)
     {
         BossesA.Enemy((AI)c, 10);
-        BossesA.Damager(c.gameObject, "Damager", 10, new Vector2(1.5f, 2f), true);
+        BossesC.Damager(c.gameObject, "Damager", 10, new Vector2(1.5f, 2f), true);
     }
 
     /// <summary>The boomerang arena's box: it hops 3 right per decision and is put away after six.</summary>
@@ -222,10 +223,9 @@ public static partial class Spawns
     }
 }
 
-/// <summary>What the builders of Spawns A..H share: boss parts, hit areas, gunners, pools and summons.</summary>
+/// <summary>What the builders of Spawns A..H share: boss parts and summons (hit areas, bullets and gunners are BossesC's; points, pools and effects Prefabs').</summary>
 public static class BossesA
 {
-    public const int PlayerLayer = 9;   // Player1: what the enemies' damagers hit
     public const int EnemyLayer = 10;   // Player2: what the player's damagers hit
 
     /// <summary>A boss: maximum HP (an Upgrade of its own may set it again), its HP bar, bossSE clips.</summary>
@@ -233,7 +233,7 @@ public static class BossesA
     {
         T ai = (T)c;
         ai.MaximumHP = maxHP;
-        ai.hpSlider = Slider(c.gameObject, "HPSlider");
+        ai.hpSlider = Prefabs.Slider(c.gameObject, "HPSlider", 5);
         Build.Set(ai, "bossSE", Build.Placeholders<AudioClip>("bossSE", bossSE));
         return ai;
     }
@@ -271,43 +271,6 @@ public static class BossesA
         TempData.SetArcBossAtk(atk);
     }
 
-    /// <summary>The boss HP bar (UISlider type 5: fillX wide, with its lagging fill and its own animator).</summary>
-    public static UISlider Slider(GameObject parent, string name)
-    {
-        GameObject go = Build.Ui(parent, name);
-        UISlider slider = go.AddComponent<UISlider>();
-        slider.type = 5;
-        slider.bg = (RectTransform)Build.Ui(go, name + "Bg").transform;
-        slider.fill = Build.Many(2, i => (RectTransform)Build.Ui(go, name + "Fill" + i).transform);
-        slider.animator = go.AddComponent<Animator>();
-        Build.Set(slider, "hpNum", Build.Text(go, name + "Num"));
-        return slider;
-    }
-
-    /// <summary>Cell's MP gauge: starts empty, fills by its regen each second.</summary>
-    public static BossMP MP(GameObject parent, int max)
-    {
-        BossMP mp = Build.Child(parent, "BossMP").AddComponent<BossMP>();
-        Build.Set(mp, "MaximumMP", max);
-        UISlider slider = Slider(mp.gameObject, "MPSlider");
-        slider.type = 1;
-        Build.Set(mp, "mpSlider", slider);
-        return mp;
-    }
-
-    /// <summary>A hit area of the enemy side (hits the player's layer), off until its clip turns it on unless on.</summary>
-    public static Damager Damager(GameObject parent, string name, int damage, Vector2 size, bool on = false)
-    {
-        GameObject go = name == null ? parent : Build.Child(parent, name);
-        Damager d = go.AddComponent<Damager>();
-        d.size = size;
-        d.Layers = 1 << PlayerLayer;
-        d.damage = damage;
-        d.attacker = parent.transform;
-        d.enabled = on;
-        return d;
-    }
-
     /// <summary>A knockback hit area met by trigger (DamagerTriggerKnockback); its box is off until its clip turns it on.</summary>
     public static DamagerTriggerKnockback TriggerDamager(GameObject parent, string name, Vector2 size)
     {
@@ -323,7 +286,7 @@ public static class BossesA
     public static BuffHaze Haze(GameObject parent)
     {
         BuffHaze haze = parent.AddComponent<BuffHaze>();
-        Build.Set(haze, "art", Effect("HazeArt"));
+        Build.Set(haze, "art", Prefabs.Effect("HazeArt"));
         return haze;
     }
 
@@ -333,89 +296,9 @@ public static class BossesA
         GameObject go = Build.Root("Fog");
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<Animator>();
-        Damager d = Damager(go, null, 0, new Vector2(4f, 3f), true);
+        Damager d = BossesC.Damager(go, null, 0, new Vector2(4f, 3f), true);
         d.buff = Haze(go);
-        return Prefab(go);
-    }
-
-    /// <summary>An effect that hurts the player where it is put (a pillar, a fire on the floor).</summary>
-    public static GameObject Hit(string name, int damage, Vector2 size)
-    {
-        GameObject go = Build.Root(name);
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Animator>();
-        Damager(go, null, damage, size, true);
-        return Prefab(go);
-    }
-
-    public static GameObject Effect(string name)
-    {
-        GameObject go = Build.Root(name);
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Animator>();
-        return Prefab(go);
-    }
-
-    /// <summary>A projectile of the enemy side: flies at speed, its damager hits the player once and ends it.</summary>
-    public static GameObject Bullet(string name, int damage, int speed = 15)
-    {
-        GameObject go = Build.Root(name, "Bullet");
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Animator>();
-        go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        BulletVelocity bullet = go.AddComponent<BulletVelocity>();
-        bullet.Speed = speed;
-        Damager d = Damager(go, null, damage, new Vector2(1f, 1f), true);
-        Build.Set(d, "bulletUnit", go.AddComponent<BulletUnit>());
-        Build.Fill(bullet, 0);
-        return Prefab(go);
-    }
-
-    public static SimpleObjectPooler Pool(GameObject parent, string name, GameObject prefab, int startAmount = 5)
-    {
-        SimpleObjectPooler pool = Build.Child(parent, name).AddComponent<SimpleObjectPooler>();
-        Build.Set(pool, "prefab", prefab);
-        Build.Set(pool, "startAmount", startAmount);
-        return pool;
-    }
-
-    /// <summary>A gunner 1 ahead of its owner, shooting at angle (degrees, mirrored when facing left).</summary>
-    public static T Gunner<T>(GameObject parent, string name, GameObject prefab, int angle) where T : GunnerVelocity
-    {
-        T gunner = Build.Child(parent, name).AddComponent<T>();
-        gunner.transform.localPosition = new Vector3(1f, 0f, 0f);
-        gunner.shootPoint = gunner.transform;
-        gunner.shootAngle = angle;
-        gunner.objectPooler = Pool(gunner.gameObject, name + "Pooler", prefab);
-        return gunner;
-    }
-
-    public static GunnerPosition GunnerPosition(GameObject parent, string name, GameObject prefab)
-    {
-        GunnerPosition gunner = Build.Child(parent, name).AddComponent<GunnerPosition>();
-        Build.Set(gunner, "objectPooler", Pool(gunner.gameObject, name + "Pooler", prefab));
-        return gunner;
-    }
-
-    public static GunnerSummon Summon(GameObject parent, string name, GameObject prefab)
-    {
-        GunnerSummon gunner = Build.Child(parent, name).AddComponent<GunnerSummon>();
-        Build.Set(gunner, "prefab", prefab);
-        return gunner;
-    }
-
-    /// <summary>A marker in the world (not moving with its owner), as a scene's point would be.</summary>
-    public static Transform WorldPoint(string name, float x, float y)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = new Vector3(x, y, 0f);
-        return go.transform;
-    }
-
-    static GameObject Prefab(GameObject root)
-    {
-        Engine.MakePrefab(root);
-        return root;
+        return Prefabs.Prefab(go);
     }
 
     // ---------- summons ----------
@@ -425,7 +308,7 @@ public static class BossesA
     {
         GameObject go = Build.Root("AvdolFireCandle");
         FireCandle(go.AddComponent<AIAvdolFireCandle>());
-        return Prefab(go);
+        return Prefabs.Prefab(go);
     }
 
     public static void FireCandle(AIAvdolFireCandle candle)
@@ -433,8 +316,8 @@ public static class BossesA
         Enemy(candle, 10);
         GameObject go = candle.gameObject;
         Build.Set(candle, "moveSpeed", 3f);
-        Build.Set(candle, "gunnerFireCandleArtistic", GunnerPosition(go, "GunnerArtistic", Hit("FireCandleArtistic", 5, new Vector2(2f, 2f))));
-        Build.Set(candle, "damager", Damager(go, null, 5, new Vector2(1f, 1f), true));
+        Build.Set(candle, "gunnerFireCandleArtistic", Prefabs.GunnerPosition(go, "GunnerArtistic", BossesC.EffectDamager("FireCandleArtistic", 5, new Vector2(2f, 2f)), startAmount: 5));
+        Build.Set(candle, "damager", BossesC.Damager(go, null, 5, new Vector2(1f, 1f), true));
     }
 
     /// <summary>Enya's candle prefab (AICandle), summoned at the arena's edges.</summary>
@@ -443,7 +326,7 @@ public static class BossesA
         GameObject go = Build.Root("EnyaCandle");
         AICandle candle = go.AddComponent<AICandle>();
         Candle(candle);
-        return Prefab(go);
+        return Prefabs.Prefab(go);
     }
 
     public static void Candle(AICandle candle)
@@ -452,7 +335,7 @@ public static class BossesA
         // awake from the start: its prefab acts as soon as it is summoned
         candle.sleep = false;
         candle.DecAction = true;
-        Damager(candle.gameObject, "Damager", 8, new Vector2(1.5f, 2f), true);
+        BossesC.Damager(candle.gameObject, "Damager", 8, new Vector2(1.5f, 2f), true);
     }
 
     /// <summary>Enya's eye, standing in the world at p: it shoots at the player once woken.</summary>
@@ -469,7 +352,7 @@ public static class BossesA
     public static void Eye(AIEye eye)
     {
         Enemy(eye, 50);
-        GunnerVelocity gunner = Gunner<GunnerVelocity>(eye.gameObject, "GunnerEye", Bullet("EyeShot", 5), 0);
+        GunnerVelocity gunner = BossesC.Gunner<GunnerVelocity>(eye.gameObject, "GunnerEye", BossesC.Bullet("EyeShot", 5), angle: 0);
         gunner.shootAngleType = GunnerVelocity.ShootAngleType.Target;
         Build.Set(eye, "gunnerEye", gunner);
     }
@@ -487,7 +370,7 @@ public static class BossesA
     public static void SkyGunner(AICrucibleKnightGunner gunner)
     {
         GameObject go = gunner.gameObject;
-        GunnerVelocityDmg spell = Gunner<GunnerVelocityDmg>(go, "GunnerSpell", Bullet("SkyShot", 5), 0);
+        GunnerVelocityDmg spell = BossesC.Gunner<GunnerVelocityDmg>(go, "GunnerSpell", BossesC.Bullet("SkyShot", 5), angle: 0);
         spell.shootAngleType = GunnerVelocity.ShootAngleType.Target;
         Build.Set(gunner, "gunnerSpell", spell);
         Build.Set(gunner, "animator", go.GetComponent<Animator>() ?? go.AddComponent<Animator>());

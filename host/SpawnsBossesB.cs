@@ -1,3 +1,4 @@
+// Host: a console stand-in for Unity's player, which builds the scenes and runs the game (not game code).
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,12 +27,12 @@ public static partial class Spawns
         aimed.shootAngleType = GunnerVelocity.ShootAngleType.Target;
         Build.Set(ai, "gunnerJumpAttack", new[] { aimed, BossesB.Gunner(go, "GunnerJumpAttack1", "HighDioKnifeDown", 8, 300, 3, 15) });
         Build.Set(ai, "gunnerJumpJump", BossesB.Gunner(go, "GunnerJumpJump", "HighDioKnifeRain", 8, 270, 5, 10));
-        Build.Set(ai, "gunnerSlam", BossesB.GunnerPosition(go, "GunnerSlam", BossesB.HitEffect("HighDioSlam", 15, new Vector2(6f, 2f))));
+        Build.Set(ai, "gunnerSlam", Prefabs.GunnerPosition(go, "GunnerSlam", BossesB.HitEffect("HighDioSlam", 15, new Vector2(6f, 2f))));
         Build.Set(ai, "gunnerSpellKnife", BossesB.Gunner(go, "GunnerSpellKnife", "HighDioSpellKnife", 10, 270));
         // the knives of the spell hang in a row above the player when the time stop begins
-        Build.Set(ai, "knifeGun", Build.Many(5, i => BossesB.Point(go, "KnifeGun" + i, -4f + 2f * i, 2f)));
-        ai.death2Effect = BossesB.Effect("HighDioDeath2Effect");
-        ai.death2Transform = BossesB.Point(go, "Death2Transform", 0f, -1f);
+        Build.Set(ai, "knifeGun", Build.Many(5, i => Prefabs.Point(go, "KnifeGun" + i, -4f + 2f * i, 2f)));
+        ai.death2Effect = Prefabs.Effect("HighDioDeath2Effect");
+        ai.death2Transform = Prefabs.Point(go, "Death2Transform", 0f, -1f);
         Build.Set(ai, "dashDamager", BossesB.Damager(go, "DashDamager", 10, new Vector2(2f, 2f)));
         BossesB.Sounds(ai, 5);
     }
@@ -82,10 +83,10 @@ public static partial class Spawns
         GunnerVelocity attack = BossesB.Gunner(go, "GunnerAttack", "MariahBolt", 10, 0, 1, 10);
         attack.shootAngleType = GunnerVelocity.ShootAngleType.Target;
         Build.Set(ai, "gunnerAttack", attack);
-        Build.Set(ai, "gunnerTrap", BossesB.GunnerPosition(go, "GunnerTrap", BossesB.Trap()));
-        Build.Set(ai, "gunnerCanned", BossesB.GunnerPosition(go, "GunnerCanned", BossesB.Canned()));
+        Build.Set(ai, "gunnerTrap", Prefabs.GunnerPosition(go, "GunnerTrap", BossesB.Trap()));
+        Build.Set(ai, "gunnerCanned", Prefabs.GunnerPosition(go, "GunnerCanned", BossesB.Canned()));
         Build.Set(ai, "aIMariahElecn", BossesB.Elecn());
-        Build.Set(ai, "jumpJumpV2", BossesB.Point(go, "JumpJumpV2", 0f, 3f));
+        Build.Set(ai, "jumpJumpV2", Prefabs.Point(go, "JumpJumpV2", 0f, 3f));
         Build.Set(ai, "gunnerSpell", BossesB.Gunner(go, "GunnerSpell", "MariahSpellBolt", 12, 0));
         BossesB.Sounds(ai, 5);
     }
@@ -104,9 +105,9 @@ public static partial class Spawns
     public static void AIMariahSwitch(Component c)
     {
         GameObject go = c.gameObject;
-        BossesB.Trigger(go, new Vector2(1f, 1f));
+        Props.Trigger(go, new Vector2(1f, 1f));
         go.AddComponent<SpriteRenderer>();
-        Build.Set(c, "buffGo", BossesB.Effect("MariahSwitchBuff"));
+        Build.Set(c, "buffGo", Prefabs.Effect("MariahSwitchBuff"));
         BossesB.Sounds(c, 1);
     }
 
@@ -124,7 +125,7 @@ public static partial class Spawns
         Build.Set(ai, "gunnerAttack", BossesB.Gunner(go, "GunnerAttack", "NDoulWater", 10, 0));
         Build.Set(ai, "gunnerMoveAttack", BossesB.Gunner(go, "GunnerMoveAttack", "NDoulWaterUp", 10, 60, 3, 15));
         Build.Set(ai, "gunnerJumpAttack", Build.Many(2, i => BossesB.Gunner(go, "GunnerJumpAttack" + i, "NDoulWaterLow", 8, 0)));
-        Build.Set(ai, "spellArt", BossesB.Effect("NDoulSpellArt"));
+        Build.Set(ai, "spellArt", Prefabs.Effect("NDoulSpellArt"));
         Build.Set(ai, "gunnerSpell", Build.Many(2, i => BossesB.Gunner(go, "GunnerSpell" + i, "NDoulSpellWater", 12, 0)));
         BossesB.Sounds(ai, 4);
     }
@@ -142,8 +143,8 @@ public static partial class Spawns
         GunnerVelocity attack = BossesB.Gunner(go, "GunnerAttack", "PetShopIce", 10, 0);
         attack.shootAngleType = GunnerVelocity.ShootAngleType.Target;
         Build.Set(ai, "gunnerAttack", attack);
-        ai.attackArt = BossesB.Effect("PetShopAttackArt");
-        Build.Set(ai, "gunnerEffect", BossesB.GunnerPosition(go, "GunnerEffect", BossesB.Effect("PetShopShootEffect")));
+        ai.attackArt = Prefabs.Effect("PetShopAttackArt");
+        Build.Set(ai, "gunnerEffect", Prefabs.GunnerPosition(go, "GunnerEffect", Prefabs.Effect("PetShopShootEffect")));
         GunnerVelocity bullet = BossesB.Gunner(go, "GunnerBullet", "PetShopIceShard", 8, 0);
         bullet.shootAngleType = GunnerVelocity.ShootAngleType.Target;
         Build.Set(ai, "gunnerBullet", bullet);
@@ -151,7 +152,7 @@ public static partial class Spawns
         // a flight across, stopping to shoot: left to right (0-2) or right to left (3-5)
         ai.moveAttack = BossesB.Points("PetShopMoveAttack", new Vector2(-4f, 8f), new Vector2(8f, 8f), new Vector2(30f, 8f),
             new Vector2(29f, 8f), new Vector2(17f, 8f), new Vector2(-5f, 8f));
-        ai.moveAttackShootPoint = Build.Many(3, i => BossesB.Point(go, "MoveAttackShootPoint" + i, 1f, -1f + i));
+        ai.moveAttackShootPoint = Build.Many(3, i => Prefabs.Point(go, "MoveAttackShootPoint" + i, 1f, -1f + i));
         ai.jumpAttack = BossesB.Points("PetShopJumpAttack", new Vector2(-3f, 14f), new Vector2(28f, 5f), new Vector2(12.5f, 16f));
         BossesB.Sounds(ai, 3);
     }
@@ -181,20 +182,7 @@ public static class BossesB
             ai.attackSpeed = attackSpeed;
             ai.attackTimer = new float[attackSpeed.Length];
         }
-        ai.hpSlider = HpSlider(ai.gameObject);
-    }
-
-    /// <summary>The boss's HP bar (UISlider type 0: the bar and its lagging fill, the number).</summary>
-    public static UISlider HpSlider(GameObject parent)
-    {
-        GameObject go = Build.Ui(parent, "HpSlider");
-        UISlider slider = go.AddComponent<UISlider>();
-        slider.type = 0;
-        slider.bg = (RectTransform)Build.Ui(go, "HpSliderBg").transform;
-        slider.fill = Build.Many(2, i => (RectTransform)Build.Ui(go, "HpSliderFill" + i).transform);
-        slider.animator = go.AddComponent<Animator>();
-        Build.Set(slider, "hpNum", Build.Text(go, "HpSliderNum"));
-        return slider;
+        ai.hpSlider = Prefabs.Slider(ai.gameObject, "HpSlider", 0);
     }
 
     /// <summary>The art and sound arrays of c: count placeholders each, named after the field.</summary>
@@ -207,14 +195,6 @@ public static class BossesB
                 else if (f.FieldType == typeof(Sprite[])) f.SetValue(c, Build.Placeholders<Sprite>(f.Name, count));
                 else if (f.FieldType == typeof(AudioClip)) f.SetValue(c, Build.Placeholder<AudioClip>(f.Name));
             }
-    }
-
-    /// <summary>A child point at an offset from its owner (it turns with the owner).</summary>
-    public static Transform Point(GameObject parent, string name, float x, float y)
-    {
-        Transform t = Build.Child(parent, name).transform;
-        t.localPosition = new Vector3(x, y, 0f);
-        return t;
     }
 
     /// <summary>Fixed points of the arena, under one scene object that does not move with the boss.</summary>
@@ -251,14 +231,6 @@ public static class BossesB
         return d;
     }
 
-    public static BoxCollider2D Trigger(GameObject go, Vector2 size)
-    {
-        BoxCollider2D box = go.GetComponent<BoxCollider2D>() ?? go.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = size;
-        return box;
-    }
-
     // ---------- gunners and what they fire ----------
 
     public static GunnerVelocity Gunner(GameObject parent, string name, string bullet, int damage, int angle, int count = 1, int spread = 0)
@@ -277,11 +249,6 @@ public static class BossesB
         gunner.raycastAccurate = count;
         gunner.angleDistance = spread;
         return gunner;
-    }
-
-    public static GunnerPosition GunnerPosition(GameObject parent, string name, GameObject prefab)
-    {
-        return Prefabs.GunnerPosition(parent, name, prefab);
     }
 
     public static GameObject Bullet(string name, int damage, bool marked = false)
@@ -307,13 +274,7 @@ public static class BossesB
     {
         if (go.GetComponent<AIHolHorseBullet>() == null) go.AddComponent<AIHolHorseBullet>();
         if (go.GetComponent<Rigidbody2D>() == null) go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        Trigger(go, new Vector2(0.5f, 0.5f));
-    }
-
-    /// <summary>An effect: a sprite whose clip plays once.</summary>
-    public static GameObject Effect(string name)
-    {
-        return Prefabs.Effect(name);
+        Props.Trigger(go, new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>An effect with a hit area that hurts the player once (a slam, a burst).</summary>
@@ -346,7 +307,7 @@ public static class BossesB
     public static void HolHorseGunnerParts(AIHolHorseGunner gunner)
     {
         GameObject go = gunner.gameObject;
-        Trigger(go, new Vector2(25f, 1f));
+        Props.Trigger(go, new Vector2(25f, 1f));
         // the drop from above aims at the player
         GunnerVelocityDmg drop = Gunner<GunnerVelocityDmg>(go, "GunnerMoveAttack", "HolHorseDropBullet", 10, 0);
         drop.shootAngleType = GunnerVelocity.ShootAngleType.Target;
@@ -370,7 +331,7 @@ public static class BossesB
         go = Build.Root(name, "AI");
         go.layer = 10;
         go.AddComponent<SpriteRenderer>();
-        Trigger(go, new Vector2(1f, 1f));
+        Props.Trigger(go, new Vector2(1f, 1f));
         Animator anim = go.AddComponent<Animator>();
         anim.AddStateBehaviour("Idle", new AIAutoDecision());
         T ai = go.AddComponent<T>();
@@ -427,7 +388,7 @@ public static class BossesB
     public static void TrapParts(AIMariahTrap trap)
     {
         GameObject go = trap.gameObject;
-        Trigger(go, new Vector2(1f, 1f));
+        Props.Trigger(go, new Vector2(1f, 1f));
         Build.Set(trap, "anim", go.GetComponent<Animator>() ?? go.AddComponent<Animator>());
         Build.Set(trap, "se", Build.Placeholder<AudioClip>("se"));
     }

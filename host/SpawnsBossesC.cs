@@ -1,3 +1,4 @@
+// Host: a console stand-in for Unity's player, which builds the scenes and runs the game (not game code).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -31,11 +32,11 @@ public static partial class Spawns
         Build.Set(ai, "items", Build.Placeholders<Sprite>("items", 5));
         Build.Set(ai, "part1", Build.Child(go, "Part1").AddComponent<SpriteRenderer>());
         Build.Set(ai, "part2", Build.Child(go, "Part2").AddComponent<SpriteRenderer>());
-        Build.Set(ai, "item", BossesC.Point(go, "Item", 0f, 1.5f).gameObject.AddComponent<SpriteRenderer>());
+        Build.Set(ai, "item", Prefabs.Point(go, "Item", 0f, 1.5f).gameObject.AddComponent<SpriteRenderer>());
         Build.Set(ai, "gunnerBullet", BossesC.Gunner<GunnerVelocityDmg>(go, "GunnerBullet", BossesC.Bullet("RockBullet", 3)));
         Build.Set(ai, "gunnerBullet1", BossesC.Gunner<GunnerVelocityDmg>(go, "GunnerBullet1", BossesC.Bullet("RockChargeShot", 16, 20, new Vector2(2f, 2f))));
         Build.Set(ai, "gunnerKak", BossesC.Gunner<GunnerVelocityDmg>(go, "GunnerKak", BossesC.Bullet("RockEmerald", 4, 20)));
-        Build.Set(ai, "fireCandlePooler", BossesC.Pool(go, "FireCandlePooler", BossesC.FireCandle(), 2));
+        Build.Set(ai, "fireCandlePooler", Prefabs.Pool(go, "FireCandlePooler", BossesC.FireCandle(), 2));
         Build.Set(ai, "moveDamager", BossesC.Damager(go, "MoveDamager", 12, new Vector2(2f, 2f)));
         Build.Set(ai, "jumpJumpDamager", BossesC.Damager(go, "JumpJumpDamager", 4, new Vector2(3f, 3f)));
         GunnerVelocity death = BossesC.Gunner<GunnerVelocity>(go, "GunnerDeath", BossesC.Orb("DeathOrb"), 0f);
@@ -63,13 +64,13 @@ public static partial class Spawns
         BossesC.Damager(go, "DamagerAttack", 12, new Vector2(3f, 2f));
         BossesC.Damager(go, "DamagerJumpAttack", 12, new Vector2(3f, 3f));
         BossesC.Damager(go, "DamagerSpell", 10, new Vector2(3f, 3f));
-        ai.guardEffect = BossesC.GunnerPosition(go, "GuardEffect", BossesC.Effect("GuardEffect"), 1f);
+        ai.guardEffect = Prefabs.GunnerPosition(go, "GuardEffect", Prefabs.Effect("GuardEffect"), 1f, startAmount: 5);
         ai.shake = Build.Child(go, "Shake").AddComponent<Animator>();
         ai.stone = Build.Child(go, "Stone").AddComponent<Animator>();
         // slashes across the arena from side to side, the last one down to the floor in the middle
         float[] xs = { 1f, 24f, 1f, 24f, 1f, 24f, 1f, 24f, 12.5f, 12.5f };
         float[] ys = { 12f, 4f, 12f, 4f, 10f, 4f, 10f, 4f, 12f, 4f };
-        ai.spellPoint = Build.Many(10, i => BossesC.WorldPoint("SabitoSpellPoint" + i, xs[i], ys[i]));
+        ai.spellPoint = Build.Many(10, i => Prefabs.WorldPoint("SabitoSpellPoint" + i, xs[i], ys[i]));
     }
 
     /// <summary>
@@ -83,10 +84,10 @@ public static partial class Spawns
         GameObject go = ai.gameObject;
         Build.Set(ai, "bossSE", Build.Placeholders<AudioClip>("bossSE", 4));
         Build.Set(ai, "bossMP", BossesC.BossMP(go, 60, 60, 4));
-        Build.Set(ai, "gunnerSummonPlatform", BossesC.Summon(go, "GunnerSummonPlatform", BossesC.SansPlatform()));
-        GameObject gb = BossesC.SansGb();
-        Build.Set(ai, "gunnerSummonGB", BossesC.Summon(go, "GunnerSummonGB", gb));
-        Build.Set(ai, "gunnerSummonGB1", BossesC.Summon(go, "GunnerSummonGB1", gb));
+        Build.Set(ai, "gunnerSummonPlatform", Prefabs.Summon(go, "GunnerSummonPlatform", BossesC.AIPrefab<AISansPlatform>("SansPlatform", 1, BossesC.SansPlatformParts)));
+        GameObject gb = BossesC.AIPrefab<AISansGb>("SansGb", 1, BossesC.SansGbParts);
+        Build.Set(ai, "gunnerSummonGB", Prefabs.Summon(go, "GunnerSummonGB", gb));
+        Build.Set(ai, "gunnerSummonGB1", Prefabs.Summon(go, "GunnerSummonGB1", gb));
         Build.Set(ai, "tilemap", Build.Child(go, "ArenaTilemap").AddComponent<Animator>());
         GameObject spear = BossesC.Bullet("Spear", 6, 15, new Vector2(2f, 0.5f));
         Build.Set(ai, "gunnerSpearMoveAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerSpearMoveAttack", spear));
@@ -151,7 +152,7 @@ public static partial class Spawns
         Build.Set(ai, "moveAttackDamager", BossesC.Damager(go, "MoveAttackDamager", 6, new Vector2(3f, 2f)));
         Build.Set(ai, "spell1Damager", BossesC.Damager(go, "Spell1Damager", 9, new Vector2(4f, 3f)));
         Build.Set(ai, "jumpAttackDamager", BossesC.TriggerKnockback(go, "JumpAttackDamager", new Vector2(3f, 3f)));
-        ai.guardEffect = BossesC.GunnerPosition(go, "GuardEffect", BossesC.Effect("GuardEffect"), 1f);
+        ai.guardEffect = Prefabs.GunnerPosition(go, "GuardEffect", Prefabs.Effect("GuardEffect"), 1f, startAmount: 5);
     }
 
     /// <summary>
@@ -171,14 +172,14 @@ public static partial class Spawns
         BossesC.Damager(go, "MoveAttackDamager", 10, new Vector2(3f, 2f));
         BossesC.Damager(go, "SpellDamager", 15, new Vector2(3f, 3f));
         ai.jumpAttackArt = BossesC.EffectDamager("JumpAttackArt", 12, new Vector2(3f, 20f));
-        ai.jumpAttackArtPoint = BossesC.Point(go, "JumpAttackArtPoint", 0f, -10f);
-        ai.strikeArt = BossesC.Effect("StrikeArt");
-        ai.death2Effect = BossesC.Effect("Death2Effect");
+        ai.jumpAttackArtPoint = Prefabs.Point(go, "JumpAttackArtPoint", 0f, -10f);
+        ai.strikeArt = Prefabs.Effect("StrikeArt");
+        ai.death2Effect = Prefabs.Effect("Death2Effect");
         ai.strikeSE = Build.Placeholder<AudioClip>("strikeSE");
         // the spell's path through the bricks at (24.5,10.5) (0.5,10.5) (5,0.5) (19.5,2.5) (12.5,0.5) (12.5,13.5)
         float[] xs = { 26f, 0.5f, 2f, 5f, 5f, 19.5f, 24f, 12.5f, 12.5f, 12.5f };
         float[] ys = { 10.5f, 10.5f, 4f, 4f, 0.5f, 2.5f, 4f, -2f, 14f, 4f };
-        ai.spellPoint = Build.Many(10, i => BossesC.WorldPoint("VanillaIceSpellPoint" + i, xs[i], ys[i]));
+        ai.spellPoint = Build.Many(10, i => Prefabs.WorldPoint("VanillaIceSpellPoint" + i, xs[i], ys[i]));
         Vector2[] bricks = { new Vector2(24.5f, 10.5f), new Vector2(0.5f, 10.5f), new Vector2(5f, 0.5f), new Vector2(19.5f, 2.5f), new Vector2(12.5f, 0.5f), new Vector2(12.5f, 13.5f) };
         ai.brick = Build.Many(6, i =>
         {
@@ -236,7 +237,7 @@ public static partial class Spawns
         gunnerOil1.raycastAccurate = 3;
         gunnerOil1.angleDistance = 20;
         Build.Set(ai, "gunnerOil1", gunnerOil1);
-        ai.moveV2s = new[] { BossesC.WorldPoint("WheelPoint0", 2f, 4f), BossesC.WorldPoint("WheelPoint1", 12.5f, 4f), BossesC.WorldPoint("WheelPoint2", 23f, 4f) };
+        ai.moveV2s = new[] { Prefabs.WorldPoint("WheelPoint0", 2f, 4f), Prefabs.WorldPoint("WheelPoint1", 12.5f, 4f), Prefabs.WorldPoint("WheelPoint2", 23f, 4f) };
     }
 
     /// <summary>
@@ -278,7 +279,7 @@ public static partial class Spawns
         BoxCollider2D box = c.gameObject.AddComponent<BoxCollider2D>();
         box.isTrigger = true;
         box.size = new Vector2(3f, 3f);
-        Build.Set(c, "gunnerBullet", BossesC.GunnerPosition(c.gameObject, "GunnerBullet", BossesC.Bullet("IceBullet", 5, 15)));
+        Build.Set(c, "gunnerBullet", Prefabs.GunnerPosition(c.gameObject, "GunnerBullet", BossesC.Bullet("IceBullet", 5, 15), startAmount: 5));
     }
 
     /// <summary>
@@ -303,7 +304,7 @@ public static partial class Spawns
         jumpAttack.raycastAccurate = 3;
         jumpAttack.angleDistance = 20;
         Build.Set(ai, "gunnerJumpAttack", jumpAttack);
-        Build.Set(ai, "gunnerSpell", BossesC.GunnerPosition(go, "GunnerSpell", BossesC.Slimer(), 0f, 0f));
+        Build.Set(ai, "gunnerSpell", Prefabs.GunnerPosition(go, "GunnerSpell", BossesC.AIPrefab<AIYellowTemperanceSlimer>("YellowTemperanceSlimer", 20, BossesC.SlimerParts), 0f, 0f, startAmount: 5));
     }
 
     /// <summary>The yellow slime of AIYellowTemperance's spell, also spawnable alone: it hops about and bites.</summary>
@@ -328,9 +329,9 @@ public static partial class Spawns
         DamagerCatch jumpAttackCatch = jumpAttack.gameObject.AddComponent<DamagerCatch>();
         Build.Set(jumpAttack, "damagerCatch", jumpAttackCatch);
         Build.Set(ai, "jumpAttackCatch", jumpAttackCatch);
-        Build.Set(ai, "gunnerBomb", BossesC.GunnerPosition(go, "GunnerBomb", BossesC.EffectDamager("KiraExplosion", 15, new Vector2(3f, 3f))));
+        Build.Set(ai, "gunnerBomb", Prefabs.GunnerPosition(go, "GunnerBomb", BossesC.EffectDamager("KiraExplosion", 15, new Vector2(3f, 3f)), startAmount: 5));
         Build.Set(ai, "damagerJumpJump", BossesC.Knockback(go, "DamagerJumpJump", 12, new Vector2(3f, 2f)));
-        Build.Set(ai, "sheerHeartAttack", BossesC.SheerHeartAttack());
+        Build.Set(ai, "sheerHeartAttack", BossesC.AIPrefab<AISheerHeartAttack>("SheerHeartAttack", 100, BossesC.SheerHeartAttackParts));
         GameObject sign = Build.Child(go, "GoAhead");
         GoAhead goAhead = sign.AddComponent<GoAhead>();
         Build.Set(goAhead, "anim", sign.AddComponent<Animator>());
@@ -344,7 +345,7 @@ public static partial class Spawns
     }
 }
 
-/// <summary>What the builders of Spawns R..Y share: the parts every AI prefab holds, hit areas, gunners, pools.</summary>
+/// <summary>What the builders of Spawns A..Y share: the parts every AI prefab holds, enemy hit areas, bullets, gunners, the MP bar.</summary>
 public static class BossesC
 {
     public const int EnemyLayer = 10;   // Player2: what the player's damagers hit
@@ -367,21 +368,8 @@ public static class BossesC
         if (go.GetComponent<Animator>() == null) go.AddComponent<Animator>();
         ai.MaximumHP = maxHP;
         ai.buffs = new List<Buff>();
-        if (slider && ai.hpSlider == null) ai.hpSlider = Slider(go, "HPSlider");
+        if (slider && ai.hpSlider == null) ai.hpSlider = Prefabs.Slider(go, "HPSlider", 0);
         return ai;
-    }
-
-    /// <summary>The boss HP bar (UISlider type 0: the bar and its lagging fill).</summary>
-    public static UISlider Slider(GameObject parent, string name)
-    {
-        GameObject go = Build.Ui(parent, name);
-        UISlider slider = go.AddComponent<UISlider>();
-        slider.type = 0;
-        slider.bg = (RectTransform)Build.Ui(go, name + "Bg").transform;
-        slider.fill = Build.Many(2, i => (RectTransform)Build.Ui(go, name + "Fill" + i).transform);
-        slider.animator = go.AddComponent<Animator>();
-        Build.Set(slider, "hpNum", Build.Text(go, name + "Num"));
-        return slider;
     }
 
     /// <summary>A hit area of the enemy side (hits the player's layer), off until its clip turns it on unless on.</summary>
@@ -397,27 +385,6 @@ public static class BossesC
         return d;
     }
 
-    public static Transform Point(GameObject parent, string name, float x, float y)
-    {
-        Transform t = Build.Child(parent, name).transform;
-        t.localPosition = new Vector3(x, y, 0f);
-        return t;
-    }
-
-    /// <summary>A point in the world (not moving with its owner), as a scene's marker would be.</summary>
-    public static Transform WorldPoint(string name, float x, float y)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.position = new Vector3(x, y, 0f);
-        return go.transform;
-    }
-
-    public static GameObject Prefab(GameObject root)
-    {
-        Engine.MakePrefab(root);
-        return root;
-    }
-
     /// <summary>A projectile of the enemy side: flies at speed, its damager hits the player once and ends it.</summary>
     public static GameObject Bullet(string name, int damage, int speed = 15, Vector2? size = null)
     {
@@ -431,39 +398,17 @@ public static class BossesC
         Damager d = Damager(go, null, damage, size ?? new Vector2(1f, 1f), true);
         Build.Set(d, "bulletUnit", go.AddComponent<BulletUnit>());
         Build.Fill(bullet, 0);
-        return Prefab(go);
+        return Prefabs.Prefab(go);
     }
 
-    public static SimpleObjectPooler Pool(GameObject parent, string name, GameObject prefab, int startAmount = 5)
-    {
-        SimpleObjectPooler pool = Build.Child(parent, name).AddComponent<SimpleObjectPooler>();
-        Build.Set(pool, "prefab", prefab);
-        Build.Set(pool, "startAmount", startAmount);
-        return pool;
-    }
-
-    public static T Gunner<T>(GameObject parent, string name, GameObject prefab, float x = 1f, float y = 0f) where T : GunnerVelocity
+    /// <summary>A gunner at (x, y) from its owner, shooting at angle (degrees, mirrored when facing left).</summary>
+    public static T Gunner<T>(GameObject parent, string name, GameObject prefab, float x = 1f, float y = 0f, int angle = 0) where T : GunnerVelocity
     {
         T gunner = Build.Child(parent, name).AddComponent<T>();
         gunner.transform.localPosition = new Vector3(x, y, 0f);
         gunner.shootPoint = gunner.transform;
-        gunner.objectPooler = Pool(gunner.gameObject, name + "Pooler", prefab);
-        return gunner;
-    }
-
-    public static GunnerPosition GunnerPosition(GameObject parent, string name, GameObject prefab, float x = 0f, float y = 0f)
-    {
-        GunnerPosition gunner = Build.Child(parent, name).AddComponent<GunnerPosition>();
-        gunner.transform.localPosition = new Vector3(x, y, 0f);
-        Build.Set(gunner, "objectPooler", Pool(gunner.gameObject, name + "Pooler", prefab));
-        return gunner;
-    }
-
-    public static GunnerSummon Summon(GameObject parent, string name, GameObject prefab, float x = 0f, float y = 0f)
-    {
-        GunnerSummon gunner = Build.Child(parent, name).AddComponent<GunnerSummon>();
-        gunner.transform.localPosition = new Vector3(x, y, 0f);
-        Build.Set(gunner, "prefab", prefab);
+        gunner.shootAngle = angle;
+        gunner.objectPooler = Prefabs.Pool(gunner.gameObject, name + "Pooler", prefab, 5);
         return gunner;
     }
 
@@ -474,9 +419,7 @@ public static class BossesC
         Build.Set(mp, "MaximumMP", max);
         Build.Set(mp, "CurrentMP", start);
         Build.Set(mp, "mpRegen", regen);
-        UISlider slider = Slider(mp.gameObject, "MPSlider");
-        slider.type = 1;
-        Build.Set(mp, "mpSlider", slider);
+        Build.Set(mp, "mpSlider", Prefabs.Slider(mp.gameObject, "MPSlider", 1));
         return mp;
     }
 
@@ -510,10 +453,10 @@ public static class BossesC
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<Animator>();
         Damager(go, null, damage, size, true);
-        return Prefab(go);
+        return Prefabs.Prefab(go);
     }
 
-    /// <summary>The root of an AI prefab, set up as Build.Spawn sets up every AI; fill it, then Prefab(root).</summary>
+    /// <summary>The root of an AI prefab, set up as Build.Spawn sets up every AI.</summary>
     public static T AIPrefab<T>(string name, int maxHP) where T : AI
     {
         GameObject go = Build.Root(name);
@@ -526,10 +469,13 @@ public static class BossesC
         return Common<T>(ai, maxHP, false);
     }
 
-    static GameObject AIPrefabDone(AI ai)
+    /// <summary>An AI prefab: its root as above, its parts set by parts, the rest filled.</summary>
+    public static GameObject AIPrefab<T>(string name, int maxHP, System.Action<T> parts) where T : AI
     {
+        T ai = AIPrefab<T>(name, maxHP);
+        parts(ai);
         Build.Fill(ai);
-        return Prefab(ai.gameObject);
+        return Prefabs.Prefab(ai.gameObject);
     }
 
     /// <summary>Sans's platform: a thin solid box on the Platforms layer (the root's), its sprite and the catcher area riding the player along.</summary>
@@ -543,7 +489,7 @@ public static class BossesC
         box.size = new Vector2(2f, 0.2f);
         Build.Set(ai, "box", box);
         Build.Set(ai, "sprite", Build.Child(go, "Sprite").AddComponent<SpriteRenderer>());
-        GameObject catcher = BossesC.Point(go, "PlatformCatcher", 0f, 0.35f).gameObject;
+        GameObject catcher = Prefabs.Point(go, "PlatformCatcher", 0f, 0.35f).gameObject;
         BoxCollider2D area = catcher.AddComponent<BoxCollider2D>();
         area.isTrigger = true;
         area.size = new Vector2(2f, 0.5f);
@@ -551,13 +497,6 @@ public static class BossesC
         // it moves from the start, with no intro
         ai.sleep = false;
         ai.DecAction = true;
-    }
-
-    public static GameObject SansPlatform()
-    {
-        AISansPlatform ai = AIPrefab<AISansPlatform>("SansPlatform", 1);
-        SansPlatformParts(ai);
-        return AIPrefabDone(ai);
     }
 
     /// <summary>Sans's blaster: out of the player's reach (Default layer), its beam a hit area the attack clip turns on.</summary>
@@ -573,26 +512,12 @@ public static class BossesC
         ai.DecAction = true;
     }
 
-    public static GameObject SansGb()
-    {
-        AISansGb ai = AIPrefab<AISansGb>("SansGb", 1);
-        SansGbParts(ai);
-        return AIPrefabDone(ai);
-    }
-
     /// <summary>Kira's bomb tank: its bomb explodes where it stands.</summary>
     public static void SheerHeartAttackParts(AISheerHeartAttack ai)
     {
         Build.Set(ai, "bossSE", Build.Placeholders<AudioClip>("bossSE", 2));
-        Build.Set(ai, "gunnerBomb", GunnerPosition(ai.gameObject, "GunnerBomb", EffectDamager("SheerHeartAttackExplosion", 15, new Vector2(3f, 3f))));
+        Build.Set(ai, "gunnerBomb", Prefabs.GunnerPosition(ai.gameObject, "GunnerBomb", EffectDamager("SheerHeartAttackExplosion", 15, new Vector2(3f, 3f)), startAmount: 5));
         Damager(ai.gameObject, "BodyDamager", 5, new Vector2(1f, 1f), true);
-    }
-
-    public static GameObject SheerHeartAttack()
-    {
-        AISheerHeartAttack ai = AIPrefab<AISheerHeartAttack>("SheerHeartAttack", 100);
-        SheerHeartAttackParts(ai);
-        return AIPrefabDone(ai);
     }
 
     /// <summary>Yellow Temperance's slime: it bites on landing; put back in the pool on death.</summary>
@@ -602,21 +527,15 @@ public static class BossesC
         Damager(ai.gameObject, "BiteDamager", 4, new Vector2(1.5f, 1f), true);
     }
 
-    public static GameObject Slimer()
-    {
-        AIYellowTemperanceSlimer ai = AIPrefab<AIYellowTemperanceSlimer>("YellowTemperanceSlimer", 20);
-        SlimerParts(ai);
-        return AIPrefabDone(ai);
-    }
-
     /// <summary>The flame the Rockman drops (AIAvdolFireCandle): it follows the player and fires every 2 s.</summary>
     public static GameObject FireCandle()
     {
-        AIAvdolFireCandle ai = AIPrefab<AIAvdolFireCandle>("RockFireCandle", 1);
-        ai.gameObject.layer = 0;
-        Build.Set(ai, "damager", Damager(ai.gameObject, "Damager", 6, new Vector2(1f, 1f), true));
-        Build.Set(ai, "gunnerFireCandleArtistic", GunnerPosition(ai.gameObject, "GunnerArtistic", EffectDamager("FireCandleArtistic", 6, new Vector2(2f, 2f))));
-        return AIPrefabDone(ai);
+        return AIPrefab<AIAvdolFireCandle>("RockFireCandle", 1, ai =>
+        {
+            ai.gameObject.layer = 0;
+            Build.Set(ai, "damager", Damager(ai.gameObject, "Damager", 6, new Vector2(1f, 1f), true));
+            Build.Set(ai, "gunnerFireCandleArtistic", Prefabs.GunnerPosition(ai.gameObject, "GunnerArtistic", EffectDamager("FireCandleArtistic", 6, new Vector2(2f, 2f)), startAmount: 5));
+        });
     }
 
     /// <summary>Oil shot out by the wheel: it lies where it stops until the spell sets it alight (Combustible).</summary>
@@ -632,7 +551,7 @@ public static class BossesC
         Build.Fill(bullet, 0);
         Combustible combustible = go.AddComponent<Combustible>();
         combustible.flame = EffectDamager("OilFlame", 8, new Vector2(2f, 2f));
-        return Prefab(go);
+        return Prefabs.Prefab(go);
     }
 
     /// <summary>A frozen-gas cloud: it flies out slowly; its animation fires ice at the player (WhiteAlbumGunner.AnimFire).</summary>
@@ -651,7 +570,7 @@ public static class BossesC
         GunnerVelocity aim = Gunner<GunnerVelocity>(go, "GunnerIce", ice, 0f);
         aim.shootAngleType = GunnerVelocity.ShootAngleType.Target;
         Build.Set(gunner, "gunnerVelocity", aim);
-        return Prefab(go);
+        return Prefabs.Prefab(go);
     }
 
     /// <summary>
@@ -666,8 +585,8 @@ public static class BossesC
         box.isTrigger = true;
         box.size = new Vector2(3f, 3f);
         WhiteAlbumShield shield = go.AddComponent<WhiteAlbumShield>();
-        Build.Set(shield, "gunnerBullet", GunnerPosition(go, "GunnerBullet", ice));
-        return Prefab(go);
+        Build.Set(shield, "gunnerBullet", Prefabs.GunnerPosition(go, "GunnerBullet", ice, startAmount: 5));
+        return Prefabs.Prefab(go);
     }
 
     /// <summary>Kira's coin bomb: thrown in an arc, it explodes on the player.</summary>
@@ -689,15 +608,7 @@ public static class BossesC
         BulletVelocity orb = go.AddComponent<BulletVelocity>();
         orb.Speed = 8;
         Build.Fill(orb, 0);
-        return Prefab(go);
+        return Prefabs.Prefab(go);
     }
 
-    /// <summary>An effect: a sprite with an animator whose clip plays once.</summary>
-    public static GameObject Effect(string name)
-    {
-        GameObject go = Build.Root(name);
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Animator>();
-        return Prefab(go);
-    }
 }

@@ -1,3 +1,4 @@
+// Host: a console stand-in for Unity's player, which builds the scenes and runs the game (not game code).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -272,9 +273,9 @@ public static partial class Spawns
         GameObject go = c.gameObject;
         BoxCollider2D center = Props.Trigger(go, new Vector2(2f, 2f));
         Build.Set(c, "center", center);
-        Build.Set(c, "startPoint", Props.Point(go, "StartPoint", -5f, 0f));
-        Build.Set(c, "left", Props.Point(go, "Left", -1.5f, -1f));
-        Build.Set(c, "right", Props.Point(go, "Right", 1.5f, -1f));
+        Build.Set(c, "startPoint", Prefabs.Point(go, "StartPoint", -5f, 0f));
+        Build.Set(c, "left", Prefabs.Point(go, "Left", -1.5f, -1f));
+        Build.Set(c, "right", Prefabs.Point(go, "Right", 1.5f, -1f));
         BoxCollider2D bottom = Build.Child(go, "Bottom").AddComponent<BoxCollider2D>();
         bottom.transform.localPosition = new Vector3(0f, -2f, 0f);
         bottom.isTrigger = true;
@@ -439,7 +440,7 @@ public static partial class Spawns
     {
         Props.Trigger(c.gameObject, new Vector2(1f, 6f));
         Build.Set(c, "animator", c.gameObject.AddComponent<Animator>());
-        Build.Set(c, "shootPoint", Props.Point(c.gameObject, "ShootPoint", 0f, 1f));
+        Build.Set(c, "shootPoint", Prefabs.Point(c.gameObject, "ShootPoint", 0f, 1f));
         Build.Set(c, "bulletVelocities", Build.Many(6, i => Props.Shot("IntroPiece" + i, 15f, 0)));
         return true;
     }
@@ -576,17 +577,10 @@ public static class Props
         return go;
     }
 
-    public static Transform Point(GameObject parent, string name, float x, float y)
-    {
-        Transform t = Build.Child(parent, name).transform;
-        t.localPosition = new Vector3(x, y, 0f);
-        return t;
-    }
-
     /// <summary>count points 2 apart, starting 2 right of go.</summary>
     public static Transform[] Points(GameObject go, int count)
     {
-        return Build.Many(count, i => Point(go, "Point" + i, 2f + 2f * i, 0f));
+        return Build.Many(count, i => Prefabs.Point(go, "Point" + i, 2f + 2f * i, 0f));
     }
 
     /// <summary>

@@ -5,15 +5,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 /// <summary>The arcade run, the two mini-game stages and the web page button, through the host's scenes.</summary>
 public class ArcadeTests
 {
-    static T On<T>() where T : Component
-    {
-        return UnityEngine.Object.FindObjectOfType<T>();
-    }
-
     static bool Shown(ArcadeUI arcade, string panel)
     {
         return ((GameObject)Build.Get(arcade, panel)).activeSelf;

@@ -1,8 +1,8 @@
-using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Boss;
+using static Play;
 
 /// <summary>
 /// The bosses and enemies A..H in the host's level, spawned like `spawn` does, played with
@@ -10,58 +10,13 @@ using Xunit;
 /// </summary>
 public class BossTestsA
 {
-    static T Spawn<T>(float x, float y = 4f) where T : Component
-    {
-        return (T)Build.Spawn(typeof(T), new Vector3(x, y, 0f));
-    }
-
-    /// <summary>An animation event or another member of any visibility.</summary>
-    static object Send(object target, string method, params object[] args)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-            if (m != null) return m.Invoke(target, args);
-        }
-        throw new MissingMethodException(target.GetType().Name, method);
-    }
-
-    static void Intro(AI ai)
-    {
-        ai.BossIntro();
-        Play.Wait(3.1f);
-    }
-
-    /// <summary>The clip back to Idle: the next decision.</summary>
-    static void Idle(AI ai)
-    {
-        ai.GetComponent<Animator>().Play("Idle");
-    }
-
-    static void Shoot(GameObject player)
-    {
-        player.GetComponentInChildren<StandHGreen>().AnimAttack(0);
-        Play.Wait(0.5f);
-    }
-
-    static string Bgm()
-    {
-        return ((AudioSource)Build.Get(PersistentSingleton<SoundManager>.Instance, "AudioSourceBGM")).clip.name;
-    }
-
-    static bool Won()
-    {
-        return UnityEngine.Object.FindObjectOfType<VictoryUI>().GetComponent<Animator>().CurrentState == "toOn";
-    }
-
     [Fact]
     public void AvdolBelowHalfChangesTheMusicAndCastsHisSpellAndHisDeathWinsTheStage()
     {
         GameObject player = Play.Level(0, 1);
         AIAvdol avdol = Spawn<AIAvdol>(8f);
         Intro(avdol);
-        Shoot(player);
+        Shoot(player, 0.5f);
         Assert.Equal(294, avdol.CurrentHP);
 
         avdol.UpdataHP(-150);
@@ -72,7 +27,7 @@ public class BossTestsA
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<BulletVelocity>(), b => b.name == "FireAnkh(Clone)");
 
         avdol.UpdataHP(-140);
-        Shoot(player);
+        Shoot(player, 0.5f);
         Assert.Equal(0, avdol.CurrentHP);
         Assert.True(Won());
     }
@@ -115,7 +70,7 @@ public class BossTestsA
         Build.Set(pol, "actionSelect", 0);
         Idle(pol);
         Assert.Equal("MoveAttack", pol.GetComponent<Animator>().LastTrigger);
-        Shoot(player);
+        Shoot(player, 0.5f);
         Assert.Equal(400, pol.CurrentHP);
 
         // the shield drops when the dash is over
@@ -131,7 +86,7 @@ public class BossTestsA
         AIEbonyDevil devil = Spawn<AIEbonyDevil>(8f);
         GameObject puppet = devil.puppet;
         Intro(devil);
-        Shoot(player);
+        Shoot(player, 0.5f);
         Idle(devil);
         Play.Wait(1.5f);
         Assert.True(puppet == null);

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Boss;
 
 /// <summary>
 /// The bosses H-P in their own stages, spawned as `spawn` does: each test drives the boss through
@@ -12,14 +13,8 @@ public class BossTestsB
     {
         Play.Level(stage, 0);
         var ai = (T)Build.Spawn(typeof(T), at);
-        ai.BossIntro();
-        Play.Wait(3.2f);
+        Intro(ai, 3.2f);
         return ai;
-    }
-
-    static void Idle(AI ai)
-    {
-        ai.GetComponent<Animator>().Play("Idle");
     }
 
     static int Field(AI ai, string name)

@@ -1,8 +1,8 @@
-using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Boss;
+using static Play;
 
 /// <summary>
 /// The bosses and enemies R..Y in the host's level, spawned like `spawn` does, played with
@@ -10,41 +10,6 @@ using Xunit;
 /// </summary>
 public class BossTestsC
 {
-    static T Spawn<T>(float x, float y = 4f) where T : Component
-    {
-        return (T)Build.Spawn(typeof(T), new Vector3(x, y, 0f));
-    }
-
-    /// <summary>An animation event or another member of any visibility.</summary>
-    static object Send(object target, string method, params object[] args)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-            if (m != null) return m.Invoke(target, args);
-        }
-        throw new MissingMethodException(target.GetType().Name, method);
-    }
-
-    static void Intro(AI ai)
-    {
-        ai.BossIntro();
-        Play.Wait(3.1f);
-    }
-
-    /// <summary>The clip back to Idle: the next decision.</summary>
-    static void Idle(AI ai)
-    {
-        ai.GetComponent<Animator>().Play("Idle");
-    }
-
-    static void Shoot(GameObject player)
-    {
-        player.GetComponentInChildren<StandHGreen>().AnimAttack(0);
-        Play.Wait(1f);
-    }
-
     static string Last(Component c)
     {
         return c.GetComponent<Animator>().LastTrigger;
@@ -60,26 +25,16 @@ public class BossTestsC
         return UnityEngine.Object.FindObjectOfType<DialogueBox>().GetComponentInChildren<UnityEngine.UI.Text>().text;
     }
 
-    static string Bgm()
-    {
-        return ((AudioSource)Build.Get(PersistentSingleton<SoundManager>.Instance, "AudioSourceBGM")).clip.name;
-    }
-
-    static bool Won()
-    {
-        return UnityEngine.Object.FindObjectOfType<VictoryUI>().GetComponent<Animator>().CurrentState == "toOn";
-    }
-
     [Fact]
     public void TrainingDummyTakesThePlayersHitsAndItsDeathGivesExp()
     {
         GameObject player = Play.Level(19, 1);
         AITrainingDummy dummy = Spawn<AITrainingDummy>(10f);
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(494, dummy.CurrentHP);
 
         dummy.UpdataHP(-490);
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(0, dummy.CurrentHP);
         Assert.NotEmpty(Active<ExpGuidance>());
     }
@@ -107,7 +62,7 @@ public class BossTestsC
         Idle(rock);
         rock.transform.position = new Vector3(12f, 4f, 0f);
         rock.DecAction = false;
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(0, rock.CurrentHP);
         Assert.True(Won());
     }
@@ -137,7 +92,7 @@ public class BossTestsC
         AISans sans = Spawn<AISans>(12f);
         Intro(sans);
         BossMP mp = sans.GetComponentInChildren<BossMP>();
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(800, sans.CurrentHP);
         Assert.True(mp.GetCurrentMP() < 60);
 
@@ -157,7 +112,7 @@ public class BossTestsC
         GameObject player = Play.Level(15, 1);
         AISheerHeartAttack tank = Spawn<AISheerHeartAttack>(12f);
         tank.Rebirth();
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(100, tank.CurrentHP);
         Send(tank, "AnimSpellExit");
         Assert.Contains(Active<Damager>(), d => d.name == "SheerHeartAttackExplosion(Clone)");
@@ -172,15 +127,15 @@ public class BossTestsC
         Idle(giyuu);                         // the spell: guard
         Assert.Equal("Spell", giyuu.GetComponent<Animator>().CurrentState);
         BossMP mp = giyuu.GetComponentInChildren<BossMP>();
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(480, giyuu.CurrentHP);
         Assert.Equal(44, mp.GetCurrentMP());
 
         mp.UpdataMP(-40);
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(0, mp.GetCurrentMP());
         Assert.Equal("Attack", giyuu.GetComponent<Animator>().CurrentState);
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(474, giyuu.CurrentHP);
     }
 
@@ -266,7 +221,7 @@ public class BossTestsC
         Send(yt, "AnimSpellEnter");
         Send(yt, "AnimSpell");
         AIYellowTemperanceSlimer slime = Assert.Single(Active<AIYellowTemperanceSlimer>());
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(400, yt.CurrentHP);
         Assert.Equal(94, mp.GetCurrentMP());
 
@@ -294,7 +249,7 @@ public class BossTestsC
         kira.UpdataHP(-295);
         kira.DecAction = false;
         kira.transform.position = new Vector3(12f, 4f, 0f);
-        Shoot(player);
+        Shoot(player, 1f);
         Assert.Equal(0, kira.CurrentHP);
         Play.Wait(1f);
         Assert.Empty(Active<AISheerHeartAttack>());

@@ -14,14 +14,8 @@ public class CharacterTests
     /// <summary>Play.Level with the save set up (purchases, arcade upgrades) before the level loads.</summary>
     static void Level(int character, System.Action save = null, int stage = 19, float dummyX = 7f)
     {
-        Play.Start();
-        save?.Invoke();
-        TempData.InitLevel(stage);
-        TempData.SetCharacterID(character);
-        UnityEngine.SceneManagement.SceneManager.LoadScene(2);
-        Play.Wait(1.5f);
-        player = GameObject.FindGameObjectWithTag("Player");
-        dummy = (AITrainingDummy)Build.Spawn(typeof(AITrainingDummy), new Vector3(dummyX, 4f, 0f));
+        player = Play.Level(stage, character, save);
+        dummy = Play.Spawn<AITrainingDummy>(dummyX);
     }
 
     /// <summary>Runs host commands, e.g. "press B", "send Dio AnimSpell", "state Dio Idle".</summary>

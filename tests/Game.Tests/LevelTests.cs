@@ -55,6 +55,11 @@ public class LevelTests
         return top;
     }
 
+    static string CharStateOf(GameObject player)
+    {
+        return Build.Get(player.GetComponent<PlayerControl>(), "charState").ToString();
+    }
+
     static int SavedResult(string dir, int stage)
     {
         string json = File.ReadAllText(dir + "/SaveData/StageResults.json");
@@ -149,23 +154,22 @@ public class LevelTests
         Key("A", true);
         Assert.True(body.velocity.y > 15f);
 
-        // in the air, A again is the air jump (up at 10) once per landing
+        // past the apex, A again is the air jump (up at 10), once until the next landing
+        Play.Wait(0.45f);
         Key("A", false);
-        Play.Wait(0.7f);
         Assert.True(body.velocity.y < 0f);
         Key("A", true);
         Assert.InRange(body.velocity.y, 8f, 10f);
+        Play.Wait(0.4f);
         Key("A", false);
-        Play.Wait(0.45f);
-        Assert.True(player.transform.position.y > 6f);
         Key("A", true);
         Assert.True(body.velocity.y < 0f);
         Key("A", false);
 
-        // a long fall is capped at 20 units a second
-        player.transform.position = new Vector3(10f, 40f, 0f);
-        Play.Wait(1f);
-        Assert.InRange(body.velocity.y, -21f, -19f);
+        // the fall speed is capped at 20 units a second (plus one frame of gravity)
+        Play.Wait(0.3f);
+        Assert.True(player.transform.position.y > 4.5f);
+        Assert.InRange(body.velocity.y, -21f, -19.9f);
     }
 
     [Fact]
@@ -225,6 +229,7 @@ public class LevelTests
         Assert.Equal(7, SavedResult(dir, 19));
         Assert.Equal("toOn", On<VictoryUI>().GetComponent<Animator>().CurrentState);
         Assert.Equal("victory[0]", Bgm());
+        Assert.StartsWith("audioVictoryPerfect", Source("AudioSourcePlayer").clip.name);
         Assert.False(Source("AudioSourceBGM").loop);
         Assert.Contains(Object.FindObjectsOfType<BulletVelocity>(), b => b.name.StartsWith("Confetti"));
         Assert.Equal("gameover", CharStateOf(GameObject.FindGameObjectWithTag("Player")));
@@ -234,16 +239,12 @@ public class LevelTests
         Assert.Equal("StageSelect", SceneManager.ActiveSceneName);
     }
 
-    static string CharStateOf(GameObject player)
-    {
-        return Build.Get(player.GetComponent<PlayerControl>(), "charState").ToString();
-    }
-
     [Fact]
-    public void BossDeathSavesTheBestTimeOnlyWhenBetterAndUnlocksStage0sAchievementOnce()
+    public void BossDeathSavesABetterTimeOnlyAndUnlocksStage0sAchievementWithItsPopupOnce()
     {
         Play.Level(0, 0);
         string dir = Application.persistentDataPath;
+        StageResultSL.StageCleard(0, new StageResult(100, false));
         var avdol = (AIAvdol)Build.Spawn(typeof(AIAvdol), new Vector3(20f, 4f, 0f));
         Play.Wait(1f);
         avdol.UpdataHPdeath();
@@ -254,6 +255,7 @@ public class LevelTests
         var achievements = PersistentSingleton<AchievementManager>.Instance;
         Assert.Equal("解锁角色：阿布德尔", ((UnityEngine.UI.Text)Build.Get(achievements, "achievementText")).text);
         Assert.Equal("on", ((Animator)Build.Get(achievements, "animator")).LastTrigger);
+        Assert.Equal("se", Source("AudioSourceSE").LastOneShot.name);
         Assert.Equal("toOn", On<VictoryUI>().GetComponent<Animator>().CurrentState);
 
         // a slower clear keeps the best time and shows no popup again
@@ -277,6 +279,7 @@ public class LevelTests
         Assert.Equal("toOn", lose.GetComponent<Animator>().CurrentState);
         Assert.Equal("重新开始", ((UnityEngine.UI.Text)Build.Get(lose, "text")).text);
         Assert.Equal("lose[0]", Bgm());
+        Assert.StartsWith("audioDeath", Source("AudioSourcePlayer").clip.name);
         Assert.Equal(new Vector2(0f, 500f), ((RectTransform)ControlManager.Instance.transform).anchoredPosition);
 
         lose.BtnLoseButton();

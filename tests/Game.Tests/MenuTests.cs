@@ -3,20 +3,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 /// <summary>The title, stage select, options, progress, character, skill and loading screens of the host's scenes.</summary>
 public class MenuTests
 {
-    static string Bgm()
-    {
-        return ((AudioSource)Build.Get(SoundManager.Instance, "AudioSourceBGM")).clip.name;
-    }
-
-    static T On<T>() where T : Component
-    {
-        return Object.FindObjectOfType<T>();
-    }
-
     static void StageSelect()
     {
         SceneManager.LoadScene(1);

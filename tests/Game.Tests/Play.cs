@@ -32,11 +32,13 @@ public static class Play
 
     /// <summary>
     /// The host's Level scene for a stage and character, as stage select and the character screen
-    /// leave them; returns the player once LevelManager has spawned it.
+    /// leave them, with the save set up first (purchases, arcade upgrades) where one is given;
+    /// returns the player once LevelManager has spawned it.
     /// </summary>
-    public static GameObject Level(int stage, int character)
+    public static GameObject Level(int stage, int character, Action save = null)
     {
         Start();
+        save?.Invoke();
         TempData.InitLevel(stage);
         TempData.SetCharacterID(character);
         SceneManager.LoadScene(2);
@@ -55,6 +57,23 @@ public static class Play
     public static T Add<T>() where T : Component
     {
         return new GameObject(typeof(T).Name).AddComponent<T>();
+    }
+
+    /// <summary>A spawn builder's thing at (x, y), as `spawn` places it.</summary>
+    public static T Spawn<T>(float x, float y = 4f) where T : Component
+    {
+        return (T)Build.Spawn(typeof(T), new Vector3(x, y, 0f));
+    }
+
+    public static T On<T>() where T : Component
+    {
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    /// <summary>The clip name of the music playing now.</summary>
+    public static string Bgm()
+    {
+        return ((AudioSource)Build.Get(SoundManager.Instance, "AudioSourceBGM")).clip.name;
     }
 
     /// <summary>Sets a serialized field the way a scene file would, private or inherited.</summary>

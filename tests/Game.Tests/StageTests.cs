@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The stage pieces in the host's level, placed as `spawn` places them and reached by walking
@@ -11,11 +12,6 @@ public class StageTests
     {
         Input.SetAxis("Horizontal", right ? 1f : 0f);
         Input.SetButton("Horizontal", right);
-    }
-
-    static T Spawn<T>(float x, float y) where T : Component
-    {
-        return (T)Build.Spawn(typeof(T), new Vector3(x, y, 0f));
     }
 
     [Fact]
