@@ -21,11 +21,7 @@ public static partial class Spawns
     /// </summary>
     public static void AIRockman(Component c)
     {
-        if (TempData.GetArcBossHP() == 0)
-        {
-            TempData.SetArcBossHP(800);
-            TempData.SetArcBossAtk(8);
-        }
+        BossesA.ArcadeStep(800, 8);
         AIRockman ai = BossesC.Common<AIRockman>(c, 0);
         GameObject go = ai.gameObject;
         Build.Set(ai, "bossSE", Build.Placeholders<AudioClip>("bossSE", 6));
@@ -139,11 +135,7 @@ public static partial class Spawns
     /// </summary>
     public static void AITomiokaGiyuu(Component c)
     {
-        if (TempData.GetArcBossHP() == 0)
-        {
-            TempData.SetArcBossHP(600);
-            TempData.SetArcBossAtk(6);
-        }
+        BossesA.ArcadeStep(600, 6);
         AITomiokaGiyuu ai = BossesC.Common<AITomiokaGiyuu>(c, 0);
         GameObject go = ai.gameObject;
         Build.Set(ai, "hpAudio", Build.Placeholders<AudioClip>("hpAudio", 4));

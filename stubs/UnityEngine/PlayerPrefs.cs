@@ -12,7 +12,6 @@ namespace UnityEngine
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
         static Store store;
@@ -42,14 +41,10 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) =>
             Current.floats.TryGetValue(key, out float v) ? v : defaultValue;
 
-        public static string GetString(string key, string defaultValue = "") =>
-            Current.strings.TryGetValue(key, out string v) ? v : defaultValue;
-
         public static void SetInt(string key, int value)
         {
             Store s = Current;
             s.floats.Remove(key);
-            s.strings.Remove(key);
             s.ints[key] = value;
             Write();
         }
@@ -58,30 +53,8 @@ namespace UnityEngine
         {
             Store s = Current;
             s.ints.Remove(key);
-            s.strings.Remove(key);
             s.floats[key] = value;
             Write();
         }
-
-        public static void SetString(string key, string value)
-        {
-            Store s = Current;
-            s.ints.Remove(key);
-            s.floats.Remove(key);
-            s.strings[key] = value;
-            Write();
-        }
-
-        public static bool HasKey(string key) =>
-            Current.ints.ContainsKey(key) || Current.floats.ContainsKey(key) || Current.strings.ContainsKey(key);
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            loadedFrom = FilePath;
-            Write();
-        }
-
-        public static void Save() => Write();
     }
 }
