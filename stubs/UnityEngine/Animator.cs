@@ -26,6 +26,9 @@ namespace UnityEngine
         readonly List<AnimatorControllerParameter> order = new List<AnimatorControllerParameter>();
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
         readonly Dictionary<string, List<StateMachineBehaviour>> stateBehaviours = new Dictionary<string, List<StateMachineBehaviour>>();
+        // states asked for during a frame: entered in the frame's animator pass, after the scripts' Update
+        readonly List<string> pending = new List<string>();
+        internal static readonly List<Animator> waiting = new List<Animator>();
 
         [field: NonSerialized] public float speed { get; set; } = 1f;
 
@@ -42,7 +45,7 @@ namespace UnityEngine
             if (stateBehaviours.ContainsKey(name))
             {
                 values[name] = false; // the trigger is used up by entering its state
-                Enter(name);
+                Play(name);
             }
         }
 
@@ -52,7 +55,26 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => Set(name, AnimatorControllerParameterType.Int, value);
         public bool GetBool(string name) => values.TryGetValue(name, out object v) && v is bool b && b;
 
-        public void Play(string stateName) => Enter(stateName);
+        public void Play(string stateName)
+        {
+            if (!Engine.inFrame) { Enter(stateName); return; }
+            pending.Add(stateName);
+            if (!waiting.Contains(this)) waiting.Add(this);
+        }
+
+        // stand-in only: Engine.Step's animator pass enters what was asked for before it began
+        internal static void EnterPending()
+        {
+            Animator[] now = waiting.ToArray();
+            waiting.Clear();
+            foreach (Animator a in now)
+            {
+                string[] states = a.pending.ToArray();
+                a.pending.Clear();
+                foreach (string state in states)
+                    if (!a.destroyed) a.Enter(state);
+            }
+        }
 
         // stand-in only: the behaviours of that state get OnStateEnter/OnStateExit
         public void AddStateBehaviour(string state, StateMachineBehaviour behaviour)

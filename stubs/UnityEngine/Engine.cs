@@ -19,7 +19,7 @@ namespace UnityEngine
         // every live GameObject, active or not
         public static IEnumerable<GameObject> AllGameObjects => LiveObjects();
 
-        // One frame: input edges, time, Start, Update, coroutines, physics, LateUpdate, destroys, scene load.
+        // One frame: input edges, time, Start, Update, coroutines, animator states, physics, LateUpdate, destroys, scene load.
         // Stand-in only: makes a built object a prefab asset: active itself but outside the scene (no
         // messages, physics or Find), so Instantiate gives an active copy that wakes like Unity's.
         public static void MakePrefab(GameObject go)
@@ -53,6 +53,7 @@ namespace UnityEngine
                 foreach (Coroutine c in coroutines.ToArray())
                     if (!c.done && c.lastFrame != frame && c.Ready) c.Run();
                 coroutines.RemoveAll(c => c.done);
+                Animator.EnterPending();
                 Physics2D.Simulate(Time.deltaTime);
                 SendAll("LateUpdate");
                 FlushDestroys();
@@ -78,6 +79,7 @@ namespace UnityEngine
             pendingDestroy.Clear();
             foreach (Coroutine c in coroutines) c.done = true;
             coroutines.Clear();
+            Animator.waiting.Clear();
             Physics2D.ResetState();
             SceneManager.ResetState();
             Input.Reset();

@@ -65,10 +65,13 @@ public class CharacterTests
         Tap("A");
         Play.Wait(0.1f);
         Tap("C");
+        float castY = player.transform.position.y;
         Assert.Equal(100, MP());
         Assert.False(dummy.DecAction);                   // every AI is stopped
+        Play.Wait(1f);
+        Assert.InRange(player.transform.position.y, castY - 0.5f, castY + 0.5f); // the air spell holds him
         Assert.Contains("Invert", Object.FindObjectOfType<UnityEngine.Tilemaps.TilemapRenderer>().material.name);
-        Play.Wait(5.1f);
+        Play.Wait(4.1f);
         Assert.True(dummy.DecAction);
         Assert.Contains("Default", Object.FindObjectOfType<UnityEngine.Tilemaps.TilemapRenderer>().material.name);
     }
