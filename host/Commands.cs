@@ -51,13 +51,14 @@ public static class Commands
             case "send": return Call(w, true);
             case "state": return State(w);
             case "spawn": return Spawn(w);
+            case "set": return SetControl(w);
             case "show": return Show(w);
             case "text": return Texts(w);
             case "quit":
                 Quit = true;
                 return "bye";
             default:
-                return "unknown command: " + w[0] + " (wait, press, release, click, send, state, spawn, show, text, quit)";
+                return "unknown command: " + w[0] + " (wait, press, release, click, send, state, spawn, set, show, text, quit)";
         }
     }
 
@@ -151,6 +152,11 @@ public static class Commands
         }
 
         string call = type.Name + "." + method.Name + "(" + (arg ?? "") + ") on " + Describe(c, found.Count);
+        // Unity's UI takes no click on a control that is not interactable
+        string wired = type.Name + " " + w[2] + (arg == null ? "" : " " + arg);
+        UiCall off = anyVisibility ? null : UnityEngine.Object.FindObjectsOfType<UiCall>()
+            .FirstOrDefault(u => u.call == wired && !u.GetComponent<Selectable>().interactable);
+        if (off != null) return "refused: \"" + off.name + "\" is not interactable";
         object result;
         try
         {
@@ -214,6 +220,25 @@ public static class Commands
             return "cannot spawn " + w[1] + ": not a concrete MonoBehaviour";
         Component c = Build.Spawn(type, new Vector3(x, y, 0f));
         return "spawned " + type.Name + " as \"" + c.gameObject.name + "\" at " + c.transform.position;
+    }
+
+    // ---------- set ----------
+    // The player moves a Slider or flips a Toggle, found by its object's name; then what the scene
+    // wires to that change runs.
+    static string SetControl(string[] w)
+    {
+        if (w.Length < 3) return "usage: set <Slider or Toggle object> <value>";
+        GameObject go = GameObject.Find(w[1]);
+        Selectable control = go == null ? null : go.GetComponent<Selectable>();
+        if (!(control is Slider) && !(control is Toggle)) return "no active Slider or Toggle \"" + w[1] + "\" in scene " + SceneManager.ActiveSceneName;
+        if (!control.interactable) return "refused: \"" + go.name + "\" is not interactable";
+        if (!Parse(w[2], control is Slider ? typeof(float) : typeof(bool), out object value))
+            return "cannot read \"" + w[2] + "\" for " + control.GetType().Name + " \"" + go.name + "\"";
+        if (control is Slider slider) slider.value = (float)value;
+        else ((Toggle)control).isOn = (bool)value;
+        string done = control.GetType().Name + " \"" + go.name + "\" set to " + w[2];
+        UiCall wired = go.GetComponent<UiCall>();
+        return wired == null ? done : done + "\n" + Call(("click " + wired.call).Split(' '), false);
     }
 
     // ---------- show ----------

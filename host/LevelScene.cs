@@ -125,7 +125,7 @@ public static partial class Scenes
         menu.levelCanvas = canvasAnim;
         menu.animator = menuGo.AddComponent<Animator>();
         Build.Button(menuGo, "BtnResume");
-        Build.Set(menu, "BtnChar", Build.Button(menuGo, "BtnCharacter"));
+        Build.Set(menu, "BtnChar", Build.Button(menuGo, "BtnCharacter", onClick: "MenuUI BtnCharacter"));
         Build.Button(menuGo, "BtnRestart");
         Build.Button(menuGo, "BtnMainMenu");
 

@@ -113,13 +113,13 @@ public static partial class Scenes
         OptionsUI options = Build.Panel<OptionsUI>(canvas, "Options");
         GameObject go = options.gameObject;
         Build.Set(options, "canvasAnim", canvasAnim);
-        Build.Set(options, "bgmSlider", Build.Slider(go, "BgmSlider"));
-        Build.Set(options, "sfxSlider", Build.Slider(go, "SfxSlider"));
-        Build.Set(options, "floatImg", Build.Toggle(go, "FloatImg"));
-        Build.Set(options, "freeJump", Build.Toggle(go, "FreeJump"));
+        Build.Set(options, "bgmSlider", Build.Slider(go, "BgmSlider", "OptionsUI BgmVolumeChanged"));
+        Build.Set(options, "sfxSlider", Build.Slider(go, "SfxSlider", "OptionsUI SfxVolumeChanged"));
+        Build.Set(options, "floatImg", Build.Toggle(go, "FloatImg", "OptionsUI PlaySE"));
+        Build.Set(options, "freeJump", Build.Toggle(go, "FreeJump", "OptionsUI PlaySE"));
         Build.Set(options, "freeJumpInfo", Build.Ui(go, "FreeJumpInfo", false));
-        Build.Set(options, "levelTimerOn", Build.Toggle(go, "LevelTimerOn"));
-        Build.Set(options, "DialogueBox", Build.Toggle(go, "DialogueBox"));
+        Build.Set(options, "levelTimerOn", Build.Toggle(go, "LevelTimerOn", "OptionsUI PlaySE"));
+        Build.Set(options, "DialogueBox", Build.Toggle(go, "DialogueBox", "OptionsUI PlaySE"));
 
         // second page: the touch-control layout
         GameObject options1 = Build.Ui(go, "Options1");
@@ -134,10 +134,10 @@ public static partial class Scenes
             rt.anchoredPosition = at[i];
             return rt;
         }));
-        Build.Set(options, "controlSliders", Build.Many(2, i => Build.Slider(options1, "ControlSlider" + i)));
+        Build.Set(options, "controlSliders", Build.Many(2, i => Build.Slider(options1, "ControlSlider" + i, "OptionsUI ControlBtnSlider " + i)));
 
         // third: boss HP and ATK difficulty
-        Build.Set(options, "thirdSliders", Build.Many(2, i => Build.Slider(go, "ThirdSlider" + i)));
+        Build.Set(options, "thirdSliders", Build.Many(2, i => Build.Slider(go, "ThirdSlider" + i, "OptionsUI ThirdSlider " + i)));
         GameObject thirdInfo = Build.Ui(go, "ThirdInfo", false);
         Build.Set(options, "thirdInfo", thirdInfo);
         Build.Set(options, "thirdText", Build.Text(thirdInfo, "ThirdText"));
@@ -164,6 +164,9 @@ public static partial class Scenes
     /// </summary>
     public static CharacterUI CharacterPanel(GameObject canvas, Animator canvasAnim, bool level, Animator menuUI)
     {
+        // The skins' object comes first in the scene, so AvatarUI reads the saved skins (Start)
+        // before CharacterUI's Start shows them, as the project's script order has it.
+        AvatarUI avatar = Build.Panel<AvatarUI>(canvas, "Avatar");
         CharacterUI character = Build.Panel<CharacterUI>(canvas, "Character");
         GameObject go = character.gameObject;
         Animator animator = go.AddComponent<Animator>();
@@ -181,8 +184,8 @@ public static partial class Scenes
         Build.Set(character, "lockChar", Build.Images(go, "LockChar", 4));
 
         // skins
-        AvatarUI avatar = Build.Panel<AvatarUI>(go, "Avatar");
         GameObject av = avatar.gameObject;
+        av.transform.SetParent(go.transform, false);
         Build.Set(character, "avatarUI", avatar);
         Build.Set(avatar, "imgChar", Build.Images(av, "ImgChar", 2));
         GameObject skinUI = Build.Ui(av, "SkinUI");
@@ -219,7 +222,7 @@ public static partial class Scenes
         Build.Set(node, "bgCost", bgCost);
         Build.Set(node, "nodeCost", Build.Text(bgCost, "NodeCost" + i));
         Build.Set(node, "nodeDescription", Build.Text(go, "NodeDescription" + i));
-        Build.Set(node, "purchase", Build.Button(go, "Purchase" + i));
+        Build.Set(node, "purchase", Build.Button(go, "Purchase" + i, onClick: "SkillMenu BtnPurchase " + i));
         Build.Set(node, "unlock", Build.Ui(go, "Unlock" + i, false));
         return node;
     }

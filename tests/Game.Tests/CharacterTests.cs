@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// Each playable character in the training room (stage 19) with a dummy 3 units in front, driven
@@ -16,12 +17,6 @@ public class CharacterTests
     {
         player = Play.Level(stage, character, save);
         dummy = Play.Spawn<AITrainingDummy>(dummyX);
-    }
-
-    /// <summary>Runs host commands, e.g. "press B", "send Dio AnimSpell", "state Dio Idle".</summary>
-    static void Do(params string[] lines)
-    {
-        foreach (string line in lines) Commands.Run(line, TextWriter.Null);
     }
 
     /// <summary>A key held for one frame, then let go.</summary>

@@ -84,26 +84,24 @@ public class MenuTests
         var bgm = (Slider)Build.Get(options, "bgmSlider");
         Assert.Equal(5f, bgm.value);
 
-        bgm.value = 3;
-        options.BgmVolumeChanged();
+        // the player moves the controls; the scene's wiring hands each change to OptionsUI
+        Do("set BgmSlider 3", "set DialogueBox false", "set ThirdSlider0 2");
         Assert.Equal(0.3f, ((AudioSource)Build.Get(SoundManager.Instance, "AudioSourceBGM")).volume, 3);
-        ((Toggle)Build.Get(options, "DialogueBox")).isOn = false;
-        ((Slider[])Build.Get(options, "thirdSliders"))[0].value = 2;
-        options.ThirdSlider(0);
         Assert.Equal("130%敌人生命值\n80%敌人伤害", ((Text)Build.Get(options, "thirdText")).text);
-        var controls = (Slider[])Build.Get(options, "controlSliders");
         var buttons = (Transform[])Build.Get(options, "controlBtn");
         float x0 = buttons[0].localPosition.x;
-        controls[0].value = 3;
-        options.ControlBtnSlider(0);
+        Do("set ControlSlider0 3");
         Assert.Equal(x0 + 12f, buttons[0].localPosition.x, 3);
 
-        options.BtnDone();
+        Do("click OptionsUI BtnDone");
         Options saved = JsonUtility.FromJson<Options>(File.ReadAllText(dir + "/SaveData/Options.json"));
         Assert.Equal(3, saved.BgmVolume);
         Assert.False(saved.DialogueBox);
         Assert.Equal(3, saved.ControlSlider0);
         Assert.Equal(2, TempData.GetBossHP());
+        StageSelect();                                   // the next visit reads them back
+        On<StageSelectUI>().BtnOptions();
+        Assert.Equal(3f, ((Slider)Build.Get(On<OptionsUI>(), "bgmSlider")).value);
     }
 
     [Fact]
@@ -128,6 +126,11 @@ public class MenuTests
         character.BtnChar(0);
         On<AvatarUI>().BtnSkin(1);
         Assert.Equal(1, TempData.GetAvatarJot());
+
+        StageSelect();                                   // the next visit shows the saved skin
+        Engine.Step(1f / 60f);
+        var avatar = On<AvatarUI>();
+        Assert.Equal(((GameObject[])Build.Get(avatar, "btnSkin"))[1].transform.localPosition, ((RectTransform)Build.Get(avatar, "checkmark")).localPosition);
     }
 
     [Fact]
@@ -156,6 +159,9 @@ public class MenuTests
         Assert.Equal(1, TempData.GetJotSkillUnlocked(0));
         Assert.True(((GameObject)Build.Get(nodes[0], "unlock")).activeSelf);
         Assert.False(((Button)Build.Get(nodes[3], "purchase")).interactable);
+        Do("click SkillMenu BtnPurchase 3");              // refused: the button is not interactable
+        Assert.Equal("1", count.text);
+        Assert.Equal(0, TempData.GetJotSkillUnlocked(3));
     }
 
     [Fact]

@@ -46,6 +46,12 @@ public static class Play
         return GameObject.FindGameObjectWithTag("Player");
     }
 
+    /// <summary>Runs host commands, e.g. "press B", "send Dio AnimSpell", "set BgmSlider 3".</summary>
+    public static void Do(params string[] lines)
+    {
+        foreach (string line in lines) Commands.Run(line, TextWriter.Null);
+    }
+
     public static void Wait(float seconds)
     {
         for (float t = 0; t < seconds - 0.0001f; t += 1f / 60f)
