@@ -109,12 +109,16 @@ public class LevelManager : Singleton<LevelManager>
     void OnEnable()
     {
         onVictory += OnVictory;
+        onLose += OnLose;
     }
 
     void OnDisable()
     {
         onVictory -= OnVictory;
+        onLose -= OnLose;
     }
+
+    void OnLose() => GameOver();
 
     /// <summary>
     /// GameOver

@@ -271,9 +271,15 @@ public class LevelTests
     [Fact]
     public void DeathShowsTheLoseScreenWithItsMusicAndItsButtonRestartsTheLevel()
     {
-        GameObject player = Play.Level(0, 0);
+        GameObject player = Play.Level(23, 0);
+        Build.Set(GamePoints.Instance, "points", 7);
         player.GetComponent<PlayerControl>().UpdataHPdeath();
+        Build.Set(GameTimer.Instance, "timeStart", 0.05f);
         Play.Wait(0.1f);
+
+        // the countdown stopped at the death: no victory and no result saved
+        Assert.NotEqual("toOn", On<VictoryUI>().GetComponent<Animator>().CurrentState);
+        Assert.Equal(-1, SavedResult(Application.persistentDataPath, 23)); // never cleared
 
         var lose = On<LoseUI>();
         Assert.Equal("toOn", lose.GetComponent<Animator>().CurrentState);

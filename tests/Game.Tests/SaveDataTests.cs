@@ -56,4 +56,19 @@ public class SaveDataTests
         AchievementSL.SaveAchievement(achievements);
         Assert.Equal(1, AchievementSL.Achievements().Unlocks[7]);
     }
+
+    [Fact]
+    public void DataWriterPutsAJsonFileWhereResourcesLoadReadsIt()
+    {
+        Play.Fresh();
+        var stage = new StageResults { stageResults = new[] { new StageResult(42, true) } };
+        CreateText.LocalDataCreateText(stage, "/Resources/Data/WriterTest.json");
+        try
+        {
+            StageResults read = JsonUtility.FromJson<StageResults>(Resources.Load<TextAsset>("Data/WriterTest").ToString());
+            Assert.Equal(42, read.stageResults[0].ClearTime);
+            Assert.True(read.stageResults[0].NoDamage);
+        }
+        finally { File.Delete(Application.dataPath + "/Resources/Data/WriterTest.json"); }
+    }
 }
