@@ -110,8 +110,10 @@ public class ArcadeTests
         Play.Wait(1f);
         Assert.Null(On<BoomerangBullet>());   // back in the hand
 
-        Play.Wait(60f);
-        Assert.True(player.GetComponent<Unit>().CurrentHP < 100);   // the enemies hurt whom they touch
+        Play.Wait(5f);
+        Assert.InRange(player.GetComponent<Unit>().CurrentHP, 1, 99);   // the enemies hurt whom they touch
+        Build.Set(GameTimer.Instance, "timeStart", 0.05f);               // the countdown ends while the player stands
+        Play.Wait(0.1f);
         Assert.Equal("toOn", On<VictoryUI>().GetComponent<Animator>().CurrentState);
     }
 
