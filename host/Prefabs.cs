@@ -573,6 +573,8 @@ public static class Prefabs
         Damager damager = Damagers(go, null, null, true, damage)[0];
         damager.size = new Vector2(1f, 1f);
         Build.Set(damager, "bulletUnit", go.AddComponent<BulletUnit>());
+        // a box that triggers can see (White Album's shield takes the bullets touching it)
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
         return go;
     }
 

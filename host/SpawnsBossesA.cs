@@ -22,15 +22,7 @@ public static partial class Spawns
         for (int i = 0; i < 6; i++) ai.moveAttackPoints[i] = Prefabs.WorldPoint("AnubisPoint" + i, 2f + 4.2f * i, 4f);
         ai.moveAttackPoints[6] = Prefabs.WorldPoint("AnubisHide", 12.5f, 20f);
         Build.Set(ai, "gunnerJumpAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerJumpAttack", BossesC.Bullet("AnubisWave", 10), angle: -45));
-        GameObject goAhead = Build.Child(go, "GoAhead");
-        Build.Set(goAhead.AddComponent<GoAhead>(), "anim", goAhead.AddComponent<Animator>());
-        Build.Set(ai, "goAhead", goAhead.GetComponent<GoAhead>());
-        // the wall at the arena's right end, taken away when Anubis falls
-        GameObject wall = new GameObject("MapColliderV");
-        wall.layer = 8;
-        wall.transform.position = new Vector3(25.5f, 10f, 0f);
-        wall.AddComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
-        Build.Set(ai, "MapColliderV", wall);
+        BossesC.WayOn(ai);
     }
 
     /// <summary>Stage 7's boss: sword and shots, a frontal shield in the move attack, a two-way spell.</summary>
@@ -44,6 +36,8 @@ public static partial class Spawns
         Build.Set(ai, "damagerKnockback", jj.AddComponent<DamagerKnockback>());
         Build.Set(ai, "gunnerAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerAttack", BossesC.Bullet("SwordWave", 10), angle: 0));
         Build.Set(ai, "damagerAttack1", BossesC.Damager(go, "DamagerAttack1", 8, new Vector2(3f, 2f)));
+        BossesC.Hits(ai, 1f, "DamagerAttack1", "Attack1");
+        BossesC.Hits(ai, 0.5f, "DamagerJumpJump", "JumpJump2");   // the second hop of the dash
         Build.Set(ai, "gunnerJumpAttack1", BossesC.Gunner<GunnerVelocity>(go, "GunnerJumpAttack1", BossesC.Bullet("SwordWaveDown", 10), angle: -45));
     }
 
@@ -97,6 +91,7 @@ public static partial class Spawns
         Build.Set(ai, "gunnerMoveAttack", moveAttack);
         Build.Set(ai, "gunnerSummon", Prefabs.Summon(go, "GunnerSummon", BossesA.Candle()));
         Build.Set(ai, "damagerJumpJumpAttack", BossesC.Damager(go, "DamagerJumpJump", 10, new Vector2(3f, 2f)));
+        BossesC.Hits(ai, 1f, "DamagerJumpJump", "JumpJump");
         // the stage's tilemap animator (its "On" state is the map of the second half)
         GameObject map = new GameObject("EnyaTilemap");
         Build.Set(ai, "tilemap", map.AddComponent<Animator>());
@@ -119,6 +114,8 @@ public static partial class Spawns
         // the trigger damager has no buff of its own: the haze sits beside it for the clip
         Build.Set(ai, "moveAttackHaze", BossesA.Haze(move.gameObject));
         Build.Set(ai, "jumpJumpDamager", BossesC.Damager(go, "DamagerJumpJump", 15, new Vector2(3f, 3f)));
+        BossesC.Hits(ai, 1f, "DamagerAttack", "Attack");
+        BossesC.Hits(ai, 0.5f, "DamagerJumpJump", "JumpJump");
         ObjectPooler pool = Build.Child(go, "FogPooler").AddComponent<ObjectPooler>();
         Build.Set(pool, "prefab", BossesA.Fog());
         Build.Set(pool, "startAmount", 3);
@@ -136,6 +133,7 @@ public static partial class Spawns
         AIHangedMan ai = BossesA.Boss<AIHangedMan>(c, 120, 4);
         GameObject go = c.gameObject;
         Build.Set(ai, "damagerAttack", BossesC.Damager(go, "DamagerAttack", 10, new Vector2(2f, 2f)));
+        BossesC.Hits(ai, 0.5f, "DamagerAttack", "Attack");
         ai.sword = Prefabs.WorldPoint("HangedManSword", go.transform.position.x, go.transform.position.y);
         // mirror points along the arena, by ascending x; the sword strikes from the point's side
         ai.movePoints = Build.Many(5, i => Prefabs.WorldPoint("HangedManPoint" + i, 2f + 5.25f * i, 4f));
@@ -160,7 +158,9 @@ public static partial class Spawns
         gunner.raycastAccurate = 3;
         gunner.angleDistance = 15;
         Build.Set(ai, "gunnerAttack", gunner);
-        Build.Set(ai, "moveAttackDamager", BossesC.Damager(go, "DamagerMoveAttack", 10, new Vector2(25f, 3f)));
+        // the beam crosses the arena from the side it comes in at
+        Build.Set(ai, "moveAttackDamager", BossesC.Damager(go, "DamagerMoveAttack", 10, new Vector2(25f, 3f), forward: 12.5f));
+        BossesC.Hits(ai, 1f, "DamagerMoveAttack", "MoveAttack");
         Build.Set(ai, "jumpAttackDamager", BossesA.TriggerDamager(go, "DamagerJumpAttack", new Vector2(3f, 3f)));
         Build.Set(ai, "jumpJumpDamager", BossesA.TriggerDamager(go, "DamagerJumpJump", new Vector2(3f, 2f)));
         Build.Set(ai, "spellDamager", BossesA.TriggerDamager(go, "DamagerSpell", new Vector2(3f, 2f)));
@@ -177,6 +177,7 @@ public static partial class Spawns
         Build.Set(ai, "damagerFire", BossesA.TriggerDamager(go, "DamagerFire", new Vector2(3f, 2f)));
         Build.Set(ai, "damagerMoveAttack", BossesA.TriggerDamager(go, "DamagerMoveAttack", new Vector2(3f, 2f)));
         Build.Set(ai, "damagerJumpAttack", BossesC.Damager(go, "DamagerJumpAttack", 10, new Vector2(3f, 2f)));
+        BossesC.Hits(ai, 0.5f, "DamagerJumpAttack", "JumpAttack");
         Build.Set(ai, "guardEffect", Prefabs.GunnerPosition(go, "GuardEffect", Prefabs.Effect("GuardEffect"), startAmount: 5));
         Build.Set(ai, "damagerJumpJump", BossesA.TriggerDamager(go, "DamagerJumpJump", new Vector2(3f, 2f)));
         Build.Set(ai, "gunnerSpell", BossesC.Gunner<GunnerVelocityDmg>(go, "GunnerSpell", BossesC.Bullet("SkyShot", 5), angle: 90));

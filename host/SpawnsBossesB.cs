@@ -163,7 +163,8 @@ public static partial class Spawns
         GameObject go = ai.gameObject;
         BossesB.Boss(ai, 1000, null);
         Build.Set(ai, "damagerAttack", BossesB.Damager(go, "DamagerAttack", 10, new Vector2(4f, 2f), 1.5f));
-        Build.Set(ai, "gunnerSpell", BossesB.Gunner(go, "GunnerSpell", "PolnareffSpellSword", 12, 180));
+        // fired facing the player from the arena's right (mirrored to 180 facing left)
+        Build.Set(ai, "gunnerSpell", BossesB.Gunner(go, "GunnerSpell", "PolnareffSpellSword", 12, 0));
         BossesB.Sounds(ai, 5);
     }
 }
@@ -370,7 +371,8 @@ public static class BossesB
     public static void ElecnParts(AIMariahElecn elecn)
     {
         if (elecn.MaximumHP == 0) elecn.MaximumHP = 60;
-        GunnerVelocity fire = Gunner(elecn.gameObject, "GunnerFire", "MariahElecnSpark", 6, 0, 3, 20);
+        // it hovers above the player: the sparks go down at the floor
+        GunnerVelocity fire = Gunner(elecn.gameObject, "GunnerFire", "MariahElecnSpark", 6, 270, 3, 20);
         Build.Set(elecn, "gunnerFire", fire);
         Build.Set(elecn, "fireSE", Build.Placeholder<AudioClip>("fireSE"));
     }
@@ -391,5 +393,8 @@ public static class BossesB
         Props.Trigger(go, new Vector2(1f, 1f));
         Build.Set(trap, "anim", go.GetComponent<Animator>() ?? go.AddComponent<Animator>());
         Build.Set(trap, "se", Build.Placeholder<AudioClip>("se"));
+        // the spring: a hit area that its Fire clip turns on
+        BossesC.Damager(go, "Damager", 10, new Vector2(2f, 2f));
+        BossesC.Hits(trap, 0.5f, "Damager", "Fire");
     }
 }

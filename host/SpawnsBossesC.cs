@@ -60,6 +60,11 @@ public static partial class Spawns
         BossesC.Damager(go, "DamagerAttack", 12, new Vector2(3f, 2f));
         BossesC.Damager(go, "DamagerJumpAttack", 12, new Vector2(3f, 3f));
         BossesC.Damager(go, "DamagerSpell", 10, new Vector2(3f, 3f));
+        // the dash and the cut at its end, the strike in the dive, the slide, the spell's cut up close
+        BossesC.Hits(ai, 0.5f, "DamagerAttack", "Attack1", "Attack2");
+        BossesC.Hits(ai, 0.5f, "DamagerJumpAttack", "JumpAttack1");
+        BossesC.Hits(ai, 0.5f, "DamagerMoveAttack", "MoveAttack2");
+        BossesC.Hits(ai, 0.5f, "DamagerSpell", "Spell1");
         ai.guardEffect = Prefabs.GunnerPosition(go, "GuardEffect", Prefabs.Effect("GuardEffect"), 1f, startAmount: 5);
         ai.shake = Build.Child(go, "Shake").AddComponent<Animator>();
         ai.stone = Build.Child(go, "Stone").AddComponent<Animator>();
@@ -86,12 +91,14 @@ public static partial class Spawns
         Build.Set(ai, "gunnerSummonGB1", Prefabs.Summon(go, "GunnerSummonGB1", gb));
         Build.Set(ai, "tilemap", Build.Child(go, "ArenaTilemap").AddComponent<Animator>());
         GameObject spear = BossesC.Bullet("Spear", 6, 15, new Vector2(2f, 0.5f));
-        Build.Set(ai, "gunnerSpearMoveAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerSpearMoveAttack", spear));
+        // the spears along the floor (fired at y 0 from both edges) stand up to the feet of a player on it
+        GameObject floorSpear = BossesC.Bullet("FloorSpear", 6, 15, new Vector2(2f, 8f));
+        Build.Set(ai, "gunnerSpearMoveAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerSpearMoveAttack", floorSpear));
         GunnerVelocity jumpAttack = BossesC.Gunner<GunnerVelocity>(go, "GunnerSpearJumpAttack", spear);
         jumpAttack.raycastAccurate = 5;
         jumpAttack.angleDistance = 10;
         Build.Set(ai, "gunnerSpearJumpAttack", jumpAttack);
-        Build.Set(ai, "gunnerSpearJumpJump", Build.Many(2, i => BossesC.Gunner<GunnerVelocity>(go, "GunnerSpearJumpJump" + i, spear)));
+        Build.Set(ai, "gunnerSpearJumpJump", Build.Many(2, i => BossesC.Gunner<GunnerVelocity>(go, "GunnerSpearJumpJump" + i, floorSpear)));
         Build.Set(ai, "warningSpear", Build.Many(2, i =>
         {
             GameObject warning = Build.Child(go, "WarningSpear" + i, false);
@@ -161,10 +168,12 @@ public static partial class Spawns
         knockback.dur = 0.3f;
         Build.Set(attack, "damagerKnockback", knockback);
         Build.Set(ai, "attackDamager", knockback);
+        BossesC.Hits(ai, 0.5f, "AttackDamager", "Attack");
         BossesC.Damager(go, "MoveAttackDamager", 10, new Vector2(3f, 2f));
         BossesC.Damager(go, "SpellDamager", 15, new Vector2(3f, 3f));
         ai.jumpAttackArt = BossesC.EffectDamager("JumpAttackArt", 12, new Vector2(3f, 20f));
-        ai.jumpAttackArtPoint = Prefabs.Point(go, "JumpAttackArtPoint", 0f, -10f);
+        // the strike comes up at the floor's height: its point is 16 above the dive's bottom (20 below the jump)
+        ai.jumpAttackArtPoint = Prefabs.Point(go, "JumpAttackArtPoint", 0f, 16f);
         ai.strikeArt = Prefabs.Effect("StrikeArt");
         ai.death2Effect = Prefabs.Effect("Death2Effect");
         ai.strikeSE = Build.Placeholder<AudioClip>("strikeSE");
@@ -194,6 +203,10 @@ public static partial class Spawns
         Build.Set(ai, "attack1", BossesC.Knockback(go, "Attack1", 12, new Vector2(3f, 2f)));
         Build.Set(ai, "damagerMoveAttack", BossesC.Knockback(go, "DamagerMoveAttack", 10, new Vector2(3f, 2f)));
         Build.Set(ai, "damagerJumpAttack", BossesC.Knockback(go, "DamagerJumpAttack", 12, new Vector2(3f, 3f)));
+        // the strikes (below half HP the air one and the straight one), the slide, the dive
+        BossesC.Hits(ai, 0.5f, "Attack1", "Attack", "Attack1", "Attack2");
+        BossesC.Hits(ai, 1f, "DamagerMoveAttack", "MoveAttack1");
+        BossesC.Hits(ai, 0.5f, "DamagerJumpAttack", "JumpAttack1");
         GameObject wind = BossesC.Bullet("WindBlade", 6, 15);
         Build.Set(ai, "gunnerJumpAttack", Build.Many(2, i =>
         {
@@ -314,26 +327,22 @@ public static partial class Spawns
         AIYoshikageKira ai = BossesC.Common<AIYoshikageKira>(c, 600);
         GameObject go = ai.gameObject;
         Build.Set(ai, "bossSE", Build.Placeholders<AudioClip>("bossSE", 5));
-        Build.Set(ai, "damagerAttack", BossesC.Damager(go, "DamagerAttack", 10, new Vector2(3f, 2f)));
+        // the punches, the grab and the counter reach 2.5 ahead: it stops 2 short of the player for them
+        Build.Set(ai, "damagerAttack", BossesC.Damager(go, "DamagerAttack", 10, new Vector2(3f, 2f), forward: 1f));
         GunnerVelocity moveAttack = BossesC.Gunner<GunnerVelocity>(go, "GunnerMoveAttack", BossesC.Bomb("KiraBombCoin"));
         Build.Set(ai, "gunnerMoveAttack", moveAttack);
-        Damager jumpAttack = BossesC.Damager(go, "DamagerJumpAttack", 5, new Vector2(2f, 2f));
+        Damager jumpAttack = BossesC.Damager(go, "DamagerJumpAttack", 5, new Vector2(3f, 2f), forward: 1f);
         DamagerCatch jumpAttackCatch = jumpAttack.gameObject.AddComponent<DamagerCatch>();
         Build.Set(jumpAttack, "damagerCatch", jumpAttackCatch);
         Build.Set(ai, "jumpAttackCatch", jumpAttackCatch);
         Build.Set(ai, "gunnerBomb", Prefabs.GunnerPosition(go, "GunnerBomb", BossesC.EffectDamager("KiraExplosion", 15, new Vector2(3f, 3f)), startAmount: 5));
-        Build.Set(ai, "damagerJumpJump", BossesC.Knockback(go, "DamagerJumpJump", 12, new Vector2(3f, 2f)));
+        Build.Set(ai, "damagerJumpJump", BossesC.Knockback(go, "DamagerJumpJump", 12, new Vector2(3f, 2f), 1f));
+        // the strikes, the grab, the counter
+        BossesC.Hits(ai, 1f, "DamagerAttack", "Attack");
+        BossesC.Hits(ai, 0.5f, "DamagerJumpAttack", "JumpAttack");
+        BossesC.Hits(ai, 0.5f, "DamagerJumpJump", "JumpJump1");
         Build.Set(ai, "sheerHeartAttack", BossesC.AIPrefab<AISheerHeartAttack>("SheerHeartAttack", 100, BossesC.SheerHeartAttackParts));
-        GameObject sign = Build.Child(go, "GoAhead");
-        GoAhead goAhead = sign.AddComponent<GoAhead>();
-        Build.Set(goAhead, "anim", sign.AddComponent<Animator>());
-        Build.Set(ai, "goAhead", goAhead);
-        // the wall that keeps the player in the arena until Kira is beaten
-        GameObject wall = new GameObject("MapColliderV");
-        wall.layer = 8;
-        wall.transform.position = new Vector3(25.5f, 10f, 0f);
-        wall.AddComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
-        Build.Set(ai, "MapColliderV", wall);
+        BossesC.WayOn(ai);
     }
 }
 
@@ -364,10 +373,14 @@ public static class BossesC
         return ai;
     }
 
-    /// <summary>A hit area of the enemy side (hits the player's layer), off until its clip turns it on unless on.</summary>
-    public static Damager Damager(GameObject parent, string name, int damage, Vector2 size, bool on = false)
+    /// <summary>
+    /// A hit area of the enemy side (hits the player's layer), off until its clip turns it on unless
+    /// on; a named one is a child, its centre forward units ahead of its owner (mirrored when it turns).
+    /// </summary>
+    public static Damager Damager(GameObject parent, string name, int damage, Vector2 size, bool on = false, float forward = 0f)
     {
         GameObject go = name == null ? parent : Build.Child(parent, name);
+        if (name != null) go.transform.localPosition = new Vector3(forward, 0f, 0f);
         Damager d = go.AddComponent<Damager>();
         d.size = size;
         d.Layers = 1 << PlayerLayer;
@@ -375,6 +388,31 @@ public static class BossesC
         d.attacker = parent.transform;
         d.enabled = on;
         return d;
+    }
+
+    /// <summary>
+    /// The clips of c's attack states (HitFrames): each turns the hit area (child by name) on for
+    /// length s. They stay in their state at the end: a boss's way back to Idle, its next decision,
+    /// is the typed `state &lt;AI&gt; Idle`, as for all its other clips.
+    /// </summary>
+    public static void Hits(Component c, float length, string damager, params string[] states)
+    {
+        foreach (string state in states)
+            c.GetComponent<Animator>().AddStateBehaviour(state, new HitFrames(state, length, damager) { backToIdle = false });
+    }
+
+    /// <summary>
+    /// The way on past a mid-boss (Anubis, Kira), objects of the scene: the wall at the arena's right
+    /// end (MapColliderV, that its death takes away) and the go-ahead sign beyond it (shown then).
+    /// </summary>
+    public static void WayOn(AI ai)
+    {
+        GameObject wall = new GameObject("MapColliderV");
+        wall.layer = 8;
+        wall.transform.position = new Vector3(25.5f, 10f, 0f);
+        wall.AddComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
+        Build.Set(ai, "MapColliderV", wall);
+        Build.Set(ai, "goAhead", Build.Spawn(typeof(GoAhead), new Vector3(27f, 4f, 0f)));
     }
 
     /// <summary>A projectile of the enemy side: flies at speed, its damager hits the player once and ends it.</summary>
@@ -416,9 +454,9 @@ public static class BossesC
     }
 
     /// <summary>A hit area with a knockback (DamagerKnockback, direction set by the AI), off until its clip.</summary>
-    public static DamagerKnockback Knockback(GameObject parent, string name, int damage, Vector2 size)
+    public static DamagerKnockback Knockback(GameObject parent, string name, int damage, Vector2 size, float forward = 0f)
     {
-        Damager d = Damager(parent, name, damage, size);
+        Damager d = Damager(parent, name, damage, size, forward: forward);
         DamagerKnockback knockback = d.gameObject.AddComponent<DamagerKnockback>();
         knockback.dur = 0.3f;
         knockback.knockback = new Vector2(10f, 5f);
@@ -498,8 +536,9 @@ public static class BossesC
         go.layer = 0;
         go.tag = "Untagged";
         Build.Set(ai, "attackSE", Build.Placeholder<AudioClip>("attackSE"));
-        BoxCollider2D beam = Damager(go, "Beam", 10, new Vector2(30f, 2f)).gameObject.AddComponent<BoxCollider2D>();
-        beam.isTrigger = true;
+        // the beam crosses the arena from its side (it faces the arena when it gets there)
+        Damager(go, "Beam", 10, new Vector2(25f, 2f), forward: 12.5f).gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        Hits(ai, 1f, "Beam", "Attack");
         ai.sleep = false;
         ai.DecAction = true;
     }

@@ -8,7 +8,8 @@ using UnityEngine;
 /// hit areas (Damager children of the animator's object, none for a clip without hits) for the
 /// clip's length, then turns them off and goes back to Idle, as the clip's curve and its return to
 /// Idle would. Events of the clip stay the host's `send` commands. Attached by Prefabs to the
-/// stands' and characters' attack states and to the web's disappear state.
+/// stands' and characters' attack states and to the web's disappear state, and by BossesC.Hits to
+/// the bosses' attack states.
 /// </summary>
 public class HitFrames : StateMachineBehaviour
 {
@@ -17,6 +18,8 @@ public class HitFrames : StateMachineBehaviour
     readonly string[] damagers;
     // the prefab's behaviour is shared by its copies: one entry count per animator
     readonly Dictionary<Animator, int> entries = new Dictionary<Animator, int>();
+    /// <summary>False for a boss: its way back to Idle (the next decision) is the typed `state &lt;AI&gt; Idle`.</summary>
+    public bool backToIdle = true;
 
     public HitFrames(string state, float length, params string[] damagers)
     {
@@ -45,8 +48,9 @@ public class HitFrames : StateMachineBehaviour
     IEnumerator End(Animator animator, int n)
     {
         yield return new WaitForSeconds(length);
-        if (animator != null && entries[animator] == n && animator.CurrentState == state)
-            animator.Play("Idle");
+        if (animator == null || entries[animator] != n || animator.CurrentState != state) yield break;
+        foreach (Damager d in Find(animator)) d.enabled = false;
+        if (backToIdle) animator.Play("Idle");
     }
 
     IEnumerable<Damager> Find(Animator animator)

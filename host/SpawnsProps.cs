@@ -400,6 +400,18 @@ public static partial class Spawns
         Build.Set(c, "anim", anim);
     }
 
+    /// <summary>Its clip's event (AnimNextOn) turns on the next bricks: three 2 apart on its right, each a child with its animator.</summary>
+    public static void BlinkBrick(Component c)
+    {
+        ((BlinkBrick)c).animators = Props.Animated(c.gameObject, "Brick", 3, 2f);
+    }
+
+    /// <summary>Poison puffs: AnimFire(i) plays puff i (a child with its animator) at a random place about it.</summary>
+    public static void PoisonEffect(Component c)
+    {
+        Build.Set(c, "animator", Props.Animated(c.gameObject, "Puff", 3, 0f));
+    }
+
     /// <summary>Something dropped from above: it falls and, on the floor, turns into a hit effect.</summary>
     public static void RaycastPlatforms(Component c)
     {
@@ -581,6 +593,17 @@ public static class Props
     public static Transform[] Points(GameObject go, int count)
     {
         return Build.Many(count, i => Prefabs.Point(go, "Point" + i, 2f + 2f * i, 0f));
+    }
+
+    /// <summary>count sprites with their animators, children of go, space apart and from it (the pieces its clips play).</summary>
+    public static Animator[] Animated(GameObject go, string name, int count, float space)
+    {
+        return Build.Many(count, i =>
+        {
+            GameObject piece = Prefabs.Point(go, name + i, space * (i + 1), 0f).gameObject;
+            piece.AddComponent<SpriteRenderer>();
+            return piece.AddComponent<Animator>();
+        });
     }
 
     /// <summary>

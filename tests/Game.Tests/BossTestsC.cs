@@ -86,6 +86,18 @@ public class BossTestsC
     }
 
     [Fact]
+    public void SabitosDashEndsInACutThatHurtsThePlayer()
+    {
+        GameObject player = Play.Level(14, 1);
+        AISabito sabito = Spawn<AISabito>(18f, 7f);
+        Intro(sabito, 4.5f);
+        Idle(sabito);                        // the wind-up, the dash, the cut at the player (its clip's hit area)
+        Play.Wait(2f);
+        Assert.Equal("Attack2", Last(sabito));
+        Assert.Equal(88, player.GetComponent<Unit>().CurrentHP);
+    }
+
+    [Fact]
     public void SansSpendsMPOnHitsAndSummonsPlatformsAndBlasters()
     {
         GameObject player = Play.Level(16, 1);
