@@ -16,7 +16,11 @@ public static partial class Spawns
     {
         AIAnubis ai = BossesA.Boss<AIAnubis>(c, 200, 5);
         GameObject go = c.gameObject;
-        Build.Set(ai, "moveAttackGO", BossesC.EffectDamager("AnubisPillar", 15, new Vector2(2f, 6f)));
+        // as wide as its points are apart: the one picked (the first whose x + 1.5 is past the player) stands on the player
+        Build.Set(ai, "moveAttackGO", BossesC.EffectDamager("AnubisPillar", 15, new Vector2(4.2f, 6f)));
+        // the swings (chained once up close) and the landing of the spell's leap onto the player
+        BossesC.Damager(go, "DamagerAttack", 10, new Vector2(3f, 2f), forward: 1f);
+        BossesC.Hits(ai, 0.5f, "DamagerAttack", "Attack", "Spell1");
         // six ground points by ascending x, then the hide point [6]
         ai.moveAttackPoints = new Transform[7];
         for (int i = 0; i < 6; i++) ai.moveAttackPoints[i] = Prefabs.WorldPoint("AnubisPoint" + i, 2f + 4.2f * i, 4f);
@@ -66,6 +70,9 @@ public static partial class Spawns
         GunnerVelocity jj = BossesC.Gunner<GunnerVelocity>(go, "GunnerJumpJump", BossesC.Bullet("Razor", 8), angle: -60);
         jj.angleDistance = 10;
         Build.Set(ai, "gunnerJumpJump", jj);
+        // the strike after its hop, the dash, the dive at the player
+        BossesC.Damager(go, "DamagerAttack", 8, new Vector2(2f, 2f));
+        BossesC.Hits(ai, 1f, "DamagerAttack", "Attack", "MoveAttack", "JumpAttack");
         // the doll it takes over: 3 units ahead on the floor
         ai.puppet = new GameObject("Puppet");
         ai.puppet.AddComponent<SpriteRenderer>();
@@ -109,12 +116,13 @@ public static partial class Spawns
         Build.Set(ai, "attackDamager", attack);
         attack.buff = BossesA.Haze(attack.gameObject);
         Build.Set(ai, "attackHaze", attack.buff);
-        DamagerTriggerKnockback move = BossesA.TriggerDamager(go, "DamagerMoveAttack", new Vector2(4f, 2f));
+        DamagerTriggerKnockback move = BossesC.TriggerKnockback(go, "DamagerMoveAttack", new Vector2(4f, 2f));
         Build.Set(ai, "moveAttackDamager", move);
         // the trigger damager has no buff of its own: the haze sits beside it for the clip
         Build.Set(ai, "moveAttackHaze", BossesA.Haze(move.gameObject));
         Build.Set(ai, "jumpJumpDamager", BossesC.Damager(go, "DamagerJumpJump", 15, new Vector2(3f, 3f)));
         BossesC.Hits(ai, 1f, "DamagerAttack", "Attack");
+        BossesC.Hits(ai, 1f, "DamagerMoveAttack", "MoveAttack");
         BossesC.Hits(ai, 0.5f, "DamagerJumpJump", "JumpJump");
         ObjectPooler pool = Build.Child(go, "FogPooler").AddComponent<ObjectPooler>();
         Build.Set(pool, "prefab", BossesA.Fog());
@@ -161,9 +169,13 @@ public static partial class Spawns
         // the beam crosses the arena from the side it comes in at
         Build.Set(ai, "moveAttackDamager", BossesC.Damager(go, "DamagerMoveAttack", 10, new Vector2(25f, 3f), forward: 12.5f));
         BossesC.Hits(ai, 1f, "DamagerMoveAttack", "MoveAttack");
-        Build.Set(ai, "jumpAttackDamager", BossesA.TriggerDamager(go, "DamagerJumpAttack", new Vector2(3f, 3f)));
-        Build.Set(ai, "jumpJumpDamager", BossesA.TriggerDamager(go, "DamagerJumpJump", new Vector2(3f, 2f)));
-        Build.Set(ai, "spellDamager", BossesA.TriggerDamager(go, "DamagerSpell", new Vector2(3f, 2f)));
+        Build.Set(ai, "jumpAttackDamager", BossesC.TriggerKnockback(go, "DamagerJumpAttack", new Vector2(3f, 3f)));
+        Build.Set(ai, "jumpJumpDamager", BossesC.TriggerKnockback(go, "DamagerJumpJump", new Vector2(3f, 2f)));
+        Build.Set(ai, "spellDamager", BossesC.TriggerKnockback(go, "DamagerSpell", new Vector2(3f, 2f)));
+        // the slam (beside the player after the blink), the dash and its turn up, the spell's run past the player
+        BossesC.Hits(ai, 0.5f, "DamagerJumpAttack", "JumpAttack", "JumpAttack_1");
+        BossesC.Hits(ai, 1f, "DamagerJumpJump", "JumpJump", "JumpJump_1");
+        BossesC.Hits(ai, 0.5f, "DamagerSpell", "Spell_1");
         Build.Set(ai, "bossMP", BossesC.BossMP(go, 100, 0, 4));
     }
 
@@ -174,12 +186,16 @@ public static partial class Spawns
         AICrucibleKnight ai = BossesA.Boss<AICrucibleKnight>(c, 0, 7);
         GameObject go = c.gameObject;
         Build.Set(ai, "gunnerAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerAttack", BossesC.Bullet("FireWave", 10), angle: 0));
-        Build.Set(ai, "damagerFire", BossesA.TriggerDamager(go, "DamagerFire", new Vector2(3f, 2f)));
-        Build.Set(ai, "damagerMoveAttack", BossesA.TriggerDamager(go, "DamagerMoveAttack", new Vector2(3f, 2f)));
+        Build.Set(ai, "damagerFire", BossesC.TriggerKnockback(go, "DamagerFire", new Vector2(3f, 2f)));
+        Build.Set(ai, "damagerMoveAttack", BossesC.TriggerKnockback(go, "DamagerMoveAttack", new Vector2(3f, 2f)));
         Build.Set(ai, "damagerJumpAttack", BossesC.Damager(go, "DamagerJumpAttack", 10, new Vector2(3f, 2f)));
-        BossesC.Hits(ai, 0.5f, "DamagerJumpAttack", "JumpAttack");
         Build.Set(ai, "guardEffect", Prefabs.GunnerPosition(go, "GuardEffect", Prefabs.Effect("GuardEffect"), startAmount: 5));
-        Build.Set(ai, "damagerJumpJump", BossesA.TriggerDamager(go, "DamagerJumpJump", new Vector2(3f, 2f)));
+        Build.Set(ai, "damagerJumpJump", BossesC.TriggerKnockback(go, "DamagerJumpJump", new Vector2(3f, 2f)));
+        // the fire up close, the strike after the rush, the jump attack and the parry's counter, the dash
+        BossesC.Hits(ai, 0.5f, "DamagerFire", "Attack");
+        BossesC.Hits(ai, 0.5f, "DamagerMoveAttack", "MoveAttack_1");
+        BossesC.Hits(ai, 0.5f, "DamagerJumpAttack", "JumpAttack", "JumpAttack_1");
+        BossesC.Hits(ai, 0.5f, "DamagerJumpJump", "JumpJump");
         Build.Set(ai, "gunnerSpell", BossesC.Gunner<GunnerVelocityDmg>(go, "GunnerSpell", BossesC.Bullet("SkyShot", 5), angle: 90));
         Build.Set(ai, "aICrucibleKnightGunner", BossesA.SkyGunner());
     }
@@ -270,17 +286,6 @@ public static class BossesA
         if (TempData.GetArcBossHP() != 0) return;
         TempData.SetArcBossHP(hp);
         TempData.SetArcBossAtk(atk);
-    }
-
-    /// <summary>A knockback hit area met by trigger (DamagerTriggerKnockback); its box is off until its clip turns it on.</summary>
-    public static DamagerTriggerKnockback TriggerDamager(GameObject parent, string name, Vector2 size)
-    {
-        GameObject go = Build.Child(parent, name);
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = size;
-        box.enabled = false;
-        return go.AddComponent<DamagerTriggerKnockback>();
     }
 
     /// <summary>Fugo's haze: a buff its damager hands on (damage over time with its art).</summary>

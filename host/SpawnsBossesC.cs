@@ -35,6 +35,9 @@ public static partial class Spawns
         Build.Set(ai, "fireCandlePooler", Prefabs.Pool(go, "FireCandlePooler", BossesC.FireCandle(), 2));
         Build.Set(ai, "moveDamager", BossesC.Damager(go, "MoveDamager", 12, new Vector2(2f, 2f)));
         Build.Set(ai, "jumpJumpDamager", BossesC.Damager(go, "JumpJumpDamager", 4, new Vector2(3f, 3f)));
+        // the slide in the air (with Polnareff's weapon), the blows after the dash (with Jotaro's)
+        BossesC.Hits(ai, 1f, "MoveDamager", "Move1");
+        BossesC.Hits(ai, 1f, "JumpJumpDamager", "JumpJump");
         GunnerVelocity death = BossesC.Gunner<GunnerVelocity>(go, "GunnerDeath", BossesC.Orb("DeathOrb"), 0f);
         death.raycastAccurate = 8;
         death.angleDistance = 45;
@@ -86,9 +89,9 @@ public static partial class Spawns
         Build.Set(ai, "bossSE", Build.Placeholders<AudioClip>("bossSE", 4));
         Build.Set(ai, "bossMP", BossesC.BossMP(go, 60, 60, 4));
         Build.Set(ai, "gunnerSummonPlatform", Prefabs.Summon(go, "GunnerSummonPlatform", BossesC.AIPrefab<AISansPlatform>("SansPlatform", 1, BossesC.SansPlatformParts)));
-        GameObject gb = BossesC.AIPrefab<AISansGb>("SansGb", 1, BossesC.SansGbParts);
-        Build.Set(ai, "gunnerSummonGB", Prefabs.Summon(go, "GunnerSummonGB", gb));
-        Build.Set(ai, "gunnerSummonGB1", Prefabs.Summon(go, "GunnerSummonGB1", gb));
+        Build.Set(ai, "gunnerSummonGB", Prefabs.Summon(go, "GunnerSummonGB", BossesC.AIPrefab<AISansGb>("SansGb", 1, gb => BossesC.SansGbParts(gb))));
+        // the spell's blasters, in a row above the arena, fire down (their clip's event AnimAttackFire1 recoils up)
+        Build.Set(ai, "gunnerSummonGB1", Prefabs.Summon(go, "GunnerSummonGB1", BossesC.AIPrefab<AISansGb>("SansGbDown", 1, gb => BossesC.SansGbParts(gb, true))));
         Build.Set(ai, "tilemap", Build.Child(go, "ArenaTilemap").AddComponent<Animator>());
         GameObject spear = BossesC.Bullet("Spear", 6, 15, new Vector2(2f, 0.5f));
         // the spears along the floor (fired at y 0 from both edges) stand up to the feet of a player on it
@@ -99,12 +102,17 @@ public static partial class Spawns
         jumpAttack.angleDistance = 10;
         Build.Set(ai, "gunnerSpearJumpAttack", jumpAttack);
         Build.Set(ai, "gunnerSpearJumpJump", Build.Many(2, i => BossesC.Gunner<GunnerVelocity>(go, "GunnerSpearJumpJump" + i, floorSpear)));
+        // the warnings: shown by the AI where the spears come, their clip (0.5 s) then the spears (0.5 s) and off
         Build.Set(ai, "warningSpear", Build.Many(2, i =>
         {
             GameObject warning = Build.Child(go, "WarningSpear" + i, false);
             warning.AddComponent<SpriteRenderer>();
-            warning.AddComponent<Animator>();
-            BossesC.Damager(warning, null, 8, i == 0 ? new Vector2(2f, 16f) : new Vector2(2f, 3f));
+            Animator anim = warning.AddComponent<Animator>();
+            warning.AddComponent<DefaultState>().state = "Warning";
+            BossesC.Damager(warning, "Spears", 8, i == 0 ? new Vector2(2f, 16f) : new Vector2(2f, 3f));
+            anim.AddStateBehaviour("Warning", new HitFrames("Warning", 0.5f) { next = "Spears" });
+            anim.AddStateBehaviour("Spears", new HitFrames("Spears", 0.5f, "Spears"));
+            anim.AddStateBehaviour("Spears", new ActiveFalse());
             return warning;
         }));
         GunnerVelocity spell1 = BossesC.Gunner<GunnerVelocity>(go, "GunnerSpearSpell1", spear);
@@ -151,6 +159,11 @@ public static partial class Spawns
         Build.Set(ai, "moveAttackDamager", BossesC.Damager(go, "MoveAttackDamager", 6, new Vector2(3f, 2f)));
         Build.Set(ai, "spell1Damager", BossesC.Damager(go, "Spell1Damager", 9, new Vector2(4f, 3f)));
         Build.Set(ai, "jumpAttackDamager", BossesC.TriggerKnockback(go, "JumpAttackDamager", new Vector2(3f, 3f)));
+        // the counter's dash, the cut up close, the cut beside the player, the strike there and its landing
+        BossesC.Hits(ai, 1f, "AttackDamager", "Attack");
+        BossesC.Hits(ai, 0.5f, "MoveAttackDamager", "MoveAttack");
+        BossesC.Hits(ai, 0.5f, "Spell1Damager", "Spell1");
+        BossesC.Hits(ai, 0.5f, "JumpAttackDamager", "JumpAttack", "JumpAttack_1");
         ai.guardEffect = Prefabs.GunnerPosition(go, "GuardEffect", Prefabs.Effect("GuardEffect"), 1f, startAmount: 5);
     }
 
@@ -171,6 +184,9 @@ public static partial class Spawns
         BossesC.Hits(ai, 0.5f, "AttackDamager", "Attack");
         BossesC.Damager(go, "MoveAttackDamager", 10, new Vector2(3f, 2f));
         BossesC.Damager(go, "SpellDamager", 15, new Vector2(3f, 3f));
+        // the run across at the player; the way through the void (Move1: the spell's run along its points, the dives)
+        BossesC.Hits(ai, 1f, "MoveAttackDamager", "MoveAttack");
+        BossesC.Hits(ai, 4f, "SpellDamager", "Move1");
         ai.jumpAttackArt = BossesC.EffectDamager("JumpAttackArt", 12, new Vector2(3f, 20f));
         // the strike comes up at the floor's height: its point is 16 above the dive's bottom (20 below the jump)
         ai.jumpAttackArtPoint = Prefabs.Point(go, "JumpAttackArtPoint", 0f, 16f);
@@ -304,6 +320,9 @@ public static partial class Spawns
         attack.angleDistance = 10;
         Build.Set(ai, "gunnerAttack", attack);
         Build.Set(ai, "damagerMoveAttack", Build.Many(2, i => BossesC.Knockback(go, "DamagerMoveAttack" + i, 8 + 4 * i, new Vector2(3f, 2f))));
+        // one move attack clip per form (float State 0, then 1 from the phase change on), each with its hit area
+        ai.GetComponent<Animator>().AddStateBehaviour("MoveAttack", new HitFrames("MoveAttack", 0.5f, "DamagerMoveAttack0", "DamagerMoveAttack1")
+            { next = null, form = () => (int)Build.Get(ai, "currentState") });
         GunnerVelocity jumpAttack = BossesC.Gunner<GunnerVelocity>(go, "GunnerJumpAttack", slime, 0f, -1f);
         jumpAttack.shootAngle = -90;
         jumpAttack.raycastAccurate = 3;
@@ -398,7 +417,7 @@ public static class BossesC
     public static void Hits(Component c, float length, string damager, params string[] states)
     {
         foreach (string state in states)
-            c.GetComponent<Animator>().AddStateBehaviour(state, new HitFrames(state, length, damager) { backToIdle = false });
+            c.GetComponent<Animator>().AddStateBehaviour(state, new HitFrames(state, length, damager) { next = null });
     }
 
     /// <summary>
@@ -464,16 +483,15 @@ public static class BossesC
         return knockback;
     }
 
-    /// <summary>A trigger hit area (DamagerTriggerKnockback: hits the player's layer on entering it), damage set by InitKnockback.</summary>
+    /// <summary>
+    /// A trigger hit area (DamagerTriggerKnockback: hits the player's layer as it comes to overlap
+    /// it), damage set by InitKnockback; its object is off until its clip turns it on (Hits).
+    /// </summary>
     public static DamagerTriggerKnockback TriggerKnockback(GameObject parent, string name, Vector2 size)
     {
-        GameObject go = Build.Child(parent, name);
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = size;
-        DamagerTriggerKnockback d = go.AddComponent<DamagerTriggerKnockback>();
-        Build.Set(d, "_ignoredGameObjects", new List<Collider2D>());
-        return d;
+        GameObject go = Build.Child(parent, name, false);
+        Props.Trigger(go, size);
+        return go.AddComponent<DamagerTriggerKnockback>();
     }
 
     /// <summary>An effect whose hit area is on while it is shown (an explosion, a falling strike).</summary>
@@ -529,15 +547,20 @@ public static class BossesC
         ai.DecAction = true;
     }
 
-    /// <summary>Sans's blaster: out of the player's reach (Default layer), its beam a hit area the attack clip turns on.</summary>
-    public static void SansGbParts(AISansGb ai)
+    /// <summary>
+    /// Sans's blaster: out of the player's reach (Default layer), its beam a hit area the attack clip
+    /// turns on: across the arena from its side (it faces the arena when it gets there), or down to
+    /// the floor from y 11.
+    /// </summary>
+    public static void SansGbParts(AISansGb ai, bool down = false)
     {
         GameObject go = ai.gameObject;
         go.layer = 0;
         go.tag = "Untagged";
         Build.Set(ai, "attackSE", Build.Placeholder<AudioClip>("attackSE"));
-        // the beam crosses the arena from its side (it faces the arena when it gets there)
-        Damager(go, "Beam", 10, new Vector2(25f, 2f), forward: 12.5f).gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        Damager beam = Damager(go, "Beam", 10, down ? new Vector2(2f, 16f) : new Vector2(25f, 2f), forward: down ? 0f : 12.5f);
+        if (down) beam.transform.localPosition = new Vector3(0f, -8f, 0f);
+        beam.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         Hits(ai, 1f, "Beam", "Attack");
         ai.sleep = false;
         ai.DecAction = true;

@@ -5,11 +5,12 @@ using UnityEngine;
 
 /// <summary>
 /// A clip's length and hit frames (the clips are not here): entering the state turns on the named
-/// hit areas (Damager children of the animator's object, none for a clip without hits) for the
-/// clip's length, then turns them off and goes back to Idle, as the clip's curve and its return to
-/// Idle would. Events of the clip stay the host's `send` commands. Attached by Prefabs to the
-/// stands' and characters' attack states and to the web's disappear state, and by BossesC.Hits to
-/// the bosses' attack states.
+/// hit areas (children of the animator's object, none for a clip without hits: a Damager, or a
+/// trigger hit area, a DamagerTrigger, with its object, whose OnEnable clears its list) for the
+/// clip's length, then turns them off and goes on to the next state (Idle), as the clip's curve and
+/// its transition would. Events of the clip stay the host's `send` commands. Attached by Prefabs to
+/// the stands' and characters' attack states and to the web's disappear state, and by BossesC to
+/// the bosses' attack states and Sans's warning spears.
 /// </summary>
 public class HitFrames : StateMachineBehaviour
 {
@@ -18,8 +19,16 @@ public class HitFrames : StateMachineBehaviour
     readonly string[] damagers;
     // the prefab's behaviour is shared by its copies: one entry count per animator
     readonly Dictionary<Animator, int> entries = new Dictionary<Animator, int>();
-    /// <summary>False for a boss: its way back to Idle (the next decision) is the typed `state &lt;AI&gt; Idle`.</summary>
-    public bool backToIdle = true;
+    /// <summary>
+    /// The state the clip goes on to; null for a boss: its way back to Idle (the next decision) is
+    /// the typed `state &lt;AI&gt; Idle`.
+    /// </summary>
+    public string next = "Idle";
+    /// <summary>
+    /// For a state drawn once per form (the animator's float State, which the AI sets with its
+    /// phase): the form now, whose clip has the hit area damagers[form] alone.
+    /// </summary>
+    public System.Func<int> form;
 
     public HitFrames(string state, float length, params string[] damagers)
     {
@@ -32,35 +41,37 @@ public class HitFrames : StateMachineBehaviour
     {
         entries.TryGetValue(animator, out int n);
         entries[animator] = ++n;
-        foreach (Damager d in Find(animator))
-        {
-            d.ClearIgnoreList();
-            d.enabled = true;
-        }
+        Switch(animator, true);
         animator.GetComponent<MonoBehaviour>().StartCoroutine(End(animator, n));
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        foreach (Damager d in Find(animator)) d.enabled = false;
+        Switch(animator, false);
     }
 
     IEnumerator End(Animator animator, int n)
     {
         yield return new WaitForSeconds(length);
         if (animator == null || entries[animator] != n || animator.CurrentState != state) yield break;
-        foreach (Damager d in Find(animator)) d.enabled = false;
-        if (backToIdle) animator.Play("Idle");
+        Switch(animator, false);
+        if (next != null) animator.Play(next);
     }
 
-    IEnumerable<Damager> Find(Animator animator)
+    void Switch(Animator animator, bool on)
     {
         foreach (Transform child in animator.transform)
-            if (System.Array.IndexOf(damagers, child.name) >= 0)
+        {
+            int i = System.Array.IndexOf(damagers, child.name);
+            if (i < 0 || form != null && i != form()) continue;
+            Damager d = child.GetComponent<Damager>();
+            if (d != null)
             {
-                Damager d = child.GetComponent<Damager>();
-                if (d != null) yield return d;
+                if (on) d.ClearIgnoreList();
+                d.enabled = on;
             }
+            else if (child.GetComponent<DamagerTrigger>() != null) child.gameObject.SetActive(on);
+        }
     }
 }
 
