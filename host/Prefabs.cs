@@ -560,7 +560,8 @@ public static class Prefabs
         return Prefab(BulletRoot(name, damage));
     }
 
-    static GameObject BulletRoot(string name, int damage)
+    /// <summary>A sprite that flies (tag "Bullet"): its animator, a kinematic body and a BulletVelocity at speed.</summary>
+    public static BulletVelocity Flyer(string name, int speed)
     {
         GameObject go = Root(name, "Bullet");
         go.AddComponent<SpriteRenderer>();
@@ -568,7 +569,14 @@ public static class Prefabs
         Rigidbody2D body = go.AddComponent<Rigidbody2D>();
         body.bodyType = RigidbodyType2D.Kinematic;
         BulletVelocity bullet = go.AddComponent<BulletVelocity>();
-        bullet.Speed = 20;
+        bullet.Speed = speed;
+        return bullet;
+    }
+
+    static GameObject BulletRoot(string name, int damage)
+    {
+        BulletVelocity bullet = Flyer(name, 20);
+        GameObject go = bullet.gameObject;
         Assets(bullet);
         Damager damager = Damagers(go, null, null, true, damage)[0];
         damager.size = new Vector2(1f, 1f);

@@ -254,12 +254,7 @@ public static class BossesB
 
     public static GameObject Bullet(string name, int damage, bool marked = false)
     {
-        GameObject go = Build.Root(name, "Bullet");
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Animator>();
-        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
-        body.bodyType = RigidbodyType2D.Kinematic;
-        go.AddComponent<BulletVelocity>().Speed = 15;
+        GameObject go = Prefabs.Flyer(name, 15).gameObject;
         Damager d = go.AddComponent<Damager>();
         d.size = new Vector2(1f, 1f);
         d.Layers = 1 << PlayerLayer;

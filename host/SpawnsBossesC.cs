@@ -437,13 +437,8 @@ public static class BossesC
     /// <summary>A projectile of the enemy side: flies at speed, its damager hits the player once and ends it.</summary>
     public static GameObject Bullet(string name, int damage, int speed = 15, Vector2? size = null)
     {
-        GameObject go = Build.Root(name, "Bullet");
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Animator>();
-        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
-        body.bodyType = RigidbodyType2D.Kinematic;
-        BulletVelocity bullet = go.AddComponent<BulletVelocity>();
-        bullet.Speed = speed;
+        BulletVelocity bullet = Prefabs.Flyer(name, speed);
+        GameObject go = bullet.gameObject;
         Damager d = Damager(go, null, damage, size ?? new Vector2(1f, 1f), true);
         Build.Set(d, "bulletUnit", go.AddComponent<BulletUnit>());
         Build.Fill(bullet, 0);
@@ -611,13 +606,8 @@ public static class BossesC
     /// <summary>A frozen-gas cloud: it flies out slowly; its animation fires ice at the player (WhiteAlbumGunner.AnimFire).</summary>
     public static GameObject FrozenGas(string name, GameObject ice, int damage)
     {
-        GameObject go = Build.Root(name, "Bullet");
-        go.AddComponent<SpriteRenderer>();
-        go.AddComponent<Animator>();
-        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
-        body.bodyType = RigidbodyType2D.Kinematic;
-        BulletVelocity bullet = go.AddComponent<BulletVelocity>();
-        bullet.Speed = 4;
+        BulletVelocity bullet = Prefabs.Flyer(name, 4);
+        GameObject go = bullet.gameObject;
         Build.Fill(bullet, 0);
         Damager(go, null, damage, new Vector2(1.5f, 1.5f), true);
         WhiteAlbumGunner gunner = go.AddComponent<WhiteAlbumGunner>();
