@@ -179,12 +179,16 @@ public static partial class Spawns
         Build.Set(ai, "bossMP", BossesC.BossMP(go, 100, 0, 4));
     }
 
-    /// <summary>Arcade step 1's boss: parries and blocks, and from half HP its spell drops shots from the sky.</summary>
+    /// <summary>
+    /// Arcade step 1's boss: parries strong frontal hits (its prefab sets beParry), and from half HP
+    /// its spell drops shots from the sky. `block` stays off: no state in the code says when it is raised.
+    /// </summary>
     public static void AICrucibleKnight(Component c)
     {
         BossesA.ArcadeStep(500, 5);
         AICrucibleKnight ai = BossesA.Boss<AICrucibleKnight>(c, 0, 7);
         GameObject go = c.gameObject;
+        Build.Set(ai, "beParry", true);
         Build.Set(ai, "gunnerAttack", BossesC.Gunner<GunnerVelocity>(go, "GunnerAttack", BossesC.Bullet("FireWave", 10), angle: 0));
         Build.Set(ai, "damagerFire", BossesC.TriggerKnockback(go, "DamagerFire", new Vector2(3f, 2f)));
         Build.Set(ai, "damagerMoveAttack", BossesC.TriggerKnockback(go, "DamagerMoveAttack", new Vector2(3f, 2f)));

@@ -212,6 +212,24 @@ public class BossTestsA
     }
 
     [Fact]
+    public void CrucibleKnightParriesAStrongFrontalHitWhileDecidingAndCounters()
+    {
+        GameObject player = Play.Level(33, 1);
+        AICrucibleKnight knight = Spawn<AICrucibleKnight>(14f);
+        Intro(knight);
+        // his atk is 4 (the step's 5 at the default 80%): the emerald (6) is stronger; from behind it lands
+        Shoot(player, 1.5f);
+        Assert.Equal(394, knight.CurrentHP);
+
+        // the first decision turns him to the player: the same hit is parried and countered
+        Idle(knight);
+        Shoot(player, 1.5f);
+        Assert.Equal(394, knight.CurrentHP);
+        Assert.Equal("JumpAttack_1", knight.GetComponent<Animator>().CurrentState);
+        Assert.True(knight.Damageable(player.transform.position, 4));
+    }
+
+    [Fact]
     public void BoomerangArenaWalkerAndBoxLeaveOnTheirOwn()
     {
         GameObject player = Play.Level(0, 1);
