@@ -176,7 +176,12 @@ public static class Prefabs
         Build.Set(summon, "prefab", FireCandle());
         Build.Set(stand, "gunnerSummon", summon);
         Build.Set(stand, "gunnerFireCandleArtistic", GunnerPosition(sg, "GunnerFireCandleArtistic", Effect("FireCandleArtistic")));
-        Build.Set(stand, "gunnerSpell", Gunner<FireAnkh>(sg, "GunnerSpell", Bullet("Ankh", 30)));
+        // the ankh burns what it hits; FireAnkh takes the buff off until upgrade 3
+        GameObject ankh = BulletRoot("Ankh", 30);
+        BuffBurning burning = ankh.AddComponent<BuffBurning>();
+        Build.Set(burning, "art", Effect("Burning"));
+        ankh.GetComponentInChildren<Damager>(true).buff = burning;
+        Build.Set(stand, "gunnerSpell", Gunner<FireAnkh>(sg, "GunnerSpell", Prefab(ankh)));
         pc.playerStand = stand;
         Build.Set(pc, "standMRed", stand);
         Build.Set(pc, "victoryGo", Effect("AvdVictory"));

@@ -69,9 +69,14 @@ public class AIFugo : AI
     {
         if (! DecAction) return;
 
-        // This always overrides the choice with 4, so only PlaySpell runs, and the other branches
-        // are never reached.
-        actionSelect = 4;
+        // The spell whenever its 15 s cooldown allows, else one of the others at random; 2 waits
+        // for the next decision.
+        if (spellEnable)
+        {
+            StartCoroutine(SpellCD());
+            actionSelect = 4;
+        }
+        else actionSelect = Random.Range(0, 4);
 
         //決策
         if (actionSelect == 0)

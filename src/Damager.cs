@@ -75,16 +75,17 @@ public class Damager : MonoBehaviour
         {
             return;
         }
+        bool newHit = false;
         for (int i = 0; i < hitCount; i++)
         {
             m_LastHit = m_OverlapResults[i];
             if (_ignoredGameObjects.Contains(m_LastHit))
             {
-                // Ends the whole Update, not just this collider, so later overlaps, MP gain,
-                // lifesteal and the death trigger are skipped this frame.
-                return;
+                // Already hit: skipped, and the others in the area are still checked.
+                continue;
             }
             _ignoredGameObjects.Add(m_LastHit);
+            newHit = true;
 
             // Only the two player layers take damage, even if Layers allows more.
             if (m_LastHit.gameObject.layer == LayerMask.NameToLayer("Player1") || m_LastHit.gameObject.layer == LayerMask.NameToLayer("Player2"))
@@ -150,8 +151,12 @@ public class Damager : MonoBehaviour
                 }
             }
         }
-        // These run on any frame with at least one overlap that reaches this point, even when
-        // nothing was damaged, so MP and lifesteal can be granted without a hit.
+        if (!newHit)
+        {
+            return;
+        }
+        // These run on any frame with a newly overlapped collider, even when nothing was damaged,
+        // so MP and lifesteal can be granted without a hit.
         if (damagerMpToGive != null)
         {
             damagerMpToGive.UpdataMP();

@@ -136,7 +136,7 @@ public class Dio : PlayerControl
             SetTriggerSpell1();
             ableRoadRoller = false;
         }
-        else
+        else if (!theWorldIng)
         {
             //	Spell
             if (playerMP.EnoughMP(spellCost))

@@ -10,12 +10,12 @@ public class FireAnkh : GunnerVelocity
     }
 
     /// <summary>
-    /// When buff is off, the pooled bullet's Damager loses its buff for as long as it is reused.
+    /// When buff is off, the pooled bullet's Damager has no buff; when on, it gets back the buff its
+    /// bullet holds.
     /// </summary>
     protected override void SetBullet(int sa, bool isFacingRight)
     {
-        if (!buff)
-            go.GetComponent<Damager>().buff = null;
+        go.GetComponent<Damager>().buff = buff ? go.GetComponent<Buff>() : null;
         go.SetActive(true);
         go.GetComponent<BulletVelocity>().SetVelocity(sa, isFacingRight);
     }

@@ -172,9 +172,9 @@ public class InputManager : MonoBehaviour
 
     void GetInputButtons()
     {
-        // While an axis is held, the side it leans to is forced to ButtonPressed. This can skip
-        // the one-frame ButtonDown state on the frame of the press.
-        if (Input.GetButton("Horizontal")) // WAS D LRUD
+        // While an axis is held, the side it leans to is forced to ButtonPressed; on the frame of
+        // the press it gets ButtonDown below instead.
+        if (Input.GetButton("Horizontal") && !Input.GetButtonDown("Horizontal")) // WAS D LRUD
         {
             float horizontalButtons = Input.GetAxis("Horizontal");
             {
@@ -219,7 +219,7 @@ public class InputManager : MonoBehaviour
             ArrowLeft = ButtonStates.ButtonUp;
         }
 
-        if (Input.GetButton("Vertical")) // WAS D LRUD
+        if (Input.GetButton("Vertical") && !Input.GetButtonDown("Vertical")) // WAS D LRUD
         {
             float verticalButtons = Input.GetAxis("Vertical");
             {

@@ -113,8 +113,9 @@ public class Jotaro : PlayerControl
         }
         else
         {
-            // The air spell needs unlock 7; without it the skill does nothing and costs nothing.
-            if (spell9)
+            // The air spell needs unlock 7; without it, or while its time stop runs, the skill does
+            // nothing and costs nothing.
+            if (spell9 && !ui.activeSelf)
             {
                 // cost
                 if (!playerMP.CostToAttack(spellCost)) return;

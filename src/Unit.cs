@@ -320,7 +320,7 @@ public class Unit : MonoBehaviour
     {
         CurrentHP = 0;
         // Resets the material in case death lands during a flash from FlickerOneTime.
-        spriteRenderer.material = defaultMaterial;
+        if (spriteRenderer != null) spriteRenderer.material = defaultMaterial;
         RemoveAllBuffs();
         Deathrattle();
     }

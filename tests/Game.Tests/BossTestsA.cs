@@ -136,7 +136,7 @@ public class BossTestsA
     }
 
     [Fact]
-    public void FugoAlwaysCastsHisSummon()
+    public void FugoCastsHisSummonThenFightsWhileItCoolsDown()
     {
         GameObject player = Play.Level(13, 1);
         AIFugo fugo = Spawn<AIFugo>(10f);
@@ -146,6 +146,11 @@ public class BossTestsA
         Assert.Equal("Spell", fugo.GetComponent<Animator>().CurrentState);
         Send(fugo, "AnimSpell");
         Assert.Contains(Engine.AllGameObjects, g => g.name == "SummonCanvas(Clone)");
+        for (int i = 0; i < 5; i++)
+        {
+            Idle(fugo);
+            Assert.NotEqual("Spell", fugo.GetComponent<Animator>().CurrentState);
+        }
     }
 
     [Fact]

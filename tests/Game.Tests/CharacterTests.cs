@@ -39,9 +39,13 @@ public class CharacterTests
     public void JotaroPunchesAndHisSpellHoldsTheTargetItFinds()
     {
         Level(0);
-        Tap("B");
+        // a step and the punch in the same frame: both keys count
+        Do("press Right", "press B", "wait 0.02", "release Right", "release B", "wait 0.02");
+        // a second dummy walking into the punch while the first is still in it is hit too
+        AITrainingDummy second = Play.Spawn<AITrainingDummy>(7.5f);
         Play.Wait(0.3f);
         Assert.Equal(494, dummy.CurrentHP);             // the stand's punch: 6
+        Assert.Equal(494, second.CurrentHP);
 
         FullMP();
         Tap("C");
@@ -116,9 +120,9 @@ public class CharacterTests
     }
 
     [Fact]
-    public void AvdolsAirJumpSummonsAFireCandleThatFliesAtTheTarget()
+    public void AvdolsAirJumpSummonsAFireCandleThatFliesAtTheTargetAndHisUpgradedAnkhBurns()
     {
-        Level(3);
+        Level(3, () => TempData.SetAvdSkillUnlocked(3, 1));
         Tap("A");
         Play.Wait(0.1f);
         Tap("A");
@@ -126,6 +130,10 @@ public class CharacterTests
         Play.Wait(1f);
         Assert.Equal(495, dummy.CurrentHP);             // the candle's hit: 5
         Assert.Equal(dummy.transform.position.x, Object.FindObjectOfType<FireCandle>().transform.position.x, 1);
+        Assert.Null(dummy.GetComponent<BuffBurning>());
+        Do("send StandMRed AnimSpellShoot");
+        Play.Wait(0.5f);
+        Assert.NotNull(dummy.GetComponent<BuffBurning>());
     }
 
     [Fact]
@@ -146,6 +154,10 @@ public class CharacterTests
         Assert.Equal(k, knife.transform.position);
         Assert.Equal(p, platform.transform.position);
         Assert.Equal(500, dummy.CurrentHP);
+        // casting again while time is stopped starts no second stop
+        FullMP();
+        Tap("C");
+        Assert.NotEqual("Spell", player.GetComponent<Animator>().CurrentState);
 
         Play.Wait(4.5f);
         Assert.NotEqual(p, platform.transform.position);

@@ -55,6 +55,17 @@ public class CoreClassesTests
     }
 
     [Fact]
+    public void UnitWithoutASpriteDies()
+    {
+        Play.Fresh();
+        Unit unit = Play.Add<Unit>();
+        unit.MaximumHP = 10;
+        Play.Wait(0.02f);
+        unit.GetDamage(Vector2.zero, 20, false, 0, -1, true);
+        Assert.Equal(0, unit.CurrentHP);
+    }
+
+    [Fact]
     public void DialogueLineShowsOnlyWhileTheOptionIsOnAndClearsLater()
     {
         Play.Fresh();
