@@ -282,6 +282,7 @@ public class AIHighDio : AI
     {
         if (attackTimer[1] == 0)
         {
+            attackTimer[1] = attackSpeed[1];
             PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossAction[0]);
         }
         LookAtTarget(AlertTarget);

@@ -34,7 +34,7 @@ public class AIWhiteAlbum : AI
     [SerializeField]
     GunnerVelocity gunnerIceWave;
 
-    int junpJumpAct;
+    int junpJumpAct = 2;
 
     [SerializeField]
     Damager dashDamager;

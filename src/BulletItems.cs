@@ -67,13 +67,13 @@ public class BulletItems : Bullet
             }
         }
 
-        // Only the left side is checked, so the item flips its x velocity only when it hits a wall
+        // Only the left side is checked, so the item bounces to the right only when it hits a wall
         // to its left.
         raycastHit2D = Physics2D.Raycast(transform.position, Vector2.left, 0.5f, 1 << LayerMask.NameToLayer("Platforms"));//射线撞墙反弹
         Debug.DrawRay(transform.position, Vector2.left * 0.5f, Color.blue);
         if (raycastHit2D.collider != null)
         {
-            body2d.velocity = new Vector2(-body2d.velocity.x, body2d.velocity.y);
+            body2d.velocity = new Vector2(Mathf.Abs(body2d.velocity.x), body2d.velocity.y);
         }
     }
 
@@ -92,10 +92,10 @@ public class BulletItems : Bullet
 
     public override void TheWorld()
     {
-        base.TheWorld();
-        // Keeps the last velocity that was not zero, so a second freeze does not overwrite it with
+        // Keeps the velocity from before the freeze, so a second freeze does not overwrite it with
         // zero.
-        if(body2d.velocity != Vector2.zero) initVelocity = body2d.velocity;
+        if(!theWorld) initVelocity = body2d.velocity;
+        base.TheWorld();
         body2d.velocity = Vector2.zero;
 
     }

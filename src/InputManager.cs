@@ -172,9 +172,9 @@ public class InputManager : MonoBehaviour
 
     void GetInputButtons()
     {
-        // While an axis is held, the side it leans to is forced to ButtonPressed; on the frame of
-        // the press it gets ButtonDown below instead.
-        if (Input.GetButton("Horizontal") && !Input.GetButtonDown("Horizontal")) // WAS D LRUD
+        // While an axis is held, the side it leans to is forced to ButtonPressed. This can skip
+        // the one-frame ButtonDown state on the frame of the press.
+        if (Input.GetButton("Horizontal")) // WAS D LRUD
         {
             float horizontalButtons = Input.GetAxis("Horizontal");
             {
@@ -193,20 +193,16 @@ public class InputManager : MonoBehaviour
         {
             float horizontalButtons = Input.GetAxis("Horizontal");
 
-            // The early return leaves GetInputButtons at once, so the Vertical and A-D checks
-            // below are skipped for this frame.
+            // A side the held check above already marked stays as it is, and the Vertical and A-D
+            // checks below still run this frame.
             if (horizontalButtons > 0)
             {
-                if (ArrowRight != ButtonStates.Off)
-                    return;
-                else
+                if (ArrowRight == ButtonStates.Off)
                     ArrowRight = ButtonStates.ButtonDown;
             }
             else if (horizontalButtons < 0)
             {
-                if (ArrowLeft != ButtonStates.Off)
-                    return;
-                else
+                if (ArrowLeft == ButtonStates.Off)
                     ArrowLeft = ButtonStates.ButtonDown;
             }
         }
@@ -219,7 +215,7 @@ public class InputManager : MonoBehaviour
             ArrowLeft = ButtonStates.ButtonUp;
         }
 
-        if (Input.GetButton("Vertical") && !Input.GetButtonDown("Vertical")) // WAS D LRUD
+        if (Input.GetButton("Vertical")) // WAS D LRUD
         {
             float verticalButtons = Input.GetAxis("Vertical");
             {
@@ -240,16 +236,12 @@ public class InputManager : MonoBehaviour
 
             if (verticalButtons > 0)
             {
-                if (ArrowUp != ButtonStates.Off)
-                    return;
-                else
+                if (ArrowUp == ButtonStates.Off)
                     ArrowUp = ButtonStates.ButtonDown;
             }
             else if (verticalButtons < 0)
             {
-                if (ArrowDown != ButtonStates.Off)
-                    return;
-                else
+                if (ArrowDown == ButtonStates.Off)
                     ArrowDown = ButtonStates.ButtonDown;
             }
         }

@@ -49,7 +49,7 @@ public class KakyoinEmerald : PlayerSummon
 
     private void AnimFire()
     {
-        // Aims at the target; a target destroyed before this frame leaves AlertTarget unusable.
-        gunnerVelocity.Fire(true, AlertTarget.transform);
+        // Aims at the target; a target destroyed before this frame leaves nothing to fire at.
+        if (AlertTarget != null) gunnerVelocity.Fire(true, AlertTarget.transform);
     }
 }

@@ -43,11 +43,12 @@ public class PlayerCD : MonoBehaviour
     private IEnumerator CD()
     {
         float cdValue = cdTime;
+        float length = cdTime;
 
         while (cdValue > 0)
         {
             // The gauge runs from full to empty; at 0 it is ready again.
-            fill.fillAmount = cdValue/cdTime;
+            fill.fillAmount = cdValue/length;
 
             cdValue = Mathf.Max(cdValue - Time.deltaTime, 0);
             

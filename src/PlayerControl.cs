@@ -261,10 +261,8 @@ public class PlayerControl : Unit
                     JumpJump();
                 }
             }
-            else if (inputManager.AButton == InputManager.ButtonStates.ButtonUp)
+            else if (inputManager.AButton == InputManager.ButtonStates.ButtonUp && freeJump)
             {
-                if (!freeJump) return;
-
                 if (vy > 16.7f)
                 {
                     vy = 5;
@@ -462,7 +460,7 @@ public class PlayerControl : Unit
 
     /// <summary>
     /// -1 means no time limit and always replaces the timer; any other time only lengthens it,
-    /// never shortens it.
+    /// never shortens it, and leaves a running -1 lock alone.
     /// </summary>
     public override void CtrlFalse(float dur)
     {
@@ -470,7 +468,7 @@ public class PlayerControl : Unit
         {
             controlFalseTimer = dur;
         }
-        else if (dur > controlFalseTimer)
+        else if (dur > controlFalseTimer && (control || controlFalseTimer != -1))
         {
             controlFalseTimer = dur;
         }
@@ -635,14 +633,14 @@ public class PlayerControl : Unit
 
     /// <summary>
     /// -1 keeps the body frozen until RigidbodyDynamic is called; any other time restarts a single
-    /// unfreeze timer.
+    /// unfreeze timer. Either stops the running one.
     /// </summary>
     public void RigidbodyKinematic(float dur)
     {
         body2D.bodyType = RigidbodyType2D.Kinematic;
+        if (RigidbodyDynamicCoroutine != null) StopCoroutine(RigidbodyDynamicCoroutine);
         if (dur != -1)
         {
-            if (RigidbodyDynamicCoroutine != null) StopCoroutine(RigidbodyDynamicCoroutine);
             RigidbodyDynamicCoroutine = StartCoroutine(RigidbodyDynamic(dur));
         }
     }

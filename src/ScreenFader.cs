@@ -16,7 +16,7 @@ public class ScreenFader : MonoBehaviour
             Fader.color = originColor;
             if (state)
             {
-                StartCoroutine(FadeImage(Fader, duration, new Color(255f, 255f, 255f, 1.0f)));
+                StartCoroutine(FadeImage(Fader, duration, new Color(1f, 1f, 1f, 1.0f)));
             }
             else
             {

@@ -73,6 +73,12 @@ public class SoundManager : PersistentSingleton<SoundManager>
         {
             return;
         }
+        // Cancels a pending follow-up track, so an earlier "Killer" cannot switch the music 6 s
+        // after a new choice or a stop.
+        if (bgmCoroutine != null)
+        {
+            StopCoroutine(bgmCoroutine);
+        }
         if (bgm == "stop")
         {
             AudioSourceBGM.Stop();
@@ -80,12 +86,6 @@ public class SoundManager : PersistentSingleton<SoundManager>
         }
         // Looping is reset here, so only the cases that clear it play once.
         AudioSourceBGM.loop = true;
-        // Cancels a pending follow-up track, so an earlier "Killer" cannot switch the music 6 s
-        // after a new choice.
-        if (bgmCoroutine != null)
-        {
-            StopCoroutine(bgmCoroutine);
-        }
         // Indices are tied to the array order set in the Inspector. A name with no case keeps the
         // current clip and restarts it from the beginning.
         switch (bgm)

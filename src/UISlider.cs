@@ -36,15 +36,14 @@ public class UISlider : MonoBehaviour
         switch (type)
         {
             case 0:
-                // maxValue / 2 is integer division, so Ceil gets an already truncated value: 101
-                // gives 50 for the fill and 52 for the background.
-                bg.sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2) + 2, bg.sizeDelta.y);
-                fill[1].sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2), fill[1].sizeDelta.y);
+                // Half the value, rounded up: 101 gives 51 for the fill and 53 for the background.
+                bg.sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2f) + 2, bg.sizeDelta.y);
+                fill[1].sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2f), fill[1].sizeDelta.y);
                 // The lagging bar starts full, so the first drain begins from the whole width.
-                currentFillAmount = Mathf.Ceil(maxValue / 2);
+                currentFillAmount = Mathf.Ceil(maxValue / 2f);
                 break;
             case 1:
-                bg.sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2) + 2, bg.sizeDelta.y);
+                bg.sizeDelta = new Vector2(Mathf.Ceil(maxValue / 2f) + 2, bg.sizeDelta.y);
                 break;
             case 5:
                 currentFillAmount = fillX;
@@ -61,9 +60,10 @@ public class UISlider : MonoBehaviour
         switch (type)
         {
             case 0:
-                fill[0].sizeDelta = new Vector2(Mathf.Ceil(value / 2), fill[0].sizeDelta.y);
+                fill[0].sizeDelta = new Vector2(Mathf.Ceil(value / 2f), fill[0].sizeDelta.y);
                 if (bufferedFillingCoroutine != null)
                 {
+                    currentFillAmount = fill[1].sizeDelta.x;
                     StopCoroutine(bufferedFillingCoroutine);
                 }
                 bufferedFillingCoroutine = StartCoroutine(BufferedFillingCoroutine(value));
@@ -73,7 +73,7 @@ public class UISlider : MonoBehaviour
                 {
                     if (fill[i] != null)
                     {
-                        fill[i].sizeDelta = new Vector2(Mathf.Ceil(value / 2), fill[i].sizeDelta.y);
+                        fill[i].sizeDelta = new Vector2(Mathf.Ceil(value / 2f), fill[i].sizeDelta.y);
                     }
                 }
                 break;
@@ -104,7 +104,7 @@ public class UISlider : MonoBehaviour
     {
         if (type == 0)
         {
-            targetFillAmount = Mathf.Ceil(value / 2);
+            targetFillAmount = Mathf.Ceil(value / 2f);
         }
         else
         {

@@ -39,13 +39,13 @@ public class CharacterTests
     public void JotaroPunchesAndHisSpellHoldsTheTargetItFinds()
     {
         Level(0);
-        // a step and the punch in the same frame: both keys count
+        // a step and the punch in the same frame: both keys count, the moving punch hits 24
         Do("press Right", "press B", "wait 0.02", "release Right", "release B", "wait 0.02");
-        // a second dummy walking into the punch while the first is still in it is hit too
+        // a second dummy walking into it while the first is still in it is hit too
         AITrainingDummy second = Play.Spawn<AITrainingDummy>(7.5f);
         Play.Wait(0.3f);
-        Assert.Equal(494, dummy.CurrentHP);             // the stand's punch: 6
-        Assert.Equal(494, second.CurrentHP);
+        Assert.Equal(476, dummy.CurrentHP);
+        Assert.Equal(476, second.CurrentHP);
 
         FullMP();
         Tap("C");
