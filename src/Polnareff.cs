@@ -123,11 +123,8 @@ public class Polnareff : PlayerControl
                     JumpJump();
                 }
             }
-            else if (inputManager.AButton == InputManager.ButtonStates.ButtonUp)
+            else if (inputManager.AButton == InputManager.ButtonStates.ButtonUp && freeJump)
             {
-
-                if (!freeJump) return;
-
                 // Releasing the jump button early cuts the upward speed in steps, giving shorter
                 // hops; falling speed is left as it is.
                 if (vy > 16.7f)
