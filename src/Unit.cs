@@ -103,10 +103,10 @@ public class Unit : MonoBehaviour
         }
     }
 
-    public void Heal(int num, bool floatNumber)
+    public void Heal(int amount, bool floatNumber)
     {
-        UpdataHP(num);
-        if (floatNumber) FloatNumber(2, num);
+        UpdataHP(amount);
+        if (floatNumber) FloatNumber(2, amount);
     }
 
     /// <summary>
@@ -430,14 +430,14 @@ public class Unit : MonoBehaviour
         }
     }
 
-    protected float DistanceXY(Vector2 vector2)
+    protected float DistanceXY(Vector2 target)
     {
-        return Vector2.Distance(vector2, transform.position);
+        return Vector2.Distance(target, transform.position);
     }
 
-    protected float DistanceAbsX(Vector2 vector2)
+    protected float DistanceAbsX(Vector2 target)
     {
-        return Mathf.Abs(vector2.x - transform.position.x);
+        return Mathf.Abs(target.x - transform.position.x);
     }
     #endregion
 

@@ -45,9 +45,9 @@ public class UnitMP : MonoBehaviour
         }
     }
 
-    public void UpdataMP(int p)
+    public void UpdataMP(int amount)
     {
-        CurrentMP += p;
+        CurrentMP += amount;
         CurrentMP = Mathf.Clamp(CurrentMP, 0, MaximumMP);
 
         if (mpSlider != null)
