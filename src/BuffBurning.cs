@@ -29,7 +29,7 @@ public class BuffBurning : Buff {
 		buffTarget = GetComponent<Unit>();
 		buffTarget.AddBuff (this);
 
-		_art = (GameObject) Instantiate (buffer, buffTarget.transform.position, Quaternion.identity);
+		_art = Instantiate (buffer, buffTarget.transform.position, Quaternion.identity);
 		_art.transform.parent = buffTarget.transform;
 
 		// Tint id 2 marks a burning unit; ReColor restores it on removal.
