@@ -23,10 +23,10 @@ public class GunnerVelocity : MonoBehaviour
         initSA = sa - ((raycastAccurate-1) / 2 * angleDistance);
 
         for (int i = 0; i < raycastAccurate; i++) {
-            var j = initSA + i * angleDistance;
+            var bulletAngle = initSA + i * angleDistance;
             go = objectPooler.GetPooledGameObject();
             go.transform.position = shootPoint.position;
-            SetBullet(j, isFacingRight);
+            SetBullet(bulletAngle, isFacingRight);
         }
     }
 
@@ -38,18 +38,18 @@ public class GunnerVelocity : MonoBehaviour
 
     int GetShootAngle(int shootAngle, ShootAngleType type, bool isFacingRight, Transform Target)
     {
-        int temp = 0;
+        int angle = 0;
         switch (type) {
             case ShootAngleType.ShootAngle:
                 // Facing left mirrors the angle: 30 becomes 150.
-                temp = isFacingRight ? shootAngle : 180 - shootAngle;
+                angle = isFacingRight ? shootAngle : 180 - shootAngle;
                 break;
             case ShootAngleType.Target:
                 // Target mode ignores facing and aims from this object, not shootPoint; Target
                 // must be set.
-                temp = (int)(Math.Atan2(Target.position.y - gameObject.transform.position.y, Target.position.x - gameObject.transform.position.x) * 180 / Math.PI);
+                angle = (int)(Math.Atan2(Target.position.y - gameObject.transform.position.y, Target.position.x - gameObject.transform.position.x) * 180 / Math.PI);
                 break;
         }
-        return temp;
+        return angle;
     }
 }
