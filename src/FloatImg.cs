@@ -12,12 +12,12 @@ public class FloatImg : Singleton<FloatImg>
         isOn = PersistentSingleton<ReadAllText>.Instance.Options().FloatImg;
     }
 
-    public void FloatNumber(Vector3 v2, int type, int num = 0)
+    public void FloatNumber(Vector3 position, int type, int num = 0)
     {
         if (!isOn) return;
         // Unlike ExpGunner, a null pooled object is not checked here.
         go = objectPooler.GetPooledGameObject();
-        go.transform.position = v2;
+        go.transform.position = position;
         go.SetActive(true);
         go.GetComponent<FloatNumber>().Shoot(type, num);
     }

@@ -63,11 +63,11 @@ public class FloatNumber : MonoBehaviour
 
         // Splits into ones, tens and hundreds; for example, 347 gives 7, 4, 3. Digits above the
         // hundreds are dropped, so 1234 shows as 234.
-        int bits = num % 10;
+        int ones = num % 10;
         int tens = num % 100 / 10;
         int hundreds = num / 100 % 10;
 
-        nums[0].sprite = GetSprite(type, bits);
+        nums[0].sprite = GetSprite(type, ones);
         nums[1].sprite = GetSprite(type, tens);
         nums[2].sprite = GetSprite(type, hundreds);
 
