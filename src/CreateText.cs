@@ -32,10 +32,10 @@ public static class CreateText
         WriteText(fileName, seri);
     }
 
-    static void CreateDirectory(string fileName)
+    static void CreateDirectory(string directory)
     {
-        if (Directory.Exists(fileName)) { return; }
-        Directory.CreateDirectory(fileName);
+        if (Directory.Exists(directory)) { return; }
+        Directory.CreateDirectory(directory);
     }
 
     static void WriteText(string fileName, string serializedString)
