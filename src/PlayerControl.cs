@@ -552,8 +552,7 @@ public class PlayerControl : Unit
         {
             if (Vector2.Distance(transform.position, targetV2) > Mathf.Epsilon)
             {
-                Transform transform1;
-                (transform1 = transform).position = Vector2.MoveTowards(transform1.position, targetV2, ms * Time.deltaTime);
+                transform.position = Vector2.MoveTowards(transform.position, targetV2, ms * Time.deltaTime);
             }
             else
             {
@@ -793,11 +792,11 @@ public class PlayerControl : Unit
     {
         if (_attackCD) return true;
 
-        StartCoroutine(BossPlayerAudioTrue());
+        StartCoroutine(AttackCDTimer());
         return false;
     }
 
-    private IEnumerator BossPlayerAudioTrue()
+    private IEnumerator AttackCDTimer()
     {
         _attackCD = true;
         yield return attackWFS;
