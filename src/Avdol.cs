@@ -88,7 +88,7 @@ public class Avdol : PlayerControl
     /// </summary>
     private void AnimVictory()
     {
-        GameObject go = Instantiate(victoryGo, transform.position, Quaternion.identity);
+        Instantiate(victoryGo, transform.position, Quaternion.identity);
     }
 
     /// <summary>
