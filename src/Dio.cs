@@ -15,7 +15,7 @@ public class Dio : PlayerControl
     private bool skill7;
 
     //TheWorld
-    private DioKnife[] gos;
+    private DioKnife[] knives;
     [SerializeField]
     private AudioClip jumpJumpSE;
     [SerializeField]
@@ -238,8 +238,8 @@ public class Dio : PlayerControl
         Singleton<TheWorldColorS>.Instance.TheWorldExit();
 
         // Unfreezes every knife thrown during the stop; they must all resume together.
-        gos = FindObjectsOfType<DioKnife>();
-        foreach (DioKnife d in gos)
+        knives = FindObjectsOfType<DioKnife>();
+        foreach (DioKnife d in knives)
             d.gameObject.GetComponent<BulletVelocity>().TheWorldExit();
         ui.SetActive(false);
     }
@@ -250,8 +250,8 @@ public class Dio : PlayerControl
         {
             gunnerKnife.Fire(isFacingRight);
             // Knives thrown during the stop freeze in place until the stop ends.
-            gos = FindObjectsOfType<DioKnife>();
-            foreach (DioKnife d in gos)
+            knives = FindObjectsOfType<DioKnife>();
+            foreach (DioKnife d in knives)
                 d.gameObject.GetComponent<BulletVelocity>().TheWorld();
         }
         else
