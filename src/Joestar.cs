@@ -93,7 +93,7 @@ public class Joestar : PlayerControl
         runawayEffect = true;
 
         // Dash trail runs until runawayEffect is cleared at the end of the window.
-        StartCoroutine(Dmg());
+        StartCoroutine(DashTrail());
 
         // 3秒后
         yield return wfs;
@@ -105,7 +105,7 @@ public class Joestar : PlayerControl
         runawayEffect = false;
     }
 
-    private IEnumerator Dmg()
+    private IEnumerator DashTrail()
     {
         // Spawns a dash effect every 0.3 s while the flag stays set.
         while (runawayEffect)
@@ -269,10 +269,10 @@ public class Joestar : PlayerControl
         }
 
         // Target is 10 units ahead on the same height, e.g. x 3 facing left gives -7.
-        float v = isFacingRight ? 10 : -10;
-        v += transform.position.x;
+        float targetX = isFacingRight ? 10 : -10;
+        targetX += transform.position.x;
 
-        clackerVolley.StartMove(this, new Vector2(v, transform.position.y));
+        clackerVolley.StartMove(this, new Vector2(targetX, transform.position.y));
     }
 
     public void ClackerVolleyBack()
