@@ -99,7 +99,7 @@ public class Jolyne : PlayerControl
         if (TempData.GetArcUpgrade(4) >= 1)
         {
             wetSpt = true;
-            wetDmg = (int)(spellAtk * 2);
+            wetDmg = spellAtk * 2;
         }
 
         if (TempData.GetArcUpgrade(5) >= 1)
