@@ -14,7 +14,7 @@ public class Kakyoin : PlayerControl
     private SimpleObjectPooler  pollerEmerald;
     [SerializeField]
     private SimpleObjectPooler  pollerBullet;
-    private GameObject          go;
+    private GameObject          emerald;
 
     [SerializeField]
     private GunnerPosition      jjArt;
@@ -139,7 +139,7 @@ public class Kakyoin : PlayerControl
     public Transform[]        spellPoints;
     private GameObject        cameraGO;
     private Vector2           cameraV2;
-    private Vector2           v2p = new Vector2(9, 0);
+    private Vector2           artisticOffset = new Vector2(9, 0);
     private bool              spellAirEnable;
     private bool              once;
     
@@ -170,7 +170,7 @@ public class Kakyoin : PlayerControl
         spellPoints[0].position = cameraV2;
         
         // Second effect 9 units to the right of the camera.
-        cameraV2 += v2p;
+        cameraV2 += artisticOffset;
         Instantiate(Artistic, cameraV2, Quaternion.identity);
     }
 
@@ -182,10 +182,10 @@ public class Kakyoin : PlayerControl
     private void SummonEmerald(Vector2 v2)
     {
         // Each summon takes a pooled emerald and gives it the shared bullet pool.
-        go = pollerEmerald.GetPooledGameObject();
-        go.transform.position = v2;
-        go.GetComponent<KakyoinEmerald>().SetPooler(pollerBullet);
-        go.SetActive(true);
+        emerald = pollerEmerald.GetPooledGameObject();
+        emerald.transform.position = v2;
+        emerald.GetComponent<KakyoinEmerald>().SetPooler(pollerBullet);
+        emerald.SetActive(true);
     }
 
     private IEnumerator SpellTheWorldExit()
