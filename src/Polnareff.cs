@@ -24,7 +24,7 @@ public class Polnareff : PlayerControl
     /// </summary>
     private readonly int spellCost = 100;
 
-    private bool fs;
+    private bool guarding;
     private Coroutine skill3Coroutine;
     private readonly WaitForSeconds wfsSkill3 = new WaitForSeconds(1f);
 
@@ -218,7 +218,7 @@ public class Polnareff : PlayerControl
         if (CurrentHP <= 0) return false;
 
         //蓝色皇冠
-        if (IsFacingV2(attackerV2) && damage < 15 && fs)
+        if (IsFacingV2(attackerV2) && damage < 15 && guarding)
         {
             PersistentSingleton<SoundManager>.Instance.PlaySeShield(transform.position);
             return false;
@@ -335,9 +335,9 @@ public class Polnareff : PlayerControl
 
     private IEnumerator Spell1()
     {
-        fs = true;
+        guarding = true;
         yield return wfsSkill3;
-        fs = false;
+        guarding = false;
     }
 
     /// <summary>
