@@ -16,14 +16,14 @@ public class SupportJos : MonoBehaviour
 
     private void AnimAttack1()
     {
-        float _f = alertTargetX - transform.position.x;
+        float toTargetX = alertTargetX - transform.position.x;
 
         // Placed at the target x, a quarter unit below the helper.
-        _line = Instantiate(line, new Vector2(transform.position.x + _f, transform.position.y - 0.25f), transform.rotation);
+        _line = Instantiate(line, new Vector2(transform.position.x + toTargetX, transform.position.y - 0.25f), transform.rotation);
 
         // Width is the distance to the target less one unit; a target within one unit gives a
         // negative width.
-        _line.GetComponent<SpriteRenderer>().size = new Vector2(Mathf.Abs(_f) - 1, 0.5f);
+        _line.GetComponent<SpriteRenderer>().size = new Vector2(Mathf.Abs(toTargetX) - 1, 0.5f);
     }
 
     private void AnimAttack1Exit()
