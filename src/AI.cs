@@ -137,8 +137,8 @@ public class AI : Unit {
 	protected void SetInitPosition(){
 		initPosition = this.transform.position;
 	}
-	protected void SetAttackTimerNum(int i){
-		AttackTimerNum = i;
+	protected void SetAttackTimerNum(int count){
+		AttackTimerNum = count;
 	}
 	protected void GetCharID(){
 		charID = TempData.GetCharacterID ();
@@ -147,10 +147,10 @@ public class AI : Unit {
 		AlertTarget = GameObject.FindGameObjectWithTag ("Player");
 	}
 
-	void AttackTimer(int i){
+	void AttackTimer(int count){
 		// At most three cooldown slots tick, whatever AttackTimerNum says; attackTimer needs at
 		// least min(AttackTimerNum, 3) entries.
-		for (int n = 0; n < i && n < 3; n++) {
+		for (int n = 0; n < count && n < 3; n++) {
 			if (attackTimer [n] > 0f) {
 				attackTimer [n] -= Time.deltaTime;
 			} else {
@@ -244,7 +244,7 @@ public class AI : Unit {
 		SetActionPoint (typeX, offsetX, typeY, offsetY,limitL,limitR);
 		ActionMoveTowardsV2 (lookV2,anim, actionPoint, step, updateAction);
 	}
-	protected void ActionMoveTowardsV2(Vector2 lookAt,Action anim,Vector2 vector2,int step,Action updateAction){
+	protected void ActionMoveTowardsV2(Vector2 lookAt,Action anim,Vector2 point,int step,Action updateAction){
 		LookAtVector2 (lookAt);
 		switch (anim) {
 		case Action.move:		SetTriggerMove();		break;
@@ -263,7 +263,7 @@ public class AI : Unit {
 		case Action.idle:								break;
 		default:										break;
 		}
-		actionPoint = vector2;
+		actionPoint = point;
 		actionStep = step;
 		currentAction = updateAction;
 	}
@@ -278,13 +278,13 @@ public class AI : Unit {
 		SetTriggerRoll ();
 	}
 
-	protected void LinearTowardsV2(Vector2 vector2,float mult = 1){
-		this.transform.position = Vector2.MoveTowards (this.transform.position, vector2, Time.deltaTime * moveSpeed * mult);
+	protected void LinearTowardsV2(Vector2 target,float mult = 1){
+		this.transform.position = Vector2.MoveTowards (this.transform.position, target, Time.deltaTime * moveSpeed * mult);
 	}
-	protected bool StraightTowardsV2(Vector2 vector2,float mult = 1,float dis = 0){
+	protected bool StraightTowardsV2(Vector2 target,float mult = 1,float dis = 0){
 
-		this.transform.position = Vector2.MoveTowards (this.transform.position, vector2, Time.deltaTime * moveSpeed * mult);
-		if (DistanceXY(vector2) <= dis) {
+		this.transform.position = Vector2.MoveTowards (this.transform.position, target, Time.deltaTime * moveSpeed * mult);
+		if (DistanceXY(target) <= dis) {
 			return true;
 		}
 		return false;
@@ -310,11 +310,11 @@ public class AI : Unit {
 	}
 		
 
-	protected bool JumpTowardsV2(Vector2 vector2,float mult = 1){
-		return JumpTowardsV2D (vector2,mult, moveSpeed);
+	protected bool JumpTowardsV2(Vector2 target,float mult = 1){
+		return JumpTowardsV2D (target,mult, moveSpeed);
 	}
-	bool JumpTowardsV2Knockback(Vector2 vector2,float mult){
-		return JumpTowardsV2D (vector2, mult, 10);
+	bool JumpTowardsV2Knockback(Vector2 target,float mult){
+		return JumpTowardsV2D (target, mult, 10);
 	}
 	void ReJumpTowards(){
 		jumpDataIsNotSet = true;
@@ -323,15 +323,15 @@ public class AI : Unit {
 	/// Data is computed once per jump and reset on arrival. Callers must call ReJumpTowards before
 	/// retargeting mid-flight. A zero distance makes jump_time zero and the divisions produce NaN.
 	/// </summary>
-	bool JumpTowardsV2D(Vector2 vector2,float mult, float speed){
+	bool JumpTowardsV2D(Vector2 target,float mult, float speed){
 		if (jumpDataIsNotSet) {
 			//數據初始化
-			isUpward = vector2.y > this.transform.position.y;
-			jump_time = Vector2.Distance (vector2, this.transform.position) / (speed * mult);
-			jump_velocityH = (vector2.x - this.transform.position.x) / jump_time;
+			isUpward = target.y > this.transform.position.y;
+			jump_time = Vector2.Distance (target, this.transform.position) / (speed * mult);
+			jump_velocityH = (target.x - this.transform.position.x) / jump_time;
 			// From y = ½·a·t²; example: rise 2 over t=1 gives a=4. Going upward, it starts at
 			// v0=a·t and decelerates to 0 at the top.
-			jump_a = (vector2.y - this.transform.position.y) * 2f / (jump_time*jump_time);
+			jump_a = (target.y - this.transform.position.y) * 2f / (jump_time*jump_time);
 			if (isUpward) {
 				jump_v0 = jump_a * jump_time;
 				jump_a *= -1f;//往上會減速
@@ -352,7 +352,7 @@ public class AI : Unit {
 			return false;
 		} else {
 			// The last step snaps to the target to absorb per-frame drift.
-			this.transform.position = vector2;
+			this.transform.position = target;
 			jumpDataIsNotSet = !jumpDataIsNotSet;
 			return true;
 		}
@@ -362,28 +362,28 @@ public class AI : Unit {
 	/// Speed comes from v² = vt² + 2a·x, where x is the remaining distance, so it moves at v0 at
 	/// the start and vt at the end. It is scaled against initMoveSpeed.
 	/// </summary>
-	protected bool DecTowardsV2(Vector2 vector2,float v0,float vt = 0){
+	protected bool DecTowardsV2(Vector2 target,float v0,float vt = 0){
 
 		if (DecelerateDataIsNotSet) {
-			dec_x = Vector2.Distance (vector2, this.transform.position);
+			dec_x = Vector2.Distance (target, this.transform.position);
 			dec_a = (vt * vt - v0 * v0) / (2 * dec_x);
 			DecelerateDataIsNotSet = !DecelerateDataIsNotSet;
 			dexVt2 = vt * vt;
 		}
 		// Arrival within 0.2 snaps to the target and rearms the setup for the next call.
-		if (Vector2.Distance (vector2, this.transform.position) < 0.2f) {
-			this.transform.position = vector2;
+		if (Vector2.Distance (target, this.transform.position) < 0.2f) {
+			this.transform.position = target;
 			DecelerateDataIsNotSet = !DecelerateDataIsNotSet;
 			return true;
 		}
 
-		decX_x = Vector2.Distance (vector2, this.transform.position);
+		decX_x = Vector2.Distance (target, this.transform.position);
 		dex2ax = 2f * dec_a * decX_x;
 		dec_v = Mathf.Sqrt (dexVt2 - dex2ax);
 
 		float decmult = dec_v / initMoveSpeed;
 
-		this.transform.position = Vector2.MoveTowards (this.transform.position, vector2, Time.deltaTime * moveSpeed * decmult);
+		this.transform.position = Vector2.MoveTowards (this.transform.position, target, Time.deltaTime * moveSpeed * decmult);
 		return false;
 	}
 
@@ -559,11 +559,11 @@ public class AI : Unit {
 			yield return null;
 		}
 		PlayDamage1_1 ();
-		float ggy = this.transform.position.y - initPosition.y;
-		knockbackV2 = new Vector2 (this.transform.position.x + (fr ? ggy*-1 : ggy), initPosition.y);
+		float fallHeight = this.transform.position.y - initPosition.y;
+		knockbackV2 = new Vector2 (this.transform.position.x + (fr ? fallHeight*-1 : fallHeight), initPosition.y);
 		// A higher fall goes faster: 3.5 units above spawn gives a multiplier of 1.2.
-		float ggmult = 1 + (ggy-1.5f) * 0.1f;
-		while (!JumpTowardsV2Knockback (knockbackV2, ggmult)) {
+		float fallMult = 1 + (fallHeight-1.5f) * 0.1f;
+		while (!JumpTowardsV2Knockback (knockbackV2, fallMult)) {
 			yield return null;
 		}
 		PlayDamage1_2 ();
