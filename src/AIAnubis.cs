@@ -188,12 +188,12 @@ public class AIAnubis : AI
         // Element 6 is the hide position and is read again by AnimMoveAttackExit; moveAttackPoints
         // needs at least 7 entries.
         transform.position = moveAttackPoints[6].transform.position;
-        var a = AlertTarget.transform.position.x;
+        var targetX = AlertTarget.transform.position.x;
         // Picks the first point whose X plus 1.5 lies beyond the target, assuming the points are
         // sorted by X. If none matches, moveAttackID keeps its last value.
         for (int i = 0; i < moveAttackPoints.Length; i++)
         {
-            if (a < moveAttackPoints[i].position.x + 1.5)
+            if (targetX < moveAttackPoints[i].position.x + 1.5)
             {
                 moveAttackID = i;
                 break;

@@ -23,7 +23,7 @@ public class AIHangedMan : AI
     {
         MaximumHP = (int)(TempData.GetBossHPMultiply() * 120);
         int atkDamage = (int)(TempData.GetBossAtkMultiply() * 10);
-        damagerAttack.SetDmg((int)(atkDamage * 1));
+        damagerAttack.SetDmg(atkDamage * 1);
     }
 
     public override void AutoDecision()
@@ -47,12 +47,12 @@ public class AIHangedMan : AI
         if (!DecAction)
             return;
 
-        float f = AlertTarget.transform.position.x;
+        float playerX = AlertTarget.transform.position.x;
 
         // Picks the first point whose x + 1.5 lies beyond the player. If none does, playerPoint
         // keeps its previous value.
         for (int i = 0; i < movePoints.Length; i++)
-            if (f < movePoints[i].position.x + 1.5)
+            if (playerX < movePoints[i].position.x + 1.5)
             {
                 playerPoint = i;
                 break;
