@@ -54,11 +54,11 @@ public class AIHolHorse : AI
         // The cast to int truncates: a multiplier of 1.3 gives 13, so the jump attack deals 13 *
         // 0.3 = 3.9, stored as 3, and the gunner's jump shots deal 6.
         int atkDamage = (int)(TempData.GetBossAtkMultiply() * 10);
-        gunnerAttack.SetDmg((int)(atkDamage * 1));
-        gunnerMoveAttack.SetDmg((int)(atkDamage * 1));
-        aIHolHorseGunner.InitMoveAttackDmg((int)(atkDamage * 1));
+        gunnerAttack.SetDmg(atkDamage * 1);
+        gunnerMoveAttack.SetDmg(atkDamage * 1);
+        aIHolHorseGunner.InitMoveAttackDmg(atkDamage * 1);
         gunnerJumpAttack.SetDmg((int)(atkDamage * 0.3f));
-        gunnerJumpJump.SetDmg((int)(atkDamage * 1));
+        gunnerJumpJump.SetDmg(atkDamage * 1);
         aIHolHorseGunner.InitJumpJumpDmg((int)(atkDamage * 0.5f));
     }
 

@@ -38,10 +38,10 @@ public class AIHolHorseGunner : MonoBehaviour
         {
             PersistentSingleton<SoundManager>.Instance.PlaySE(se, transform.position);
 
-            int random = UnityEngine.Random.Range(0, 2);
-            gunnerJumpJump[random].transform.position = collision.gameObject.transform.position;
-            gunnerJumpJump[random].shootAngle = UnityEngine.Random.Range(80, 100);
-            gunnerJumpJump[random].Fire(true, null);
+            int gunIndex = UnityEngine.Random.Range(0, 2);
+            gunnerJumpJump[gunIndex].transform.position = collision.gameObject.transform.position;
+            gunnerJumpJump[gunIndex].shootAngle = UnityEngine.Random.Range(80, 100);
+            gunnerJumpJump[gunIndex].Fire(true, null);
 
             go = objectPooler.GetPooledGameObject();
             go.transform.position = collision.gameObject.transform.position;
