@@ -26,16 +26,16 @@ public class AIAnubis : AI
         if (!DecAction) return;
         // The phase switch runs once because currentState leaves 0; it forces the spell as the
         // first phase-1 action and starts its cooldown.
-        if (currentState == 0 && HpLessThan(0.5f))
+        if (currentState == State.noSpell && HpLessThan(0.5f))
         {
-            currentState = 1;
+            currentState = State.spell;
             speedMult = 1.5f;
             actionSelect = 4;
             StartCoroutine(SpellCD());
             PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[3]);
             Singleton<DialogueBox>.Instance.StartDialogue(47);
         }
-        else if (currentState == 1 && spellEnable)
+        else if (currentState == State.spell && spellEnable)
         {
             // Starting the cooldown here clears spellEnable so the spell is not picked again on
             // the next decision.
@@ -223,7 +223,7 @@ public class AIAnubis : AI
     private void AnimJumpAttack1()
     {
         // Only phase 1 chains the second jump attack.
-        if (currentState == 1)
+        if (currentState == State.spell)
             ActionMoveTowardsTargetOffsetBoss(Target.none, Action.jump, Target.self, -2f, Target.self, 1f, 2, Action.jumpAttack);
     }
 

@@ -44,12 +44,12 @@ public class AIAnubisPolnareff : AI
         if (sleep) return;
         if (!DecAction) return;
 
-        if (currentState == 0)
+        if (currentState == State.noSpell)
         {
             if (HpLessThan(0.5f))
             {
                 // Entering phase 1 casts the spell right away and starts its cooldown.
-                currentState = 1;
+                currentState = State.spell;
                 StartCoroutine(SpellCD());
                 actionSelect = 5;
             }
@@ -62,7 +62,7 @@ public class AIAnubisPolnareff : AI
             else
                 actionSelect = 0;
         }
-        else if (currentState == 1)
+        else if (currentState == State.spell)
         {
             if (spellEnable)
             {

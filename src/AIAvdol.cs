@@ -36,12 +36,12 @@ public class AIAvdol : AI
     {
         if (!DecAction) return;
         // Phase 1 changes the music only; the spell becomes available once spellEnable is set.
-        if (HpLessThan(0.5f) && currentState == 0)
+        if (HpLessThan(0.5f) && currentState == State.noSpell)
         {
-            currentState = 1;
+            currentState = State.spell;
             PersistentSingleton<SoundManager>.Instance.PlayBGM("Jail1");
         }
-        if (currentState == 1 && spellEnable)
+        if (currentState == State.spell && spellEnable)
         {
             StartCoroutine(SpellCD());
             actionSelect = 4;

@@ -58,13 +58,13 @@ public class AICrucibleKnight : AI
             return;
         }
 
-        if (HpLessThan(0.5f) && currentState == 0)
+        if (HpLessThan(0.5f) && currentState == State.noSpell)
         {
-            currentState = 1;
+            currentState = State.spell;
         }
 
         // Below 50% HP the spell takes priority whenever its 25 second cooldown is ready.
-        if (currentState == 1 && spellEnable)
+        if (currentState == State.spell && spellEnable)
         {
             StartCoroutine(SpellCD());
             actionSelect = 4;
@@ -73,7 +73,7 @@ public class AICrucibleKnight : AI
         {
             // Rotation otherwise 2 -> 3 -> 1 -> 2; in phase 1 a close player (under 7 units) gets
             // the fire attack 0 inserted before 3.
-            if ((currentState == 1) && DistanceAbsX(AlertTarget.transform.position) < 7f)
+            if ((currentState == State.spell) && DistanceAbsX(AlertTarget.transform.position) < 7f)
             {
                 actionSelect = 0;
             }

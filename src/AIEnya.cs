@@ -63,15 +63,15 @@ public class AIEnya : AI
         }
 
         // Uses integer division, so with MaximumHP 101 the threshold is 50.
-        if (currentState == 0 && CurrentHP <= MaximumHP / 2)
+        if (currentState == State.noSpell && CurrentHP <= MaximumHP / 2)
         {
             PersistentSingleton<SoundManager>.Instance.PlayBossSE(bossSE[2]);
             Singleton<DialogueBox>.Instance.StartDialogue(116);
-            currentState = 1;
+            currentState = State.spell;
             // After the spell (4), the state 1 cycle's else branch restarts at 0.
             actionSelect = 4;
         }
-        else if (currentState == 0)
+        else if (currentState == State.noSpell)
         {
             if (actionSelect == 0)
             {
@@ -86,7 +86,7 @@ public class AIEnya : AI
                 actionSelect = 0;
             }
         }
-        else if (currentState == 1)
+        else if (currentState == State.spell)
         {
             if (actionSelect == 0)
             {
@@ -257,7 +257,7 @@ public class AIEnya : AI
     private void AnimJumpAttackSummon1()
     {
         // The second candle pair appears only from state 1 on.
-        if (currentState < 1)
+        if (currentState < State.spell)
         {
             return;
         }
