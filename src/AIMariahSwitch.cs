@@ -22,9 +22,9 @@ public class AIMariahSwitch : MonoBehaviour
 
         PersistentSingleton<SoundManager>.Instance.PlaySE(se, transform.position);
 
-        GameObject test = Instantiate(buffGo, collision.transform.position, Quaternion.identity);
+        GameObject buff = Instantiate(buffGo, collision.transform.position, Quaternion.identity);
         // Parenting to the player makes the buff follow the player's movement.
-        test.transform.parent = collision.transform.transform;
+        buff.transform.parent = collision.transform;
 
         Destroy(gameObject);
     }

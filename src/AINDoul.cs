@@ -63,14 +63,14 @@ public class AINDoul : AI
 
             // The shot comes from 25 units right of the target, fired facing left. In phase 1 a
             // second shot comes from 20 units left, fired facing right.
-            Vector2 test = new Vector2(AlertTarget.transform.position.x + 25, transform.position.y);
-            gunnerAttack.transform.position = test;
+            Vector2 shotPosition = new Vector2(AlertTarget.transform.position.x + 25, transform.position.y);
+            gunnerAttack.transform.position = shotPosition;
             gunnerAttack.Fire(false, null);
 
             if (currentState == 1)
             {
-                test = new Vector2(AlertTarget.transform.position.x - 20, transform.position.y);
-                gunnerAttack.transform.position = test;
+                shotPosition = new Vector2(AlertTarget.transform.position.x - 20, transform.position.y);
+                gunnerAttack.transform.position = shotPosition;
                 gunnerAttack.Fire(true, null);
             }
         }
