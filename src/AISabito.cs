@@ -230,7 +230,7 @@ public class AISabito : AI
 			if(actionStep == 0)
 			{
                 // 如果这个角色的横坐标与目标横坐标距离在0.5以下
-				if(DistanceAbsX((Vector2)AlertTarget.transform.position) < 0.5f)
+				if(DistanceAbsX(AlertTarget.transform.position) < 0.5f)
 				{
                     // 设置为 不受伤
 					getDamageTrigger = false;
@@ -273,7 +273,7 @@ public class AISabito : AI
 			else if(actionStep == 3)
 			{
                 // 如果这个角色的横坐标与目标横坐标距离在0.5以下
-				if(DistanceAbsX((Vector2)AlertTarget.transform.position) < 0.5f)
+				if(DistanceAbsX(AlertTarget.transform.position) < 0.5f)
 				{
                     // 设置为 不受伤
 					getDamageTrigger = false;
@@ -424,8 +424,8 @@ public class AISabito : AI
 					else
 					{
 						actionStep += 1;
-						Vector2 v2 = spellPoint[actionStep].position;
-						ActionMoveTowardsV2(v2, AI.Action.none, v2, actionStep, AI.Action.spell);
+						Vector2 nextPoint = spellPoint[actionStep].position;
+						ActionMoveTowardsV2(nextPoint, AI.Action.none, nextPoint, actionStep, AI.Action.spell);
 					}
 				}
 			}
