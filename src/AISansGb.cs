@@ -37,9 +37,9 @@ public class AISansGb : AI
         ActionMoveTowardsV2(targetV2, Action.none, targetV2, 0, Action.move);
     }
 
-    public void MoveTo1(Vector2 v2)
+    public void MoveTo1(Vector2 point)
     {
-        targetV2 = v2;
+        targetV2 = point;
         ActionMoveTowardsV2(targetV2, Action.none, targetV2, 0, Action.move);
     }
 
