@@ -38,10 +38,10 @@ public class AITomiokaGiyuu : AI
 
         //damager dmg
         int atk = (int)(TempData.GetBossAtkMultiply() * TempData.GetArcBossAtk());
-        attackDamager.InitKnockback(1, this, (int)(atk * 2));
-        moveAttackDamager.SetDmg((int)(atk * 1));
+        attackDamager.InitKnockback(1, this, atk * 2);
+        moveAttackDamager.SetDmg(atk * 1);
         spell1Damager.SetDmg((int)(atk * 1.5f));
-        jumpAttackDamager.InitKnockback(2, this, (int)(atk * 2));
+        jumpAttackDamager.InitKnockback(2, this, atk * 2);
     }
 
     public override void AutoDecision()
@@ -274,7 +274,7 @@ public class AITomiokaGiyuu : AI
 
     private void AnimJumpAttackMove()
     {
-        float targetX = AlertTarget.gameObject.transform.position.x;
+        float targetX = AlertTarget.transform.position.x;
 
         targetX = AlertTarget.GetComponent<PlayerControl>().isFacingRight ? targetX + 1 : targetX - 1;
         // Keeps the landing inside the arena, from 19 left to 4 right of the start; a target at
