@@ -105,8 +105,7 @@ public class AIWheelOfFortune : AI
 	private void AnimSpell()
 	{
 		// Spell ignites every Combustible in the scene, such as oil fired earlier.
-		Combustible[] array = Object.FindObjectsOfType<Combustible>();
-		foreach (Combustible combustible in array)
+		foreach (Combustible combustible in Object.FindObjectsOfType<Combustible>())
 		{
 			if (combustible.GetComponent<Combustible>() != null)
 			{

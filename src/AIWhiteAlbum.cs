@@ -99,8 +99,7 @@ public class AIWhiteAlbum : AI
                 actionSelect = 1;
             else if (actionSelect == 1)
             {
-                int random = Random.Range(0, 3);
-                switch (random)
+                switch (Random.Range(0, 3))
                 {
                     case 0:
                         actionSelect = 3;
@@ -117,8 +116,7 @@ public class AIWhiteAlbum : AI
             }
             else
             {
-                int random = Random.Range(0, 3);
-                switch (random)
+                switch (Random.Range(0, 3))
                 {
                     case 0:
                         actionSelect = 0;
