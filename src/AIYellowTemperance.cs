@@ -24,7 +24,7 @@ public class AIYellowTemperance : AI
 	[SerializeField]
 	private GunnerPosition gunnerSpell;
 
-	private Vector2[] jumpAttackTransform = new Vector2[3];
+	private Vector2[] jumpAttackPoints = new Vector2[3];
 
 	private Vector2[] spellPoints = new Vector2[2];
 
@@ -36,9 +36,9 @@ public class AIYellowTemperance : AI
 		wfsSpellCD = new WaitForSeconds(15f);
 		// Fixed world positions: teleport start, horizontal sweep end, and the final landing
 		// point.
-		jumpAttackTransform[0] = new Vector2(-2f, 10f);
-		jumpAttackTransform[1] = new Vector2(27f, 10f);
-		jumpAttackTransform[2] = new Vector2(23f, 4f);
+		jumpAttackPoints[0] = new Vector2(-2f, 10f);
+		jumpAttackPoints[1] = new Vector2(27f, 10f);
+		jumpAttackPoints[2] = new Vector2(23f, 4f);
 	}
 
 	public override void AutoDecision()
@@ -150,14 +150,14 @@ public class AIYellowTemperance : AI
 				if (JumpTowardsV2(actionPoint))
 				{
 					currentAction = AI.Action.none;
-					base.transform.position = jumpAttackTransform[0];
-					ActionMoveTowardsV2(jumpAttackTransform[1], AI.Action.jumpAttack, jumpAttackTransform[1], 1, AI.Action.jumpAttack);
+					base.transform.position = jumpAttackPoints[0];
+					ActionMoveTowardsV2(jumpAttackPoints[1], AI.Action.jumpAttack, jumpAttackPoints[1], 1, AI.Action.jumpAttack);
 				}
 				break;
 			case 1:
 				if (StraightTowardsV2(actionPoint))
 				{
-					ActionMoveTowardsV2(jumpAttackTransform[2], AI.Action.jump, jumpAttackTransform[2], 2, AI.Action.jumpAttack);
+					ActionMoveTowardsV2(jumpAttackPoints[2], AI.Action.jump, jumpAttackPoints[2], 2, AI.Action.jumpAttack);
 				}
 				break;
 			case 2:
