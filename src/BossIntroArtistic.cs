@@ -13,7 +13,7 @@ public class BossIntroArtistic : MonoBehaviour
     /// <summary>
     /// One slot per AnimFire index. bulletVelocities needs six entries in matching order.
     /// </summary>
-    GameObject[] go = new GameObject[6];
+    GameObject[] bullets = new GameObject[6];
     private bool alreadyTriggered = false;
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -39,41 +39,41 @@ public class BossIntroArtistic : MonoBehaviour
         {
             case 0:
                 {
-                    go[0] = Instantiate(bulletVelocities[0], shootPoint.position, Quaternion.identity);
-                    go[0].GetComponent<BulletVelocity>().SetVelocity(60, true);
+                    bullets[0] = Instantiate(bulletVelocities[0], shootPoint.position, Quaternion.identity);
+                    bullets[0].GetComponent<BulletVelocity>().SetVelocity(60, true);
                 }
                 break;
             case 1:
                 {
-                    go[1] = Instantiate(bulletVelocities[1], shootPoint.position, Quaternion.identity);
-                    go[1].GetComponent<BulletVelocity>().SetVelocity(50, true);
+                    bullets[1] = Instantiate(bulletVelocities[1], shootPoint.position, Quaternion.identity);
+                    bullets[1].GetComponent<BulletVelocity>().SetVelocity(50, true);
                 }
                 break;
             case 2:
                 {
-                    go[2] = Instantiate(bulletVelocities[2], shootPoint.position, Quaternion.identity);
-                    go[2].GetComponent<BulletVelocity>().SetVelocity(55, true);
+                    bullets[2] = Instantiate(bulletVelocities[2], shootPoint.position, Quaternion.identity);
+                    bullets[2].GetComponent<BulletVelocity>().SetVelocity(55, true);
 
                 }
                 break;
             case 3:
                 {
-                    go[3] = Instantiate(bulletVelocities[3], shootPoint.position, Quaternion.identity);
-                    go[3].GetComponent<BulletVelocity>().SetVelocity(50, true);
+                    bullets[3] = Instantiate(bulletVelocities[3], shootPoint.position, Quaternion.identity);
+                    bullets[3].GetComponent<BulletVelocity>().SetVelocity(50, true);
 
                 }
                 break;
             case 4:
                 {
-                    go[4] = Instantiate(bulletVelocities[4], shootPoint.position, Quaternion.identity);
-                    go[4].GetComponent<BulletVelocity>().SetVelocity(45, true);
+                    bullets[4] = Instantiate(bulletVelocities[4], shootPoint.position, Quaternion.identity);
+                    bullets[4].GetComponent<BulletVelocity>().SetVelocity(45, true);
 
                 }
                 break;
             case 5:
                 {
-                    go[5] = Instantiate(bulletVelocities[5], shootPoint.position, Quaternion.identity);
-                    go[5].GetComponent<BulletVelocity>().SetVelocity(40, true);
+                    bullets[5] = Instantiate(bulletVelocities[5], shootPoint.position, Quaternion.identity);
+                    bullets[5].GetComponent<BulletVelocity>().SetVelocity(40, true);
 
                 }
                 break;
@@ -86,7 +86,7 @@ public class BossIntroArtistic : MonoBehaviour
     void AnimDestroy()
     {
         for (int i = 0; i < 6; i++)
-            Destroy(go[i]);
+            Destroy(bullets[i]);
         Destroy(this.gameObject);
     }
 }
