@@ -18,8 +18,8 @@ public class ControlManager : Singleton<ControlManager>
         int id = TempData.GetStageID();
         // ControlType 2 hides buttons 3 and 4, 1 hides only button 4, and any other value shows
         // both.
-        int ct = PersistentSingleton<ReadAllText>.Instance.AllStageInfo().stageInfos[id].ControlType;
-        switch (ct)
+        int controlType = PersistentSingleton<ReadAllText>.Instance.AllStageInfo().stageInfos[id].ControlType;
+        switch (controlType)
         {
             case 2:
                 controlBtn[4].gameObject.SetActive(false);

@@ -33,10 +33,10 @@ public static class TempData
     public static void InitLevel(int stageID)
     {
         SetStageID(stageID);
-        AllStageInfo getAllStageInfo = PersistentSingleton<ReadAllText>.Instance.AllStageInfo();
-        SetTilemapID(getAllStageInfo.stageInfos[stageID].TilemapID);
+        AllStageInfo allStageInfo = PersistentSingleton<ReadAllText>.Instance.AllStageInfo();
+        SetTilemapID(allStageInfo.stageInfos[stageID].TilemapID);
         SetCheckPointID(0);
-        SetCheckPointV2(getAllStageInfo.stageInfos[stageID].InitPointX, getAllStageInfo.stageInfos[stageID].InitPointY);
+        SetCheckPointV2(allStageInfo.stageInfos[stageID].InitPointX, allStageInfo.stageInfos[stageID].InitPointY);
         SetTempClearTime(0f);
     }
 
