@@ -14,7 +14,7 @@ public class AchievementManager : PersistentSingleton<AchievementManager>
 
     private readonly WaitForSeconds wfs = new WaitForSeconds(5f);
 
-    private Coroutine bufferedFillingCoroutine;
+    private Coroutine popupCoroutine;
 
     private Achievements achievements;
 
@@ -74,7 +74,7 @@ public class AchievementManager : PersistentSingleton<AchievementManager>
     {
         #region RcoverFromPreviousDisplay
         // A new popup cancels the pending fade-out or chained popup of the previous one.
-        if (bufferedFillingCoroutine != null) StopCoroutine(bufferedFillingCoroutine);
+        if (popupCoroutine != null) StopCoroutine(popupCoroutine);
         #endregion
 
         PersistentSingleton<SoundManager>.Instance.PlaySE(se, transform.position);
@@ -104,9 +104,9 @@ public class AchievementManager : PersistentSingleton<AchievementManager>
         animator.SetTrigger("on");
 
         if (next)
-            bufferedFillingCoroutine = StartCoroutine(PlayNextPart(id + 1000));
+            popupCoroutine = StartCoroutine(PlayNextPart(id + 1000));
         else
-            bufferedFillingCoroutine = StartCoroutine(FadeOut());
+            popupCoroutine = StartCoroutine(FadeOut());
     }
 
     private IEnumerator FadeOut()
