@@ -36,7 +36,7 @@ namespace EasingCore
                     return new EasingFunction(InQuint);
                 case Ease.InSine:
                     // Shifted sine. t=0 gives sin(-pi/2)+1 = 0 and t=1 gives 1.
-                    return new EasingFunction(t => Mathf.Sin((t - 1f) * 1.5707964f) + 1f);
+                    return new EasingFunction(t => Mathf.Sin((t - 1f) * (Mathf.PI * 0.5f)) + 1f);
                 case Ease.OutBack:
                     return new EasingFunction(OutBack);
                 case Ease.OutBounce:
@@ -64,7 +64,7 @@ namespace EasingCore
                 case Ease.OutQuint:
                     return new EasingFunction(t => InQuint(t - 1f) + 1f);
                 case Ease.OutSine:
-                    return new EasingFunction(t => Mathf.Sin(t * 1.5707964f));
+                    return new EasingFunction(t => Mathf.Sin(t * (Mathf.PI * 0.5f)));
                 case Ease.InOutBack:
                     // InOut curves run the In curve over the first half and the Out curve over the
                     // second, each at double speed and half height, meeting at 0.5.
@@ -115,7 +115,7 @@ namespace EasingCore
                         : 0.5f * InQuint(2f * t - 2f) + 1f);
                 case Ease.InOutSine:
                     // Half a cosine wave from 0 to 1. t=0.5 gives 0.5.
-                    return new EasingFunction(t => 0.5f * (1f - Mathf.Cos(t * 3.1415927f)));
+                    return new EasingFunction(t => 0.5f * (1f - Mathf.Cos(t * Mathf.PI)));
                 default:
                     return new EasingFunction(Linear);
             }
@@ -131,7 +131,7 @@ namespace EasingCore
         /// </summary>
         private static float InBack(float t)
         {
-            return t * t * t - t * Mathf.Sin(t * 3.1415927f);
+            return t * t * t - t * Mathf.Sin(t * Mathf.PI);
         }
 
         private static float OutBack(float t)
