@@ -39,12 +39,12 @@ public class GamePoints : Singleton<GamePoints>
 
     public int GetBeatPoints(int stageID)
     {
-        int b = PersistentSingleton<ReadAllText>.Instance.StageResults().stageResults[stageID].ClearTime;
+        int beatPoints = PersistentSingleton<ReadAllText>.Instance.StageResults().stageResults[stageID].ClearTime;
         // Returns whichever is higher, the stored record or the current points.
-        if (b < points)
-            b = points;
+        if (beatPoints < points)
+            beatPoints = points;
 
-        return b;
+        return beatPoints;
     }
 
     private void UpdataNum()

@@ -70,9 +70,9 @@ public class GameTimer : Singleton<GameTimer>
         FloatToTimeCountdown(countdown);
     }
 
-    public void Timing(bool b)
+    public void Timing(bool on)
     {
-        timing = b;
+        timing = on;
     }
 
     public void CheckPoint()
@@ -90,35 +90,35 @@ public class GameTimer : Singleton<GameTimer>
         return beatTime;
     }
 
-    void FloatToTimeStopwatch(float num)
+    void FloatToTimeStopwatch(float time)
     {
         // Capped at one hour so the minute digits stay within two places (at most 60:00).
-        if (num >= 3600) num = 3600;
+        if (time >= 3600) time = 3600;
 
-        // s holds minutes despite its name; for example, 125 s gives 02:05.
-        int s = (int)num / 60;
-        int m_hundreds = s % 100 / 10;
-        int m_tens = s % 10;
+        // For example, 125 s gives 02:05.
+        int minutes = (int)time / 60;
+        int minuteTens = minutes % 100 / 10;
+        int minuteOnes = minutes % 10;
 
-        int ss = (int)num - s * 60;
-        int s_hundreds = ss % 100 / 10;
-        int s_tens = ss % 10;
+        int seconds = (int)time - minutes * 60;
+        int secondTens = seconds % 100 / 10;
+        int secondOnes = seconds % 10;
 
-        images[0].sprite = Style[m_hundreds];
-        images[1].sprite = Style[m_tens];
-        images[2].sprite = Style[s_hundreds];
-        images[3].sprite = Style[s_tens];
+        images[0].sprite = Style[minuteTens];
+        images[1].sprite = Style[minuteOnes];
+        images[2].sprite = Style[secondTens];
+        images[3].sprite = Style[secondOnes];
     }
 
-    void FloatToTimeCountdown(float num)
+    void FloatToTimeCountdown(float time)
     {
         // Rounded up so that 0.3 s left still shows 1.
-        int ss = (int)Mathf.Ceil(num);
-        int s_hundreds = ss % 100 / 10;
-        int s_tens = ss % 10;
+        int seconds = (int)Mathf.Ceil(time);
+        int secondTens = seconds % 100 / 10;
+        int secondOnes = seconds % 10;
 
-        images[2].sprite = Style[s_hundreds];
-        images[3].sprite = Style[s_tens];
+        images[2].sprite = Style[secondTens];
+        images[3].sprite = Style[secondOnes];
     }
 
     void CountdownAnim()
