@@ -20,7 +20,7 @@ public class Abysm : MonoBehaviour
 
     private void Start()
     {
-        float newPosX = transform.position.x;
+        float centerX = transform.position.x;
 
         float sizeX = center.size.x;
         bottom.size = new Vector2(sizeX, 1);
@@ -28,9 +28,9 @@ public class Abysm : MonoBehaviour
         sizeX = center.size.x / 2f;
         // Side markers sit 0.5 outside each edge. For a centre width of 6 at x 10: left at 6.5,
         // right at 13.5.
-        float leftPosX = newPosX - sizeX - 0.5f;
+        float leftPosX = centerX - sizeX - 0.5f;
         left.position = new Vector2(leftPosX, left.position.y);
-        float rightPosX = newPosX + sizeX + 0.5f;
+        float rightPosX = centerX + sizeX + 0.5f;
         right.position = new Vector2(rightPosX, right.position.y);
     }
 

@@ -26,15 +26,15 @@ public class CheckPoint : MonoBehaviour
         Singleton<GameTimer>.Instance.CheckPoint();
 
 
-        int i = TempData.GetCheckPointID();
+        int savedCheckPointID = TempData.GetCheckPointID();
         // Already the saved checkpoint: skip the animation and the save.
-        if (checkPointID == i)
+        if (checkPointID == savedCheckPointID)
             return;
         anim.SetTrigger("on");
 
-        Transform transform1 = transform.parent.transform;
+        Transform parent = transform.parent;
         // Saves the offset from the parent, e.g. a checkpoint at (105, 3) under a parent at (100,
         // 0) saves (5, 3).
-        TempData.CheckPoint(checkPointID, tilemapID, transform.position.x - transform1.position.x, transform.position.y - transform1.position.y);
+        TempData.CheckPoint(checkPointID, tilemapID, transform.position.x - parent.position.x, transform.position.y - parent.position.y);
     }
 }

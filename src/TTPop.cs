@@ -19,7 +19,7 @@ public class TTPop : MonoBehaviour
 
         alreadyTriggered = true;
 
-        GameObject _bu = Instantiate(buff, collision.gameObject.transform.position, Quaternion.identity);
-        _bu.transform.parent = collision.gameObject.transform;
+        GameObject buffObject = Instantiate(buff, collision.gameObject.transform.position, Quaternion.identity);
+        buffObject.transform.parent = collision.gameObject.transform;
     }
 }
