@@ -77,9 +77,9 @@ public class BoomerangPlayer : PlayerControl
             boomerangBullet.gameObject.transform.position = transform.position;
             boomerangBullet.gameObject.SetActive(true);
         }
-        float fX = isFacingRight ? 10 : -10;
-        fX += transform.position.x;
-        boomerangBullet.StartMove(this, new Vector2(fX, 
+        float targetX = isFacingRight ? 10 : -10;
+        targetX += transform.position.x;
+        boomerangBullet.StartMove(this, new Vector2(targetX, 
             transform.position.y));
     }
 }

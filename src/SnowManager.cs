@@ -9,7 +9,7 @@ public class SnowManager : Environment
     public float[] attackSpeed;
     private readonly float[] attackTimer = new float[7];
 
-    private Vector2 v2 = new Vector2(0, 15);
+    private Vector2 firePosition = new Vector2(0, 15);
 
     private void Update()
     {
@@ -33,8 +33,8 @@ public class SnowManager : Environment
     {
         // int overload: x ranges over -5 to 29 and the angle over 255 to 284 degrees, straight
         // down with up to 15 degrees of spread.
-        v2.x = Random.Range(-5,30);
-        gunnerVelocities[i].transform.position = v2;
+        firePosition.x = Random.Range(-5,30);
+        gunnerVelocities[i].transform.position = firePosition;
         gunnerVelocities[i].shootAngle = 270 + Random.Range(-15,15);
         gunnerVelocities[i].Fire(true);
     }
