@@ -89,16 +89,16 @@ public class CameraController : Singleton<CameraController>
         posX = Mathf.Clamp(targetV2.x, _xMin, _xMax);
         posY = Mathf.Clamp(targetV2.y, _yMin, _yMax);
 
-        var vector3 = new Vector3(posX, posY, cameraZ);
+        var targetPos = new Vector3(posX, posY, cameraZ);
         // At 60 fps this closes about a sixth of the gap per frame; within 0.2 units it snaps.
-        var vector3Tmp = Vector3.Lerp(transform.position, vector3, 10 * Time.deltaTime);
+        var nextPos = Vector3.Lerp(transform.position, targetPos, 10 * Time.deltaTime);
 
-        float dist = Vector2.Distance(vector3, vector3Tmp);
-        if (dist < 0.2f) { vector3Tmp = vector3; }
+        float dist = Vector2.Distance(targetPos, nextPos);
+        if (dist < 0.2f) { nextPos = targetPos; }
 
         // Snap to 1/16 unit: 3.47 becomes 3.5.
-        posX = Mathf.Round(vector3Tmp.x * 16f) / 16f;
-        posY = Mathf.Round(vector3Tmp.y * 16f) / 16f;
+        posX = Mathf.Round(nextPos.x * 16f) / 16f;
+        posY = Mathf.Round(nextPos.y * 16f) / 16f;
         transform.position = new Vector3(posX, posY, cameraZ);
     }
 
@@ -123,7 +123,7 @@ public class CameraController : Singleton<CameraController>
                 targetV2.y > bottom && targetV2.y < top;
     }
 
-    void SetCurrCameraTrigger(Vector2 vector2)
+    void SetCurrCameraTrigger(Vector2 position)
     {
         if (cameraTriggers == null) { return; }
         if (cameraTriggers.Length == 1)
@@ -135,7 +135,7 @@ public class CameraController : Singleton<CameraController>
         // First containing trigger wins; if none contains the point, the current one is kept.
         foreach (CameraTrigger cameraTrigger in cameraTriggers)
         {
-            if (InCameraTrigger(cameraTrigger, vector2))
+            if (InCameraTrigger(cameraTrigger, position))
             {
                 currCameraTrigger = cameraTrigger;
                 return;

@@ -8,11 +8,11 @@ public class TilemapManager : Singleton<TilemapManager>
 
     GameObject newTilemap;
 
-    public void SetupTilemap(int id, Vector2 vector2)
+    public void SetupTilemap(int id, Vector2 position)
     {
         // The old map is kept in preTilemap until UninstallTilemap destroys it; a second setup
         // first would drop the reference without destroying it.
-        newTilemap = Instantiate(Tilemaps[id], vector2, Quaternion.identity);
+        newTilemap = Instantiate(Tilemaps[id], position, Quaternion.identity);
         preTilemap = currTilemap;
         currTilemap = newTilemap;
     }
