@@ -8,18 +8,18 @@ public class CoinPooler : Singleton<CoinPooler>
     /// <summary>
     /// The same gunner is moved to each point and fired in turn.
     /// </summary>
-    public void SetCoins(Transform[] transforms)
+    public void SetCoins(Transform[] points)
     {
-        for(int i = 0; i < transforms.Length; i++)
+        for(int i = 0; i < points.Length; i++)
         {
-            gunnerPosition.transform.position = transforms[i].position;
+            gunnerPosition.transform.position = points[i].position;
             gunnerPosition.Fire(true, null);
         }
     }
 
-    public void SetCoin(Transform transforms)
+    public void SetCoin(Transform point)
     {
-        gunnerPosition.transform.position = transforms.position;
+        gunnerPosition.transform.position = point.position;
         gunnerPosition.Fire(true, null);
     }
 

@@ -9,7 +9,7 @@ public class CoinTriggerArrow : MonoBehaviour
     /// Fires only once; later entries, even by the player, are ignored.
     /// </summary>
     bool alreadyTriggered = false;
-    private int p;
+    private int pointIndex;
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
@@ -28,10 +28,10 @@ public class CoinTriggerArrow : MonoBehaviour
     private IEnumerator SetCoinEach()
     {
         // Assumes points holds at least 4 transforms. Spawns one coin each 0.05 s.
-        while(p < 4)
+        while(pointIndex < 4)
         {
-            Singleton<CoinPooler>.Instance.SetCoin(points[p]);
-            p++;
+            Singleton<CoinPooler>.Instance.SetCoin(points[pointIndex]);
+            pointIndex++;
             yield return waitForDelayFill;
         }
     }
