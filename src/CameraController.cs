@@ -147,15 +147,11 @@ public class CameraController : Singleton<CameraController>
     {
         if (cameraTrigger == null) { return; }
 
-        float right = cameraTrigger.right;
         // right 2 puts _xMax 50 units right of the trigger.
-        _xMax = cameraTrigger.transform.position.x + right * 25.0f;
-        float left = cameraTrigger.left;
-        _xMin = cameraTrigger.transform.position.x - left * 25.0f;
-        float up = cameraTrigger.up;
-        _yMax = cameraTrigger.transform.position.y + up * 14.0f;
-        float down = cameraTrigger.down;
-        _yMin = cameraTrigger.transform.position.y - down * 14.0f;
+        _xMax = cameraTrigger.transform.position.x + cameraTrigger.right * 25.0f;
+        _xMin = cameraTrigger.transform.position.x - cameraTrigger.left * 25.0f;
+        _yMax = cameraTrigger.transform.position.y + cameraTrigger.up * 14.0f;
+        _yMin = cameraTrigger.transform.position.y - cameraTrigger.down * 14.0f;
     }
 
     public void CameraShake(float duration, float strength)
